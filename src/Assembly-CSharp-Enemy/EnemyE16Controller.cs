@@ -1,0 +1,33 @@
+// = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = =
+
+using static B83Library;
+
+public class EnemyE16Controller : EnemyController {
+  // = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = =
+
+  private bool itsArmActiveFlag;
+
+  // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
+  // LIGHTHOUSE[1] = 60m
+
+  protected override void MainControl((float, float, float, float) theTargetInfo) {
+    float itsLighthouseDetection = theTargetInfo.Item4;
+    if (itsLighthouseDetection < 60f) {
+      itsNavigator.TurnLeft();
+      if (!itsArmActiveFlag) {
+        itsArmActiveFlag = true;
+        itsArmSwitcher.SwitchArmament(true);
+      }
+    } else {
+      itsNavigator.GoIdle();
+      if (itsArmActiveFlag) {
+        itsArmActiveFlag = false;
+        itsArmSwitcher.SwitchArmament(false);
+      }
+    }
+  }
+
+  // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
+
+  public override int RefEnemyId() => 16;
+}

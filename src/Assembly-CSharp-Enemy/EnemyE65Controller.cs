@@ -1,0 +1,38 @@
+// = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = =
+
+using static B83Library;
+
+public class EnemyE65Controller : EnemyController {
+  // = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = =
+
+  private static readonly EnemyNavigator.enumEnemyNavigateMode
+       itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.FACE;
+
+  // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
+  // LIGHTHOUSE[1] = 45m
+
+  protected override void MainControl((float, float, float, float) theTargetInfo) {
+    var (itsTargetDirection, itsDistance, itsOpponentDirection, 
+         itsLighthouseDetection) = theTargetInfo;
+    
+    if (itsDistance < 30f) {
+      if (itsTargetDirection < 90f) {
+        itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsOpponentDirection,
+                                   itsAttackMode);
+        itsGunner.FireDirection(itsTargetDirection, itsDistance, itsOpponentDirection);
+      } else {
+        itsNavigator.TurnLeft();
+      }
+    } else {
+      if (itsLighthouseDetection < 45f) {
+        itsNavigator.TurnLeft();
+      } else {
+        itsNavigator.GoIdle();
+      }
+    }
+  }
+
+  // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
+
+  public override int RefEnemyId() => 65;
+}

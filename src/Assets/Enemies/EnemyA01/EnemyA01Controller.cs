@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class EnemyA01Controller : EnemyController
+{
+    private static readonly EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.SHOOTING2;
+
+    protected override void MainControl((float, float, float, float) theTargetInfo)
+    {
+        var (theStateTheta, theStateDistance, theRelativeAngle, _) = theTargetInfo;
+        if (theStateDistance < 300f)
+        {
+            itsNavigator.MoveDirection(theStateTheta, theStateDistance, theRelativeAngle, itsAttackMode);
+            if (theStateDistance < 30f)
+            {
+                itsGunner.FireDirection(theStateTheta, theStateDistance, theRelativeAngle);
+            }
+        }
+        else
+        {
+            if (0f <= itsProwlRange)
+            {
+                itsNavigator.ProwlAround();
+            }
+            else
+            {
+                itsNavigator.GoFree();
+            }
+        }
+    }
+
+    public override int RefEnemyId() => 1;
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class EnemyA17Controller : EnemyController
+{
+    private EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.SHOOTING2;
+
+    protected override void MainControl((float, float, float, float) theTargetInfo)
+    {
+        var (theStateTheta, theStateDistance, theRelativeAngle, _) = theTargetInfo;
+        if (theStateDistance < 300f)
+        {
+            itsNavigator.MoveDirection(theStateTheta, theStateDistance, theRelativeAngle, itsAttackMode);
+            if (theStateDistance < 20f)
+            {
+                itsGunner.FireDirection(theStateTheta, theStateDistance, theRelativeAngle);
+            }
+        }
+        else
+        {
+            if (0f <= itsProwlRange)
+            {
+                itsNavigator.ProwlAround();
+            }
+            else
+            {
+                itsNavigator.GoFree();
+            }
+        }
+    }
+
+    private void LifeCritical()
+    {
+        itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.ESCAPE;
+    }
+
+    public override int RefEnemyId() => 17;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class DummyPlayerMotor : BillboardCharacterMotor
+{
+    public void Turn()
+    {
+        this.Appear();
+    }
+}

@@ -1,0 +1,128 @@
+using UnityEngine;
+
+// Armament Action ï¿½iFirmgroundï?j
+
+public class ArmFirmgroundAction : ArmamentAction
+{
+    [SerializeField] private float itsAnchorWeight;  // ãzç~ó √gÅiÅÅ≠ÅœÅ~ÅÒÇ≈é©ìÆê›íËÅj·S
+    [SerializeField] private float itsRecoverForce;  // à íu•ïœâª çœÇÃï‘å≥óÕÅiÅï*Å~ÅÒÇ≈é©ìÆê›íËÅjçc
+
+    private AudioSource itsAudio;
+    private GameObject itsEffect;
+    private ThrustMotor itsThrustMotor;
+    private Vector3 itsAnchorPoint;  // ójçLíuíu
+    private bool itsActiveFlag;
+
+
+    // î∫ëﬁÉZÉbÉgÉAÉbÉvèàóùÅiî∫ëﬁÇ…ë∂ç›Ç∑ÇÈÉRÉìÉ|å≥Ç©ÇÁç≈èâÇ…åƒÇŒÇÍÇÈÅj
+    protected override void SetupArmament()
+    {
+        itsAudio = GetComponent<AudioSource>();
+    }
+
+    // î∫ëﬁä«ò_èâä˙âªèàóùÅiModel Changeå„Ç…åƒÇŒÇÍÇÈÅj
+    protected override void StartArmament()
+    {
+        // ÇﬂÇËÇﬂÇËä«ó
+        itsAnchorPoint = itsTransform.position;
+
+        // Effect
+        itsEffect = itsTransform.Find("EffectSprite").gameObject;
+        itsEffect.GetComponent<SpriteRenderer>().sprite = ArmamentSpritesProvider.GetFirmground();
+
+        // ThrustMotor
+        itsThrustMotor = itsTransform.parent ? itsTransform.parent.GetComponent<ThrustMotor>() : null;
+
+        // v11.5 ÉAÅ[É}Ç≈Ç‡â¡ë¨Ç∑ÇÈÇÊÇ§Ç…ÉtÉå
+        if (itsPlayerFlag)
+        {
+            itsAudio.spatialBlend = 0;
+        }
+    }
+
+
+    private void Update()
+    {
+        if (itsActiveFlag && itsThrustMotor)
+        {
+            Vector3 tmpAnchorVector = itsAnchorPoint - itsTransform.position;
+            float tmpAnchorDistance = tmpAnchorVector.magnitude;
+
+            if (0.1f < tmpAnchorDistance)
+            {
+                Vector3 tmpAnchorForce = tmpAnchorVector.normalized * Mathf.Min(tmpAnchorDistance * itsRecoverForce, 1000f);
+                itsThrustMotor.AddExternalForce(tmpAnchorForce);  // v11.4
+            }
+
+            itsThrustMotor.AddExternalDrag(itsAnchorWeight);  // v11.4
+        }
+    }
+
+
+    // trigger on event
+    protected override void TriggerOn()
+    {
+        if (itsActiveFlag)
+        {
+            itsActiveFlag = false;
+            itsEffect.SetActive(false);
+            SendBusySignal(false);  // v11.4
+        }
+        else
+        {
+            itsActiveFlag = true;
+            itsAnchorPoint = itsTransform.position;
+            itsAudio.Play();
+            itsEffect.SetActive(true);
+            SendBusySignal(true);  // v11.4
+        }
+    }
+
+
+    // trigger out event
+    protected override void TriggerOut()
+    {
+        if (itsActiveFlag)
+        {
+            itsActiveFlag = false;
+            itsEffect.SetActive(false);
+            SendBusySignal(false);  // v11.4
+        }
+    }
+
+
+    // action status refer method
+    public override bool GetStatus()
+    {
+        return itsActiveFlag;
+    }
+
+
+    // static info refer methods ==========
+
+    public override int GetArmamentId()
+    {
+        return 19;
+    }
+
+    public override string GetDisplayName()
+    {
+        return "Firmground";
+    }
+
+    public override bool GetOffsetMode()
+    {
+        // v11.4 îΩì]ÇÇ∏ÇÁÇ∑
+        return false;
+    }
+
+    public override Vector4 GetActionRange()
+    {
+        return new Vector4(0f, 180f, 0f, -1f);
+    }
+
+    protected override int[] GetLevelTable()
+    {
+        return new int[] { 5, 9999, 9999, 9999, 9999 };
+    }
+}

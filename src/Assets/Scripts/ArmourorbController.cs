@@ -1,0 +1,155 @@
+using UnityEngine;
+
+public class ArmourorbController : MonoBehaviour {
+	//********************************************************************
+	private Transform itsTransform;
+	private GameObject itsOwner;
+	private Transform itsOwnersParent;
+	
+	private Transform itsBodyTransform;
+	private Transform itsSubBodyTransform;
+	private Material itsBodyMaterial;
+	private Color itsBodyColor;
+	private DamageDetector itsDamageDetector;
+	private DamageDetector itsSubDamageDetector;
+	private float itsImpactDefence;
+	private float itsBlastDefence;
+	private float itsRadiusDefence;
+	
+	private bool itsActiveFlag;
+	
+	private float itsThornRate = 1.0f;
+
+	//********************************************************************
+	void Awake()
+	{
+		itsTransform = transform;
+		itsBodyTransform = itsTransform.Find( "ShieldOrb" );
+		itsSubBodyTransform = itsBodyTransform.Find( "SubShield" );
+		itsBodyMaterial = itsBodyTransform.GetComponent<Renderer>().material;
+		itsBodyColor = itsBodyMaterial.color;
+		itsDamageDetector = itsBodyTransform.GetComponent<DamageDetector>();
+		itsSubDamageDetector = itsSubBodyTransform.GetComponent<DamageDetector>();
+		
+		Physics.IgnoreCollision(
+			itsBodyTransform.GetComponent<Collider>(),
+			itsSubBodyTransform.GetComponent<Collider>()
+		);
+		
+		itsImpactDefence = itsDamageDetector.RefImpactDefenceA();
+		itsBlastDefence = itsDamageDetector.RefBlastDefenceA();
+		itsRadiusDefence = itsDamageDetector.RefRadiusDefenceA();
+		
+		Invoke( "DeleteStartNoise", 1.0f );
+	}
+	
+	//--------------------------------------------------------------------
+	void DeleteStartNoise()
+	{
+		GameObject.Destroy( itsTransform.Find("StartNoise").gameObject );
+	}
+
+	//--------------------------------------------------------------------
+	void Update ()
+	{
+		if( itsActiveFlag ) {
+			if( itsOwner != null ) {
+				itsBodyColor.a = 0.1f+Mathf.Sin(Time.time*31.416f)*0.01f;
+				itsBodyMaterial.color = itsBodyColor;
+			} else {
+				itsActiveFlag = false;
+				GameObject.Destroy( gameObject );
+			}
+		}
+	}
+
+	//********************************************************************
+	public void SetLayer( int theLayer )
+	{
+		if( theLayer != gameObject.layer ) {
+			gameObject.layer = theLayer;
+			itsBodyTransform.gameObject.layer = theLayer;
+			itsSubBodyTransform.gameObject.layer = theLayer;
+			itsTransform.Find("EffectEmitter").gameObject.layer = theLayer;
+		}
+	}
+
+	//--------------------------------------------------------------------
+	public void SetShieldLevel( int theLevel, int theLuck )
+	{
+		if( itsDamageDetector ) {
+			float sl = theLevel * ( 1.0f + theLuck*0.08f );
+			
+			itsDamageDetector.SetImpactDefenceA( itsImpactDefence * sl );
+			itsDamageDetector.SetBlastDefenceA( itsBlastDefence * sl );
+			itsDamageDetector.SetRadiusDefenceA( itsRadiusDefence * sl );
+			
+			itsSubDamageDetector.SetImpactDefenceA( itsImpactDefence * sl );
+			itsSubDamageDetector.SetBlastDefenceA( itsBlastDefence * sl );
+			itsSubDamageDetector.SetRadiusDefenceA( itsRadiusDefence * sl );
+			
+			itsThornRate = theLevel * ( 1.0f + theLuck*0.01f );
+		}
+	}
+
+	//--------------------------------------------------------------------
+	public void SetOwner( GameObject theOwner )
+	{
+		itsOwner = theOwner;
+		itsOwnersParent = itsOwner.transform.parent;
+		
+		if( itsOwnersParent.tag != "DummyBody" ) {
+			GetComponent<HingeJoint>().connectedBody = itsOwnersParent.GetComponent<Rigidbody>();
+			if( itsOwnersParent.tag == "EnemyBody" ) {
+				Collider[] scripts = itsOwnersParent.GetComponentsInChildren<Collider>();
+				if( scripts != null && scripts.Length > 0 ) {
+					foreach( Collider s in scripts ) {
+						Physics.IgnoreCollision(
+							s,
+							itsBodyTransform.GetComponent<Collider>()
+						);
+						Physics.IgnoreCollision(
+							s,
+							itsSubBodyTransform.GetComponent<Collider>()
+						);
+					}
+				}
+			}
+		}
+		
+		if( itsDamageDetector ) {
+			DamageDetector[] scripts = itsOwnersParent.GetComponentsInChildren<DamageDetector>();
+			if( scripts != null ) {
+				foreach( DamageDetector s in scripts ) {
+					if( s != itsDamageDetector ) {
+						s.SetScapegoat( itsDamageDetector, 0.6f );
+					}
+				}
+			}
+		}
+		
+		itsActiveFlag = true;
+	}
+
+	//********************************************************************
+	public float RefThornRate()
+	{
+		return itsThornRate;
+	}
+
+	//********************************************************************
+	void LifeCritical()
+	{
+		itsBodyColor = new Color( 1.0f, 0.8f, 0.0f, 0.1f+Mathf.Sin(Time.time*31.416f)*0.01f );
+		itsBodyMaterial.color = itsBodyColor;
+	}
+	
+	//--------------------------------------------------------------------
+	void LifeEnding()
+	{
+		itsDamageDetector.SetImpactSens( 10000.0f );
+		itsTransform.Find("EffectEmitter").GetComponent<ParticleSystem>().Stop(true);
+		itsBodyColor = new Color( 1.0f, 0.0f, 0.0f, 0.1f+Mathf.Sin(Time.time*31.416f)*0.01f );
+		itsBodyMaterial.color = itsBodyColor;
+	}
+}

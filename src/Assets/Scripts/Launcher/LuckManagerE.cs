@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LuckManagerE : LuckManager
+{
+  protected override void LuckLevelUpdate()
+  {
+    LuckMessage(itsExternalLuck);
+  }
+}

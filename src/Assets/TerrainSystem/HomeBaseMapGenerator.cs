@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class HomeBaseMapGenerator : MonoBehaviour
+{
+    private void Start()
+    {
+        print("HomeBaseMapGenerator");
+    }
+
+
+    private void Update()
+    {
+        
+    }
+}

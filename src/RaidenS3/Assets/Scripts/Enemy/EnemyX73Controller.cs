@@ -1,0 +1,26 @@
+public class EnemyX73Controller : EnemyController
+{
+    private readonly EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.SHOOTING2;
+
+    protected override void MainControl((float angle, float distance, float direction, float network) theTargetInfo)
+    {
+        (float angle, float distance, float direction, _) = theTargetInfo;
+
+        if (distance < 200)
+        {
+            itsNavigator.MoveDirection(angle, distance, direction, itsAttackMode);
+
+            if (distance < 30)
+                itsGunner.FireDirection(angle, distance, direction);
+        }
+        else if (0 <= itsProwlRange)
+            itsNavigator.ProwlAround();
+        else
+            itsNavigator.GoFree();
+    }
+
+    public override int RefEnemyId()
+    {
+        return 73;
+    }
+}

@@ -1,0 +1,36 @@
+public class EnemyX93Controller : EnemyController
+{
+    private readonly EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.SHOOTING2;
+    private bool itsVenommFlag;
+
+    protected override void MainControl((float angle, float distance, float direction, float network) theTargetInfo)
+    {
+        (float angle, float distance, float direction, _) = theTargetInfo;
+
+        if (distance < 300)
+            itsNavigator.MoveDirection(angle, distance, direction, itsAttackMode);
+        else if (0 <= itsProwlRange)
+            itsNavigator.PatrolAround(1);
+        else
+            itsNavigator.GoFree();
+
+        if (itsVenommFlag)
+        {
+            if (50.5F < distance)
+            {
+                itsArmSwitcher.SwitchArmament(false);
+                itsVenommFlag = false;
+            }
+        }
+        else if (distance < 49.5F)
+        {
+            itsArmSwitcher.SwitchArmament(true);
+            itsVenommFlag = true;
+        }
+    }
+
+    public override int RefEnemyId()
+    {
+        return 93;
+    }
+}

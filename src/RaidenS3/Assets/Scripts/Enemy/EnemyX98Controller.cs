@@ -1,0 +1,50 @@
+using System.Collections;
+using UnityEngine;
+
+public class EnemyX98Controller : EnemyController
+{
+    private readonly EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.FACE;
+
+    private Transform itsX99;
+
+    protected override void StartControl()
+    {
+        StartCoroutine(FindX99());
+    }
+
+    private IEnumerator FindX99()
+    {
+        while (itsX99 == null)
+        {
+            yield return new WaitForSeconds(1.0F);
+            GameObject desireObj = GameObject.Find("EnemyX99(Clone)");
+            if (desireObj)
+                itsX99 = desireObj.transform;
+        }
+    }
+
+    protected override void MainControl((float angle, float distance, float direction, float network) theTargetInfo)
+    {
+        (float angle, float distance, float direction, _) = theTargetInfo;
+
+        if (distance < 25)
+            itsNavigator.MoveDirection(angle, distance, direction, itsAttackMode);
+        else if (itsX99 != null)
+        {
+            Vector2 ownPosition = (Vector2) itsTransform.InverseTransformPoint(itsX99.position);
+            float nextAngle = Vector2.Angle(ownPosition, Vector2.up) * Mathf.Sign(ownPosition.x);
+            float nextDistance = ownPosition.magnitude;
+            itsNavigator.MoveDirection(nextAngle, nextDistance, 0, itsAttackMode);
+        }
+        else
+            itsNavigator.TurnRight();
+
+        if (distance < 30)
+            itsGunner.FireDirection(angle, distance, direction);
+    }
+
+    public override int RefEnemyId()
+    {
+        return 98;
+    }
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+public class EnemyF52Controller : EnemyController
+{
+    private EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.SHOOTING2;
+
+    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    protected override void StartControl()
+    {
+        itsTransform.Find("RadarBlip").GetComponent<RadarBlipMotor>().SetMode(RadarBlipMotor.enumRadarBlipMode.HALF);
+    }
+
+    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    {
+        float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
+        float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
+        float itsTargetHeading = theTargetInfo.itsTargetHeading;
+
+        if (itsDistanceToTarget < 300f)
+        {
+            itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading, itsAttackMode);
+            if (itsDistanceToTarget < 25f)
+            {
+                itsGunner.FireDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading);
+            }
+        }
+        else
+        {
+            if (0f <= itsProwlRange)
+            {
+                itsNavigator.ProwlAround();
+            }
+            else
+            {
+                itsNavigator.GoFree();
+            }
+        }
+    }
+
+    /// <returns>別パートからのコール</returns>
+    private void LifeCritical()
+    {
+        itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.ESCAPE;
+    }
+
+    /// <returns>敵固有のID</returns>
+    public override int RefEnemyId()
+    {
+        return 52;
+    }
+}

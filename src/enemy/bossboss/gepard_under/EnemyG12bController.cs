@@ -1,0 +1,68 @@
+using System;
+using UnityEngine;
+
+/// <returns>雜魚のコントローラの追記</returns>
+public class EnemyG12bController : EnemyController
+{
+    private enum enumG12bDockPhase
+    {
+        INIT,
+        ON,
+        OFF,
+        OUT
+    }
+
+    private float itsLifeTime = float.PositiveInfinity;
+    private enumG12bDockPhase itsDockPhase;
+
+    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    protected override void StartControl()
+    {
+        itsDockPhase = enumG12bDockPhase.ON;
+    }
+
+    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    {
+        float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
+        float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
+        float itsTargetHeading = theTargetInfo.itsTargetHeading;
+
+        switch (itsDockPhase)
+        {
+            case enumG12bDockPhase.ON:
+                itsNavigator.GoIdle();
+                if (itsDistanceToTarget < 30f)
+                {
+                    itsGunner.FireDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading);
+                }
+                break;
+            case enumG12bDockPhase.OFF:
+                itsNavigator.GoFree();
+                if (itsLifeTime < Time.time)
+                {
+                    itsDockPhase = enumG12bDockPhase.OUT;
+                    GetComponent<LifeManager>().ForceEnding();
+                }
+                break;
+            default:
+                break;
+        }
+    }
+
+    /// <returns>別パーツからのコール</returns>
+    private void DockingAction(bool theStatus)
+    {
+        if (!theStatus)
+        {
+            itsDockPhase = enumG12bDockPhase.OFF;
+            itsLifeTime = Time.time + UnityEngine.Random.Range(0.1f, 0.6f);
+        }
+    }
+
+    /// <returns>敵固有のID</returns>
+    public override int RefEnemyId()
+    {
+        return 12;
+    }
+}

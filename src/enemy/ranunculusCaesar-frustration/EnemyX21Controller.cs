@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <returns>雜魚のコントローラの追記</returns>
+public class EnemyX21Controller : EnemyController
+{
+    private float itsHoldTime = Mathf.Infinity;
+    private bool itsShieldActiveFlag;
+
+    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    protected override void StartControl()
+    {
+        Collider itsX21Body = itsTransform.Find("X21").Find("X21Body").GetComponent<Collider>();
+        Collider itsX21Ring = itsTransform.Find("X21").Find("Joint").Find("X21Ring").GetComponent<Collider>();
+        Physics.IgnoreCollision(itsX21Body, itsX21Ring);
+        itsHoldTime = Time.time + 5f;
+    }
+
+    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    {
+        float itsAngleOff = theTargetInfo.itsAngleOff;
+
+        if (itsAngleOff < 45f)
+        {
+
+            itsNavigator.TurnLeft();
+        }
+        else
+        {
+
+            itsNavigator.GoIdle();
+        }
+        if (itsHoldTime < Time.time)
+        {
+            if (itsShieldActiveFlag)
+            {
+                if (itsArmSwitcher.GetArmamentStatus())
+                {
+                    itsHoldTime = Time.time + 0.5f;
+                }
+                else
+                {
+                    itsShieldActiveFlag = false;
+                    itsHoldTime = Time.time + 1f;
+                }
+            }
+            else
+            {
+                itsArmSwitcher.SwitchArmament(true);
+                itsShieldActiveFlag = true;
+                itsHoldTime = Time.time + 0.5f;
+            }
+        }
+    }
+
+    /// <returns>敵固有のID</returns>
+    public override int RefEnemyId()
+    {
+        return 21;
+    }
+}

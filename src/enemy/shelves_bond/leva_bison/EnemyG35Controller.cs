@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <returns>雜魚のコントローラの追記</returns>
+public class EnemyG35Controller : EnemyController
+{
+    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    protected override void StartControl()
+    {
+        itsArmSwitcher.SwitchArmament(true);
+    }
+
+    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    {
+        float itsAngleOff = theTargetInfo.itsAngleOff;
+
+        if (itsAngleOff < 70f)
+        {
+            itsNavigator.TurnLeft();
+        }
+        else
+        {
+            itsNavigator.GoIdle();
+        }
+    }
+
+    /// <returns>敵固有のID</returns>
+    public override int RefEnemyId()
+    {
+        return 35;
+    }
+}

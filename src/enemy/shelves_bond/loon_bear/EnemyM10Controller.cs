@@ -1,0 +1,59 @@
+using UnityEngine;
+
+/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+public class EnemyM10Controller : EnemyController
+{
+    private bool itsHotflailFlag;
+    private bool itsWarheadFlag;
+
+    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    {
+        float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
+        float itsAngleOff = theTargetInfo.itsAngleOff;
+
+        if (itsAngleOff < 50f)
+        {
+            itsNavigator.TurnLeft();
+        }
+        else
+        {
+            itsNavigator.GoIdle();
+        }
+
+        if (itsHotflailFlag)
+        {
+            if (80f < itsDistanceToTarget)
+            {
+                itsHotflailFlag = false;
+                itsArmSwitcher.SwitchArmament(false);
+            }
+        }
+        else
+        {
+            if (itsDistanceToTarget < 70f)
+            {
+                itsHotflailFlag = true;
+                itsArmSwitcher.SwitchArmament(true);
+            }
+        }
+
+        if ((itsWarheadFlag == false) && (itsDistanceToTarget < 50f))
+        {
+            itsWarheadFlag = true;
+            UnlockWarhead();
+        }
+    }
+
+    /// <returns>別パートからのコール</returns>
+    private void LifeCritical()
+    {
+        FireWarhead(0.05f);
+    }
+
+    /// <returns>敵固有のID</returns>
+    public override int RefEnemyId()
+    {
+        return 10;
+    }
+}

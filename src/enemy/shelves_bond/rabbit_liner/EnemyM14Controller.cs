@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+public class EnemyM14Controller : EnemyController
+{
+    private static readonly EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.FACE;
+
+    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    protected override void StartControl()
+    {
+        itsArmSwitcher.SwitchArmament(true);
+    }
+
+    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    {
+        float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
+        float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
+        float itsTargetHeading = theTargetInfo.itsTargetHeading;
+        float itsAngleOff = theTargetInfo.itsAngleOff;
+
+        if (itsDistanceToTarget < 50f)
+        {
+
+            itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading, itsAttackMode);
+        }
+        else
+        {
+            if (itsAngleOff < 300f)
+            {
+
+                itsNavigator.TurnRight();
+            }
+            else
+            {
+
+                itsNavigator.GoIdle();
+            }
+        }
+    }
+
+    /// <returns>別パートからのコール</returns>
+    private void LifeCritical()
+    {
+        FireWarhead(0.05f);
+    }
+
+    /// <returns>敵固有のID</returns>
+    public override int RefEnemyId()
+    {
+        return 14;
+    }
+}

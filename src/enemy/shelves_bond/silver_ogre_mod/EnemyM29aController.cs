@@ -1,0 +1,78 @@
+using UnityEngine;
+
+/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+public class EnemyM29aController : EnemyController
+{
+    [SerializeField]
+    private GameObject itsReleaseEffect;
+    private readonly EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.FACE;
+    private GameObject itsHead;
+    private bool itsHeadLostFlag;
+
+    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    protected override void StartControl()
+    {
+        itsHead = itsTransform.Find("EnemyM29b").gameObject;
+    }
+
+    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    {
+        float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
+        float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
+        float itsTargetHeading = theTargetInfo.itsTargetHeading;
+        float itsAngleOff = theTargetInfo.itsAngleOff;
+
+        if (itsHead)
+        {
+            if (itsDistanceToTarget < 100f)
+            {
+                itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading, itsAttackMode);
+                if (itsDistanceToTarget < 28f && Mathf.Abs(itsRelativeHeading) < 5f)
+                {
+                    ReleaseHead();
+                }
+            }
+            else
+            {
+                if (itsAngleOff < 150f)
+                {
+                    itsNavigator.TurnRight();
+                }
+                else
+                {
+                    itsNavigator.GoIdle();
+                }
+            }
+        }
+        else
+        {
+            itsNavigator.GoIdle();
+            if (itsHeadLostFlag == false)
+            {
+                itsHeadLostFlag = true;
+                UnlockWarhead();
+            }
+        }
+    }
+
+    /// <returns>ヘッドを切り離す処理</returns>
+    private void ReleaseHead()
+    {
+        itsHead.GetComponent<DockingController>().DockOff();
+        itsHead = null;
+        Instantiate(itsReleaseEffect, itsTransform.TransformPoint(Vector3.up * 0.85f), itsTransform.rotation);
+    }
+
+    /// <returns>別パートからのコール</returns>
+    private void LifeCritical()
+    {
+        FireWarhead(0.05f);
+    }
+
+    /// <returns>敵固有のID</returns>
+    public override int RefEnemyId()
+    {
+        return 29;
+    }
+}

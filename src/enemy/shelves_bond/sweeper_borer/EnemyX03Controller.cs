@@ -1,0 +1,55 @@
+using UnityEngine;
+
+/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+public class EnemyX03Controller : EnemyController
+{
+    readonly private EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.NORMAL;
+    private bool itsFlowerstormFlag;
+
+    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    {
+        float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
+        float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
+        float itsTargetHeading = theTargetInfo.itsTargetHeading;
+
+        if (itsDistanceToTarget < 300f)
+        {
+            itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading, itsAttackMode);
+        }
+        else
+        {
+            if (0f <= itsProwlRange)
+            {
+                itsNavigator.ProwlAround();
+            }
+            else
+            {
+                itsNavigator.GoFree();
+            }
+        }
+
+        if (itsFlowerstormFlag)
+        {
+            if (100.5f < itsDistanceToTarget)
+            {
+                itsArmSwitcher.SwitchArmament(false);
+                itsFlowerstormFlag = false;
+            }
+        }
+        else
+        {
+            if (itsDistanceToTarget < 99.5f)
+            {
+                itsArmSwitcher.SwitchArmament(true);
+                itsFlowerstormFlag = true;
+            }
+        }
+    }
+
+    /// <returns>敵固有のID</returns>
+    public override int RefEnemyId()
+    {
+        return 3;
+    }
+}

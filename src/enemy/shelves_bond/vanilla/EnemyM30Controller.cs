@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+public class EnemyM30Controller : EnemyController
+{
+    private readonly EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.FACE;
+    private float itsHoldTime;
+
+    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    protected override void StartControl()
+    {
+        itsHoldTime = Time.time + 10f;
+    }
+
+    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    {
+        float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
+        float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
+        float itsTargetHeading = theTargetInfo.itsTargetHeading;
+        float itsAngleOff = theTargetInfo.itsAngleOff;
+
+        if (itsDistanceToTarget < 50f)
+        {
+            itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading, itsAttackMode);
+            itsHoldTime = Time.time + 2f;
+            if (itsDistanceToTarget < 30f)
+            {
+                itsGunner.FireDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading);
+            }
+        }
+        else
+        {
+            if ((itsHoldTime < Time.time) && (itsAngleOff < 70f))
+            {
+                itsNavigator.TurnRight();
+            }
+            else
+            {
+                itsNavigator.GoIdle();
+            }
+        }
+    }
+
+    /// <returns>敵固有のID</returns>
+    public override int RefEnemyId()
+    {
+        return 30;
+    }
+}
