@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class DamageDetector : MonoBehaviour {
     public enum enumDamageType { NONE, IMPACT, BLAST, RADIUS }
+    public static class DamageFactorEnum { public const int NORMAL = 0, SUPERHEAVY = 1, RADIATION = 1; }
 
     [SerializeField] private bool       isMainBody;
     [SerializeField] private GameObject itsImpactEffect;
@@ -86,7 +87,7 @@ public class DamageDetector : MonoBehaviour {
         }
     }
 
-    public void HitBlast (Vector3 thePower, int theGranuleCount) {
+    public void HitBlast (Vector3 thePower, int theGranuleCount = 0) {
         if (itsScapegoat != null) { itsScapegoat.HitBlast(thePower, theGranuleCount); return; }
 
         float theDamage = (float)thePower.magnitude - itsBlastDefenceB;
@@ -106,7 +107,7 @@ public class DamageDetector : MonoBehaviour {
         }
     }
 
-    public void HitRadius (Vector3 thePower, int theGranuleCount, bool thePiercingFlag) {
+    public void HitRadius (Vector3 thePower, int theGranuleCount = 0, bool thePiercingFlag = false) {
         if (itsScapegoat != null) {
             if (thePiercingFlag) {
                 float theSourcePower = thePower.magnitude;
@@ -148,7 +149,7 @@ public class DamageDetector : MonoBehaviour {
         itsPierceAffect = Mathf.Clamp01(thePierceAffect);
     }
 
-    public void HitForce (Vector3 thePower, int theGranuleCount) {
+    public void HitForce (Vector3 thePower, int theGranuleCount = 0) {
         if (itsThrustMotor) {
             if (0 < theGranuleCount)
                 itsThrustMotor.AddExternalForce(thePower * Time.deltaTime * theGranuleCount);
@@ -157,7 +158,7 @@ public class DamageDetector : MonoBehaviour {
         }
     }
 
-    public void HitTorque (float thePower, int theGranuleCount) {
+    public void HitTorque (float thePower, int theGranuleCount = 0) {
         if (itsThrustMotor) {
             if (0 < theGranuleCount)
                 itsThrustMotor.AddExternalTorque(Vector3.forward * thePower * Time.deltaTime * theGranuleCount);

@@ -55,8 +55,8 @@ public class PlayerStatusDisplay : MonoBehaviour
       LifeManager.enumLifePhase theLifePhase = itsLifeManager.RefLifePhase();
 
       enumAlartPhase theAlartPhase = enumAlartPhase.OFF;
-      if (theLifePhase < LifeManager.enumLifePhase.FEAR) {
-        if (theLifePhase < LifeManager.enumLifePhase.ALARM) {
+      if (theLifePhase < LifeManager.enumLifePhase.ENDING) {
+        if (theLifePhase < LifeManager.enumLifePhase.CRITICAL) {
           theAlartPhase = enumAlartPhase.OFF;
         }
         else {
@@ -64,7 +64,7 @@ public class PlayerStatusDisplay : MonoBehaviour
         }
       }
       else {
-        if (theLifePhase < LifeManager.enumLifePhase.FINAL_FIGHT) {
+        if (theLifePhase < LifeManager.enumLifePhase.OVER) {
           theAlartPhase = enumAlartPhase.ON2;
         }
         else {

@@ -21,7 +21,7 @@ public class ArmStealthcoatAction : ArmamentAction {
 			EnemySentry.SetStealthPlayer(itsActiveFlag);
 		}
 		else {
-			itsRadarBlipMotor?.SetMode(itsActiveFlag ? RadarBlipMotor.enumRadarBlipMode.STEALTH : RadarBlipMotor.enumRadarBlipMode.NORMAL);
+			itsRadarBlipMotor?.SetMode(itsActiveFlag ? RadarBlipMotor.enumRadarBlipMode.HALF : RadarBlipMotor.enumRadarBlipMode.NORMAL);
 		}
 		SendBusySignal(itsActiveFlag);
 	}

@@ -40,7 +40,7 @@ public class EnemyX38aController : EnemyController
         itsChilds[5] = child;
     }
 
-    protected override void MainControl((float angle, float distance, float direction, float network) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
     {
         (float angle, float distance, float direction, float network) = theTargetInfo;
 

@@ -18,7 +18,7 @@ public class EnemyX38bController : EnemyController
         itsDockPhase = enumX38bDockPhase.ON;
     }
 
-    protected override void MainControl((float angle, float distance, float direction, float network) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
     {
         (float angle, float distance, float direction, float network) = theTargetInfo;
 

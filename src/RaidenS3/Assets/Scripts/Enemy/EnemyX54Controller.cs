@@ -2,7 +2,7 @@ public class EnemyX54Controller : EnemyController
 {
     private bool itsArmActiveFlag;
 
-    protected override void MainControl((float angle, float distance, float direction, float network) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
     {
         (_, _, _, float network) = theTargetInfo;
 

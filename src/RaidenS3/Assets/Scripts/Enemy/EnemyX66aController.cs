@@ -40,7 +40,7 @@ public class EnemyX66aController : EnemyController
         }
     }
 
-    protected override void MainControl((float angle, float distance, float direction, float network) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
     {
         (_, float distance, _, float network) = theTargetInfo;
 

@@ -14,7 +14,7 @@ public class EnemyX66bController : EnemyController
         itsRestAngle = (itsGunAngle + 180) % 360;
     }
 
-    protected override void MainControl((float angle, float distance, float direction, float network) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
     {
         (float angle, float distance, float direction, _) = theTargetInfo;
         float workAngle = itsTransform.localEulerAngles.z;

@@ -27,7 +27,7 @@ public class EnemyX70aController : EnemyController
         }
     }
 
-    protected override void MainControl((float angle, float distance, float direction, float network) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
     {
         (float angle, float distance, float direction, float network) = theTargetInfo;
 

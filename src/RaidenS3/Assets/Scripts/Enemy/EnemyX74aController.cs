@@ -14,7 +14,7 @@ public class EnemyX74aController : EnemyController
         Physics.IgnoreCollision(parentCollider, colliderR);
     }
 
-    protected override void MainControl((float angle, float distance, float direction, float network) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
     {
         (float angle, float distance, float direction, _) = theTargetInfo;
 

@@ -25,7 +25,7 @@ public class EnemyX74bController : EnemyController
         itsDockPhase = enumX74bDockPhase.ON;
     }
 
-    protected override void MainControl((float angle, float distance, float direction, float network) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
     {
         (float angle, float distance, float direction, _) = theTargetInfo;
 

@@ -20,7 +20,7 @@ public class EnemyX81Controller : EnemyController
         itsAttackPhase = enumX81AttackPhase.STANDBY;
     }
 
-    protected override void MainControl((float angle, float distance, float direction, float network) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
     {
         (float angle, float distance, float direction, _) = theTargetInfo;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 public class EnemyMother : MonoBehaviour {
 	// type defines ------------------------------------------>
 
-	public delegate void DeployEnemyDelegate (int theEnemyId, Vector2 thePosition, Vector3 theProwlArea, float theDirection, float theWaitTime);
+	public delegate void DeployEnemyDelegate (int theEnemyId, Vector2 thePosition, Vector3 theProwlArea, float theDirection = 0, float theWaitTime = 0);
 	public delegate void DeployObstacleDelegate (int theObstacleId, Vector2 thePosition, float theWaitTime);
 
 	// serialized ------------------------------------------>

@@ -1,0 +1,185 @@
+// The host's part of a run, what the Unity editor and the scene files would do: it builds objects, sets their
+// serialized fields, wires the UI events that a scene file wires, and turns input lines into frames.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static class Host
+    {
+        // ---- what a scene file holds ----------------------------------------------------------------------
+
+        public static GameObject Make(string name, Transform parent, params Type[] components)
+        {
+            var g = new GameObject(name);
+            if (parent != null) g.transform.SetParent(parent, false);
+            foreach (Type t in components) g.AddComponent(t);
+            return g;
+        }
+
+        public static GameObject Make(string name, Transform parent, Vector3 localPosition, params Type[] components)
+        {
+            GameObject g = Make(name, parent, components);
+            g.transform.localPosition = localPosition;
+            return g;
+        }
+
+        /// <summary>A UI object (RectTransform) at a local position in pixels.</summary>
+        public static GameObject Ui(string name, Transform parent, float x, float y, params Type[] components)
+        {
+            var g = new GameObject(name, typeof(RectTransform));
+            if (parent != null) g.transform.SetParent(parent, false);
+            g.transform.localPosition = new Vector3(x, y, 0f);
+            foreach (Type t in components) g.AddComponent(t);
+            return g;
+        }
+
+        /// <summary>A prefab: an object that never wakes, to be instantiated.</summary>
+        public static GameObject Prefab(string name, params Type[] components)
+        {
+            GameObject g = Engine.MarkPrefab(new GameObject(name));
+            foreach (Type t in components) g.AddComponent(t);
+            return g;
+        }
+
+        public static GameObject Inactive(GameObject g)
+        {
+            g.SetActive(false);
+            return g;
+        }
+
+        /// <summary>Sets a serialized field, as the scene file would.</summary>
+        public static T SF<T>(T target, string field, object value)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f == null) continue;
+                f.SetValue(target, value);
+                return target;
+            }
+            throw new MissingFieldException(target.GetType().Name, field);
+        }
+
+        /// <summary>Reads a field (for the scene's wiring and the checks of a test).</summary>
+        public static object Field(object target, string field)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null) return f.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, field);
+        }
+
+        /// <summary>Blank art of the right size (the game's art is not in the repository).</summary>
+        public static Texture2D Blank(int width, int height) => new Texture2D(width, height);
+
+        /// <summary>A silent clip of the given length (the game's audio is not in the repository).</summary>
+        public static AudioClip Silence(string name, float seconds) =>
+            AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+
+        public static T[] Array<T>(int count, Func<int, T> make)
+        {
+            var a = new T[count];
+            for (int i = 0; i < count; i++) a[i] = make(i);
+            return a;
+        }
+
+        // ---- the UI events a scene wires (Button.onClick, InputField.onEndEdit, Slider.onValueChanged) ------
+
+        static readonly Dictionary<string, (Selectable target, Action action)> itsClicks = new Dictionary<string, (Selectable, Action)>();
+        static readonly Dictionary<InputField, Action<string>> itsEndEdits = new Dictionary<InputField, Action<string>>();
+        static readonly Dictionary<string, (Slider target, Action<float> action)> itsSlides = new Dictionary<string, (Slider, Action<float>)>();
+
+        public static void OnClick(Selectable target, Action action) { itsClicks[target.name] = (target, action); }
+        public static void OnEndEdit(InputField field, Action<string> action) { itsEndEdits[field] = action; }
+        public static void OnValueChanged(Slider slider, Action<float> action) { itsSlides[slider.name] = (slider, action); }
+
+        /// <summary>Presses the named UI button, as a click on it would; false when it cannot be pressed.</summary>
+        public static bool Click(string name)
+        {
+            if (!itsClicks.TryGetValue(name, out var c) || !c.target || !c.target.interactable || !c.target.gameObject.activeInHierarchy) return false;
+            if (c.target is Toggle toggle) toggle.isOn = true;
+            c.action();
+            return true;
+        }
+
+        /// <summary>Ends the edit of the focused input field with the text, as its onEndEdit would.</summary>
+        public static bool Type(string text)
+        {
+            InputField field = InputField.focused;
+            if (!field || !field.gameObject.activeInHierarchy || !itsEndEdits.TryGetValue(field, out var action)) return false;
+            field.text = text;
+            field.DeactivateInputField();
+            action(text);
+            return true;
+        }
+
+        /// <summary>Moves the named slider, as dragging its handle would.</summary>
+        public static bool Slide(string name, float value)
+        {
+            if (!itsSlides.TryGetValue(name, out var s) || !s.target || !s.target.interactable || !s.target.gameObject.activeInHierarchy) return false;
+            s.target.value = value;
+            s.action(s.target.value);
+            return true;
+        }
+
+        static void ClearEvents()
+        {
+            itsClicks.Clear();
+            itsEndEdits.Clear();
+            itsSlides.Clear();
+        }
+
+        // ---- the run ----------------------------------------------------------------------------------------
+
+        /// <summary>Registers the builders of the game's scenes and the layers of its project settings.</summary>
+        public static void Setup()
+        {
+            string[] layers = { "PlayerBody", "PlayerShield", "EnemyBody", "EnemyBodyS", "EnemyShield", "Obstacle", "Wreck" };
+            for (int i = 0; i < layers.Length; i++) LayerMask.SetLayerName(8 + i, layers[i]);
+            Engine.RegisterScene(0, () => { ClearEvents(); Scene0.Build(); });
+        }
+
+        /// <summary>Runs one input line: the buttons held in a frame, or a command.</summary>
+        public static void Feed(string line)
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            string command = words.Length > 0 ? words[0] : "";
+            string rest = line.Trim().Length > command.Length ? line.Trim().Substring(command.Length).Trim() : "";
+            switch (command)
+            {
+                case "wait":
+                    Input.SetButtons(System.Array.Empty<string>());
+                    Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));
+                    return;
+                case "type":
+                    if (!Type(rest)) Engine.Output?.Invoke("(no input field has the focus)");
+                    break;
+                case "click":
+                    if (!Click(rest)) Engine.Output?.Invoke("(" + rest + " cannot be pressed)");
+                    break;
+                case "slide":
+                    if (!Slide(words[1], float.Parse(words[2], CultureInfo.InvariantCulture))) Engine.Output?.Invoke("(" + words[1] + " cannot be moved)");
+                    break;
+                case "mouse":
+                    Input.SetMousePosition(new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0f));
+                    break;
+                default:
+                    var held = new List<string>(words);
+                    Input.SetMouseButton(0, held.Remove("Mouse0"));
+                    Input.SetMouseButton(1, held.Remove("Mouse1"));
+                    Input.SetButtons(held);
+                    Engine.Step();
+                    return;
+            }
+            Input.SetButtons(System.Array.Empty<string>());
+            Engine.Step();
+        }
+    }
+}

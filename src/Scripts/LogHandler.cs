@@ -1,0 +1,6 @@
+using UnityEngine;
+public static class LogHandler {
+    public static void DisplayLog(string theMessage) {
+        MonoBehaviour.print(theMessage);
+    }
+}
