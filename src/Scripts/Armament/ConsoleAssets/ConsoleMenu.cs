@@ -251,7 +251,7 @@ public class ConsoleMenu : MonoBehaviour
 
     public void SetHighlight(int theIndex, bool theValue)
     {
-        itsMenuTextH[theIndex].enabled = !theValue;
+        itsMenuTextN[theIndex].enabled = !theValue;
         itsMenuTextH[theIndex].enabled = theValue;
     }
 

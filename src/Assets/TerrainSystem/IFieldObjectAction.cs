@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IFieldObjectAction
+{
+    Vector3 Encounter(int theDirection);
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class MailManager : MonoBehaviour
+{
+    [SerializeField] private MailPromptAction itsMailPrompt;
+
+    private GameStatusMail itsGameStatus;
+    private int itsUnreadCount = -1;
+
+    private void GameStatusOpend(GameStatusHolder theStatusHolder)
+    {
+        itsGameStatus = theStatusHolder.RefMailStatus();
+        UpdatePrompt();
+    }
+
+    private void GameStatusClosed()
+    {
+        itsGameStatus = null;
+        itsUnreadCount = -1;
+    }
+
+    // Mails are read at the terminal: the prompt follows the unread count.
+    private void Update()
+    {
+        if (itsGameStatus != null)
+        {
+            UpdatePrompt();
+        }
+    }
+
+    private void UpdatePrompt()
+    {
+        int theUnreadCount = itsGameStatus.GetUnreadCount();
+        if (theUnreadCount != itsUnreadCount)
+        {
+            itsUnreadCount = theUnreadCount;
+            itsMailPrompt.SetPrompt(theUnreadCount);
+        }
+    }
+
+    public void SendMail(int theMailId)
+    {
+        itsGameStatus.AddMailLog(theMailId, true);
+        UpdatePrompt();
+    }
+
+    public void ResetMail()
+    {
+        itsGameStatus.ResetMailLog();
+        UpdatePrompt();
+    }
+}

@@ -1,0 +1,5 @@
+public interface IShieldInterlock
+{
+	void LockoutShield();
+	bool CheckOtherShield(int theArmamentId);
+}

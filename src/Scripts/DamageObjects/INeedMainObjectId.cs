@@ -1,0 +1,4 @@
+public interface INeedMainObjectId
+{
+	void SetMainObjectId(int theMainObjectId);
+}
