@@ -83,6 +83,21 @@ namespace Example
         public static AudioClip Silence(string name, float seconds) =>
             AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
 
+        /// <summary>The text of a data file shipped in data/, as the project's TextAsset would hold it.</summary>
+        public static TextAsset Data(string path) =>
+            new TextAsset(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "data", path)));
+
+        /// <summary>Gives every AudioClip field of a clip player a silent clip and its volume.</summary>
+        public static T Clips<T>(T player) where T : Component
+        {
+            foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+            {
+                if (f.FieldType == typeof(AudioClip)) f.SetValue(player, Silence(f.Name, 0.5f));
+                else if (f.FieldType == typeof(float) && f.Name.EndsWith("Volume")) f.SetValue(player, 0.8f);
+            }
+            return player;
+        }
+
         public static T[] Array<T>(int count, Func<int, T> make)
         {
             var a = new T[count];
@@ -134,6 +149,58 @@ namespace Example
             itsClicks.Clear();
             itsEndEdits.Clear();
             itsSlides.Clear();
+            itsEchoes.Clear();
+        }
+
+        // ---- what the screen would show: a line when a watched value changes ----------------------------------
+
+        sealed class Echo
+        {
+            public string Label;
+            public Func<string> Value;
+            public string Last;
+        }
+
+        static readonly List<Echo> itsEchoes = new List<Echo>();
+
+        /// <summary>Prints "label: value" whenever the value changes (null: not shown).</summary>
+        public static void Watch(string label, Func<string> value) { itsEchoes.Add(new Echo { Label = label, Value = value }); }
+
+        /// <summary>Prints the new lines of a scrolling log (each line moves up as a new one comes in).</summary>
+        public static void WatchLog(string label, Text[] lines)
+        {
+            string[] last = new string[lines.Length];
+            Watch(label, () =>
+            {
+                string shown = null;
+                for (int i = 0; i < lines.Length; i++)
+                {
+                    string now = lines[i] ? lines[i].text : "";
+                    string before = last[i] ?? "";
+                    if (now != before && now != "" && (i + 1 >= lines.Length || now != (last[i + 1] ?? ""))) shown = now;
+                }
+                for (int i = 0; i < lines.Length; i++) last[i] = lines[i] ? lines[i].text : "";
+                return shown;
+            });
+        }
+
+        static void PollEchoes()
+        {
+            foreach (Echo e in itsEchoes.ToArray())
+            {
+                string now;
+                try { now = e.Value(); }
+                catch (Exception) { now = null; }
+                if (now != null && now != e.Last) Engine.Output?.Invoke(e.Label + ": " + now);
+                e.Last = now ?? e.Last;
+            }
+        }
+
+        /// <summary>One frame, and what it changed on the screen.</summary>
+        public static void Frame()
+        {
+            Engine.Step();
+            PollEchoes();
         }
 
         // ---- the run ----------------------------------------------------------------------------------------
@@ -144,6 +211,7 @@ namespace Example
             string[] layers = { "PlayerBody", "PlayerShield", "EnemyBody", "EnemyBodyS", "EnemyShield", "Obstacle", "Wreck" };
             for (int i = 0; i < layers.Length; i++) LayerMask.SetLayerName(8 + i, layers[i]);
             Engine.RegisterScene(0, () => { ClearEvents(); Scene0.Build(); });
+            Engine.RegisterScene(1, () => { ClearEvents(); Scene1.Build(); });
         }
 
         /// <summary>Runs one input line: the buttons held in a frame, or a command.</summary>
@@ -156,7 +224,8 @@ namespace Example
             {
                 case "wait":
                     Input.SetButtons(System.Array.Empty<string>());
-                    Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));
+                    int frames = (int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Engine.FrameStep);
+                    for (int i = 0; i < frames && !Engine.QuitRequested && (Engine.PendingScene < 0 || Engine.HasScene(Engine.PendingScene)); i++) Frame();
                     return;
                 case "type":
                     if (!Type(rest)) Engine.Output?.Invoke("(no input field has the focus)");
@@ -175,11 +244,11 @@ namespace Example
                     Input.SetMouseButton(0, held.Remove("Mouse0"));
                     Input.SetMouseButton(1, held.Remove("Mouse1"));
                     Input.SetButtons(held);
-                    Engine.Step();
+                    Frame();
                     return;
             }
             Input.SetButtons(System.Array.Empty<string>());
-            Engine.Step();
+            Frame();
         }
     }
 }

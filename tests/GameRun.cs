@@ -78,3 +78,67 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    public static class Home
+    {
+        /// <summary>Slot 1 made in the entrance hall (prepared as a test needs), then the home base opened on it.</summary>
+        public static GameRun Open(System.Action<GameStatusHolder> prepare = null, int seed = 4)
+        {
+            var run = new GameRun();
+            GameStatusHolder holder = GameRun.Find<GameStatusHolder>();
+            holder.MakeEntry("GameStatus1", "Pilot");
+            holder.OpenStatus("GameStatus1");
+            prepare?.Invoke(holder);
+            holder.CloseStatus();
+            PlayerPrefs.SetInt("UserPrefs_CurrentEntry", 0);
+            UnityEngine.Random.InitState(seed);
+            Engine.LoadScene(1);
+            run.Wait(2.5f);
+            return run;
+        }
+
+        static readonly string[] itsDirections = { "Up", "Right", "Down", "Left" };
+
+        static GamePlayerMotor1 Motor => GameRun.Find<GamePlayerMotor1>();
+
+        /// <summary>Holds a direction until the player faces it.</summary>
+        public static void Face(this GameRun run, string key)
+        {
+            int direction = System.Array.IndexOf(itsDirections, key);
+            for (int i = 0; i < 100 && Motor.RefDirection() != direction; i++) run.Feed(key);
+            run.Feed("");
+        }
+
+        /// <summary>Walks some cells in a direction (as far as the way goes), then stands.</summary>
+        public static void Walk(this GameRun run, string key, int cells)
+        {
+            run.Face(key);
+            Vector3 start = Player.position;
+            for (int i = 0; i < 100 * cells && (Player.position - start).magnitude < cells - 0.9f; i++) run.Feed(key);
+            run.Feed("");
+            run.Wait(0.7f);
+        }
+
+        /// <summary>Faces the one beside the player and steps into it: its encounter starts.</summary>
+        public static void Meet(this GameRun run, string key)
+        {
+            run.Face(key);
+            run.Hold(key, 0.2f);
+            run.Wait(0.5f);
+        }
+
+        /// <summary>Holds a button for some seconds.</summary>
+        public static void Hold(this GameRun run, string button, float seconds)
+        {
+            int frames = (int)(seconds / Engine.FrameStep);
+            for (int i = 0; i < frames; i++) run.Feed(button);
+            run.Feed("");
+        }
+
+        public static Vector2Int Cell(Transform t) => new Vector2Int(Mathf.RoundToInt(t.position.x), Mathf.RoundToInt(t.position.z));
+
+        public static Transform Player => GameRun.Named("Player").transform;
+    }
+}
