@@ -150,6 +150,7 @@ namespace Example
             itsEndEdits.Clear();
             itsSlides.Clear();
             itsEchoes.Clear();
+            Engine.PhysicsStepped = null;
         }
 
         // ---- what the screen would show: a line when a watched value changes ----------------------------------
@@ -212,6 +213,7 @@ namespace Example
             for (int i = 0; i < layers.Length; i++) LayerMask.SetLayerName(8 + i, layers[i]);
             Engine.RegisterScene(0, () => { ClearEvents(); Scene0.Build(); });
             Engine.RegisterScene(1, () => { ClearEvents(); Scene1.Build(); });
+            Engine.RegisterScene(2, () => { ClearEvents(); Scene2.Build(); });
         }
 
         /// <summary>Runs one input line: the buttons held in a frame, or a command.</summary>

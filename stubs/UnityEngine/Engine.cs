@@ -61,6 +61,7 @@ namespace UnityEngine
             BeginBuild();
             try { itsScenes[index](); }
             finally { EndBuild(); }
+            ProcessDestroyQueue();
             SceneLoaded?.Invoke(index);
         }
 
