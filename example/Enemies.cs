@@ -110,7 +110,16 @@ namespace Example
             [typeof(X99RimMotor)] = new[] { "Joint/X99Wheel" },
         };
 
-        public static GameObject Explosion, WreckPrefab;
+        // The enemies whose controllers arm or fire a warhead, and the warhead each carries.
+        static readonly Dictionary<Type, Type> itsWarheads = new Dictionary<Type, Type>
+        {
+            [typeof(EnemyM10Controller)] = typeof(BombBarrelBodyAction), [typeof(EnemyM14Controller)] = typeof(BombCornetAction),
+            [typeof(EnemyM19bController)] = typeof(BombClusterAction), [typeof(EnemyM29aController)] = typeof(BombBarrelHeadAction),
+            [typeof(EnemyM29bController)] = typeof(BombFisherAction), [typeof(EnemyM55Controller)] = typeof(BombMushroomAction),
+            [typeof(EnemyX86Controller)] = typeof(BombStarmineAction), [typeof(EnemyX99Controller)] = typeof(BombSurpriseAction),
+        };
+
+        public static GameObject Explosion;
 
         /// <summary>EnemyMother's table of 100 enemy prefabs.</summary>
         public static GameObject[] Table()
@@ -125,6 +134,7 @@ namespace Example
         {
             GameObject e = host == null ? Prefab(name) : Make(name, host);
             e.layer = host == null ? Body : BodyS;
+            e.tag = "EnemyBody";
             Rigidbody rb = e.AddComponent<Rigidbody>();
             rb.linearDamping = 0.5f;
             rb.angularDamping = 3f;
@@ -164,6 +174,7 @@ namespace Example
             SF(c, "itsArmament", ArmamentFor(armament, arms));
             SF(c, "itsArmamentOffset", 1f);
             SF(c, "itsSize", 4f);
+            if (itsWarheads.TryGetValue(controller, out Type warhead)) SF(c, "itsWarhead", Armaments.Warhead(warhead));
             switch (c)
             {
                 case EnemyM29aController m29:
@@ -270,12 +281,14 @@ namespace Example
         {
             GameObject o = Prefab("Obstacle" + name, typeof(Rigidbody));
             o.layer = Obstacle;
+            o.tag = "ObstacleBody";
             o.GetComponent<Rigidbody>().linearDamping = 1f;
             GameObject body = Make(name + "Body", o.transform, typeof(Rigidbody), typeof(Collider), typeof(DamageDetector));
             body.layer = Obstacle;
             body.GetComponent<Rigidbody>().isKinematic = true;
             body.GetComponent<Collider>().radius = size;
             Armaments.Defences(body.GetComponent<DamageDetector>(), true);
+            SF(body.GetComponent<DamageDetector>(), "itsImpactDefenceB", 30f);
             Make("RadarBlip", o.transform, typeof(SpriteRenderer));
             ThrustMotor motor = o.AddComponent<ThrustMotor>();
             SF(motor, "itsBody", body);

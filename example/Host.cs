@@ -111,7 +111,12 @@ namespace Example
         static readonly Dictionary<InputField, Action<string>> itsEndEdits = new Dictionary<InputField, Action<string>>();
         static readonly Dictionary<string, (Slider target, Action<float> action)> itsSlides = new Dictionary<string, (Slider, Action<float>)>();
 
-        public static void OnClick(Selectable target, Action action) { itsClicks[target.name] = (target, action); }
+        /// <summary>Wires a button; it is pressed by its name, or by its parent's name and its own ("Parent/Name").</summary>
+        public static void OnClick(Selectable target, Action action)
+        {
+            itsClicks.TryAdd(target.name, (target, action));
+            if (target.transform.parent != null) itsClicks[target.transform.parent.name + "/" + target.name] = (target, action);
+        }
         public static void OnEndEdit(InputField field, Action<string> action) { itsEndEdits[field] = action; }
         public static void OnValueChanged(Slider slider, Action<float> action) { itsSlides[slider.name] = (slider, action); }
 

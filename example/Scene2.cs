@@ -187,6 +187,7 @@ namespace Example
                 w.GetComponent<Rigidbody>().linearDamping = 0.5f;
                 GameObject body = Make("Wreck", w.transform, typeof(Rigidbody), typeof(Collider), typeof(DamageDetector));
                 body.layer = Enemies.WreckLayer;
+                body.tag = "WreckBody";
                 body.GetComponent<Rigidbody>().isKinematic = true;
                 body.GetComponent<Collider>().radius = 1.5f;
                 Armaments.Defences(body.GetComponent<DamageDetector>(), true);
@@ -237,7 +238,7 @@ namespace Example
             SF(life, "itsCriticalRate", 0.3f);
             SF(life, "itsExplosion", Scene1.Effect("ShipExplosion"));
             ship.AddComponent<LuckManagerP>();
-            SF(ship.AddComponent<WreckCatcher>(), "itsRadius", 6f);
+            SF(ship.AddComponent<WreckCatcher>(), "itsRadius", 10f);
             WreckCollector collector = ship.AddComponent<WreckCollector>();
             SF(collector, "itsWreckPrefab", WreckPrefab);
             ArmamentManagerS armaments = ship.AddComponent<ArmamentManagerS>();

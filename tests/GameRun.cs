@@ -67,6 +67,8 @@ namespace Tests
             return null;
         }
 
+        public static T[] FindAll<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>();
+
         public static GameObject Named(string name) => GameObject.Find(name);
 
         public bool Printed(string text) => Lines.Exists(l => l.Contains(text));
@@ -140,5 +142,39 @@ namespace Tests
         public static Vector2Int Cell(Transform t) => new Vector2Int(Mathf.RoundToInt(t.position.x), Mathf.RoundToInt(t.position.z));
 
         public static Transform Player => GameRun.Named("Player").transform;
+    }
+}
+
+namespace Tests
+{
+    public static class Battle
+    {
+        /// <summary>Slot 1 made in the entrance hall (prepared as a test needs), then the battle field opened on it.</summary>
+        public static GameRun Open(System.Action<GameStatusHolder> prepare = null, int seed = 4)
+        {
+            var run = new GameRun();
+            GameStatusHolder holder = GameRun.Find<GameStatusHolder>();
+            holder.MakeEntry("GameStatus1", "Pilot");
+            holder.OpenStatus("GameStatus1");
+            prepare?.Invoke(holder);
+            holder.CloseStatus();
+            PlayerPrefs.SetInt("UserPrefs_CurrentEntry", 0);
+            UnityEngine.Random.InitState(seed);
+            Engine.LoadScene(2);
+            run.Wait(4f);
+            return run;
+        }
+
+        public static GameObject Ship => GameRun.Named("PlayerShip");
+
+        /// <summary>An enemy of the field's table woken at a point, as its seed would wake it.</summary>
+        public static GameObject Wake(int id, Vector2 position)
+        {
+            EnemyMother mother = GameRun.Find<EnemyMother>();
+            GameObject prefab = ((GameObject[])Example.Host.Field(mother, "itsEnemies"))[id];
+            GameObject enemy = UnityEngine.Object.Instantiate(prefab, position, Quaternion.identity, BattleFieldController.itsEnemySpace);
+            enemy.GetComponent<EnemyController>().SetProwlArea(new Vector3(position.x, position.y, 50f));
+            return enemy;
+        }
     }
 }

@@ -131,7 +131,7 @@ public class ArmChargedbeamAction : ArmamentAction
         }
         else
         {
-            if ((int)enumChargedbeamPhase.ON < (int)itsFirePhase)
+            if ((int)enumChargedbeamPhase.OFF < (int)itsFirePhase)
             {
                 itsLineRenderer.enabled = false;
                 itsHitEmitter.Stop();

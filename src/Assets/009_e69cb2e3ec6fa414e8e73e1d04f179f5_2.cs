@@ -211,7 +211,7 @@ public class ArmCatchbeamAction : ArmamentAction
         }
         else
         {
-            if ((int)enumCatchbeamPhase.ON < (int)itsFirePhase)
+            if ((int)enumCatchbeamPhase.OFF < (int)itsFirePhase)
             {
                 itsLoopAudio.StopAudio(0.1f);
                 itsLineRenderer.enabled = false;

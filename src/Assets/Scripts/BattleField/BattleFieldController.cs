@@ -82,6 +82,7 @@ public class BattleFieldController : SceneController {
         GlobalFader.FadeOut(0.5f, ExitToHome2);
 
         itsGameSpace.BroadcastMessage("BattleFieldClose", this, SendMessageOptions.DontRequireReceiver);
+        itsEnemySpace.BroadcastMessage("TerminalClear", SendMessageOptions.DontRequireReceiver);
     }
 
     private void ExitToHome2 () {

@@ -32,7 +32,7 @@ public class ArmArmourorbAction : ArmamentAction, IShieldInterlock
 
 		if(itsBody != null)
 		{ //アーマラス展開中にレベルを変更されたとき
-			itsBody.GetComponent<ShieldorbController>().SetShieldLevel(itsRuntimeLevel, itsLuckLevel);
+			itsBody.GetComponent<ArmourorbController>().SetShieldLevel(itsRuntimeLevel, itsLuckLevel);
 		}
 	}
 

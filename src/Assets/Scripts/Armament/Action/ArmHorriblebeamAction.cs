@@ -137,12 +137,12 @@ public class ArmHorriblebeamAction : ArmamentAction
                         {
                             case enumHorriblebeamPhase.OFF:
                                 itsLineRenderer[i].SetPosition(1, Vector3.up * itsActualBeamRange);
-                                itsFirePhase[i] = enumHorriblebeamPhase.HIT;
+                                itsFirePhase[i] = enumHorriblebeamPhase.ON;
                                 break;
                             case enumHorriblebeamPhase.HIT:
                                 itsHitEmitter[i].Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
                                 itsLineRenderer[i].SetPosition(1, Vector3.up * itsActualBeamRange);
-                                itsFirePhase[i] = enumHorriblebeamPhase.HIT;
+                                itsFirePhase[i] = enumHorriblebeamPhase.ON;
                                 break;
                         }
                     }
