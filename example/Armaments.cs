@@ -235,7 +235,7 @@ namespace Example
                     Audio(a);
                     GameObject burst = Emitter(t, "FireEmitter", typeof(FireburstDamage), typeof(ParticleEmitterMotor));
                     SF(burst.GetComponent<FireburstDamage>(), "itsPower", 10f);
-                    Radius(burst.transform, "HitEmitter", 5f);
+                    Audio(Radius(burst.transform, "HitEmitter", 5f));
                     break;
                 case nameof(ArmKickerAction):
                     Audio(a);
@@ -260,7 +260,7 @@ namespace Example
                     GameObject heat = Emitter(t, "FireEmitterA", typeof(HeatcannonDamage), typeof(ParticleEmitterMotor));
                     SF(heat.GetComponent<HeatcannonDamage>(), "itsRadiusPower", 10f);
                     SF(heat.GetComponent<HeatcannonDamage>(), "itsBlastPower", 10f);
-                    Radius(heat.transform, "HitEmitter", 5f);
+                    Audio(Radius(heat.transform, "HitEmitter", 5f));
                     foreach (string e in new[] { "FireEmitterB", "FireEmitterC", "FireEmitterD" }) Emitter(t, e, typeof(ParticleEmitterMotor));
                     Emitter(t, "EffectEmitter");
                     break;

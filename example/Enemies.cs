@@ -139,7 +139,8 @@ namespace Example
             rb.linearDamping = 0.5f;
             rb.angularDamping = 3f;
             rb.isKinematic = host != null;
-            GameObject bodyObject = Make(body, e.transform, typeof(Rigidbody), typeof(Collider), typeof(DamageDetector));
+            GameObject bodyObject = Make(body, e.transform, typeof(Rigidbody), typeof(Collider), typeof(DamageDetector), typeof(MeshFilter), typeof(MeshRenderer));
+            bodyObject.GetComponent<MeshFilter>().mesh = new Mesh();
             bodyObject.layer = e.layer;
             bodyObject.GetComponent<Rigidbody>().isKinematic = true;
             bodyObject.GetComponent<Collider>().radius = 2f;
@@ -168,6 +169,7 @@ namespace Example
             if (itsMotors.TryGetValue(controller, out Type motorType))
             {
                 foreach (string path in itsMotorParts[motorType]) Path(bodyObject.transform, path);
+                e.AddComponent<PlayerDistanceTest2>();
                 e.AddComponent(motorType);
             }
             EnemyController c = (EnemyController)e.AddComponent(controller);

@@ -214,7 +214,8 @@ namespace Example
             Rigidbody rb = ship.GetComponent<Rigidbody>();
             rb.linearDamping = 0.3f;
             rb.angularDamping = 3f;
-            GameObject body = Make("ShipBody", ship.transform, typeof(Rigidbody), typeof(Collider), typeof(DamageDetector));
+            GameObject body = Make("ShipBody", ship.transform, typeof(Rigidbody), typeof(Collider), typeof(DamageDetector), typeof(MeshFilter), typeof(MeshRenderer));
+            body.GetComponent<MeshFilter>().mesh = new Mesh();
             body.layer = PlayerLayer;
             body.GetComponent<Rigidbody>().isKinematic = true;
             body.GetComponent<Collider>().radius = 2f;
