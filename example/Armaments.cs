@@ -324,7 +324,7 @@ namespace Example
                     new Dictionary<string, float> { ["itsSpeed"] = 40f, ["itsPower"] = 10f, ["itsDrag"] = 1f, ["itsAdrag"] = 1f }, "EffectEmitter", "FlareEmitter"));
             }
             ArmamentAction action = (ArmamentAction)(a.GetComponent(type) ?? a.AddComponent(type));
-            foreach (var (field, value) in new (string, object)[] { ("itsBeamRange", 40f), ("itsBeamPower", 20f), ("itsBeamDrag", 1f), ("itsBeamAngle", 10f),
+            foreach (var (field, value) in new (string, object)[] { ("itsBeamRange", 40f), ("itsBeamPower", 5f), ("itsBeamDrag", 1f), ("itsBeamAngle", 10f),
                 ("itsBeamStepLength", 4f), ("itsBeamStepCount", 10), ("itsPower", 10f), ("itsBias", 1f), ("itsAnchorWeight", 5f), ("itsRecoverForce", 5f),
                 ("itsPushPower", 10f), ("itsSpeedLimit", 20f), ("itsBreakingRate", 0.5f), ("itsNetRange", 30f), ("itsBirdlimeFriction", 2f), ("itsBirdlimeFrictionA", 2f) })
             {

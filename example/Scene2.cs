@@ -219,7 +219,7 @@ namespace Example
             body.layer = PlayerLayer;
             body.GetComponent<Rigidbody>().isKinematic = true;
             body.GetComponent<Collider>().radius = 2f;
-            Armaments.Defences(body.GetComponent<DamageDetector>(), true, 1f, 1f);
+            Armaments.Defences(body.GetComponent<DamageDetector>(), true, 2f, 1f);
             GameObject[] jets = Array(2, i => Armaments.Emitter(ship.transform, "Jet" + (i + 1)));
             LoopAudio jetAudio = Make("JetAudio", ship.transform, typeof(AudioSource)).AddComponent<LoopAudio>();
             jetAudio.GetComponent<AudioSource>().clip = Silence("Jet", 1f);

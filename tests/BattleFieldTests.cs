@@ -71,11 +71,11 @@ namespace Tests
             LifeManager life = Battle.Ship.GetComponent<LifeManager>();
             DamageDetector body = Battle.Ship.transform.Find("ShipBody").GetComponent<DamageDetector>();
             body.HitRadius(new Vector3(0f, 21f, 0f));
-            Assert.Equal(0.8f, life.GetLifeRate(), 3);
+            Assert.Equal(0.9f, life.GetLifeRate(), 3);
             body.HitRadius(new Vector3(0f, 0.5f, 0f));
-            Assert.Equal(0.8f, life.GetLifeRate(), 3);
+            Assert.Equal(0.9f, life.GetLifeRate(), 3);
             body.HitBlast(new Vector3(11f, 0f, 0f), 1);
-            Assert.Equal(0.8f - 10f * Time.deltaTime / 100f, life.GetLifeRate(), 3);
+            Assert.Equal(0.9f - 5f * Time.deltaTime / 100f, life.GetLifeRate(), 3);
 
             GameObject enemy = Battle.Wake(26, new Vector2(0f, 200f));
             run.Wait(0.5f);
@@ -87,7 +87,7 @@ namespace Tests
             Assert.Equal(before, life.GetLifeRate(), 3);
             Assert.Equal(1f - 20f / 30f, enemyLife.GetLifeRate(), 3);
             body.HitRadius(new Vector3(0f, 41f, 0f), 0, true);
-            Assert.Equal(before - 9.25f / 100f, life.GetLifeRate(), 3);
+            Assert.Equal(before - 4.625f / 100f, life.GetLifeRate(), 3);
         }
 
         [Fact]
@@ -204,7 +204,7 @@ namespace Tests
             Assert.NotNull(GameRun.Named("HomePointer"));
             Assert.Null(GameRun.Named("HomeMark"));
             Assert.StartsWith("x.0  y.3000", GameRun.Find<TextMeshProUGUI>("NavInfo").text);
-            Battle.Ship.transform.Find("ShipBody").GetComponent<DamageDetector>().HitRadius(new Vector3(0f, 80f, 0f));
+            Battle.Ship.transform.Find("ShipBody").GetComponent<DamageDetector>().HitRadius(new Vector3(0f, 159f, 0f));
             run.Wait(0.5f);
             Assert.Equal("21", GameRun.Find<TextMeshProUGUI>("LifeValue").text);
             Assert.Equal(new Color(255, 255, 0), GameRun.Find<Image>("LifeStatus").color);
