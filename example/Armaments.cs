@@ -100,8 +100,10 @@ namespace Example
         /// <summary>A shield orb: the orb body with its sub shield, each a collider with a damage detector.</summary>
         static GameObject Orb(string name, Type controller)
         {
-            GameObject p = Prefab(name, typeof(Rigidbody), typeof(HingeJoint));
+            GameObject p = Prefab(name, typeof(Rigidbody), typeof(HingeJoint), typeof(LifeManager));
             p.GetComponent<Rigidbody>().isKinematic = true;
+            SF(p.GetComponent<LifeManager>(), "itsMaxLife", 40f);
+            SF(p.GetComponent<LifeManager>(), "itsCriticalRate", 0.3f);
             GameObject orb = Make("ShieldOrb", p.transform, typeof(MeshRenderer), typeof(Collider), typeof(DamageDetector));
             orb.GetComponent<Collider>().radius = 3f;
             Defences(orb.GetComponent<DamageDetector>(), false);
