@@ -146,6 +146,7 @@ namespace Example
                 Watch("battle log", () => text.text == "" ? null : text.text);
             }
             Watch("enemies", () => enemies.childCount == 0 ? null : CountEnemies(enemies));
+            Watch("nearest enemy", () => Nearest(enemies, shipT));
             Contacts.Install();
         }
 
@@ -165,6 +166,20 @@ namespace Example
                 else if (t.GetComponent<EnemyController>()) awake++;
             }
             return awake + " awake, " + seeds + " waiting" + (wrecks > 0 ? ", " + wrecks + " wrecks" : "");
+        }
+
+        static string Nearest(Transform hub, Transform ship)
+        {
+            if (!ship) return null;
+            float nearest = float.PositiveInfinity;
+            string name = null;
+            foreach (Transform t in hub)
+            {
+                if (!t.GetComponent<EnemyController>()) continue;
+                float d = ((Vector2)(t.position - ship.position)).magnitude;
+                if (d < nearest) { nearest = d; name = t.name.Replace("(Clone)", ""); }
+            }
+            return nearest < 300f ? name + " at " + Mathf.RoundToInt(nearest / 10f) * 10 : null;
         }
 
         static GameObject WreckDisplay(Transform console, int index)

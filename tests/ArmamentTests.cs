@@ -44,6 +44,10 @@ namespace Tests
             Assert.True(run.Printed("armament: 1  Dustball_1"));
             run.Feed("Select");
             Assert.True(Armament<ArmDustballAction>().GetStatus());
+            Assert.False(GameRun.Named("MenuN1") != null && GameRun.Find<TMPro.TextMeshProUGUI>("MenuN1").enabled);
+            Assert.True(GameRun.Find<TMPro.TextMeshProUGUI>("MenuH1").enabled);
+            run.Wait(1.2f);
+            Assert.True(GameRun.Find<TMPro.TextMeshProUGUI>("MenuN1").enabled);
             run.Feed("", "Select2", "");
             Assert.True(run.Printed("armament: 2  Chargedbeam_1"));
             run.Feed("Select5", "");
@@ -162,6 +166,8 @@ namespace Tests
             run.Feed("Select2", "", "Select", "");
             run.Wait(0.3f);
             Assert.True(Armament<ArmArmourorbAction>().GetStatus());
+            Battle.Ship.GetComponent<LuckManagerP>().SetExternalLuck(2);
+            Assert.Empty(Engine.Errors);
             run.Feed("Select1", "", "Select", "");
             run.Wait(0.3f);
             Assert.True(Armament<ArmShieldorbAction>().GetStatus());

@@ -130,6 +130,7 @@ namespace Tests
             Assert.Equal(1, Engine.CurrentScene);
             Assert.True(run.Printed("WreckCount 1"));
             Assert.True(run.Printed("Catalog SetOccurrence 58"));
+            Assert.Equal(1, Holder.RefArmamentStatus().GetWreckCount(58));
         }
 
         [Fact]
@@ -167,6 +168,7 @@ namespace Tests
             Assert.True(enemy == null);
             Assert.NotNull(warhead);
             Assert.Equal(BattleFieldController.itsEnemySpace, warhead.transform.parent);
+            Assert.NotNull(warhead);
 
             GameObject other = Battle.Wake(14, new Vector2(200f, 0f));
             run.Wait(0.5f);
@@ -176,6 +178,10 @@ namespace Tests
             Assert.NotNull(other);
             run.Wait(0.5f);
             Assert.True(other == null);
+            Assert.NotNull(second);
+            run.Feed("Escape");
+            run.Wait(3f);
+            Assert.True(second == null);
         }
 
         [Fact]
