@@ -147,23 +147,12 @@ namespace Example
             Armaments.Defences(bodyObject.GetComponent<DamageDetector>(), true, 1f, 1f);
             Make("RadarBlip", e.transform, typeof(SpriteRenderer), typeof(RadarBlipMotor));
             if (host == null) SF(Make("Wreck", e.transform).AddComponent<WreckReleaser>(), "itsReleaseRate", 0.5f);
-            ThrustMotor motor = e.AddComponent<ThrustMotor>();
-            SF(motor, "itsBody", bodyObject);
-            SF(motor, "itsJets", new GameObject[0]);
-            SF(motor, "itsMaxSpeed", 25f);
-            SF(motor, "itsMaxThrust", 20f);
-            SF(motor, "itsMaxRotate", 2f);
-            SF(motor, "itsExternalForceRate", 1f);
+            Thrust(e, bodyObject, 25f, 20f, 2f);
             e.AddComponent<EnemySentry>();
             e.AddComponent<EnemyNavigator>();
             if (arms == Arms.Gunner) e.AddComponent<EnemyGunner>();
             if (arms == Arms.Switcher) e.AddComponent<EnemyArmSwitcher>();
-            LifeManager life = e.AddComponent<LifeManager>();
-            SF(life, "itsMaxLife", 30f);
-            SF(life, "itsMaxRepair", 10f);
-            SF(life, "itsCriticalRate", 0.3f);
-            SF(life, "itsExplosion", Explosion);
-            SF(life, "isImpactMessage", true);
+            SF(Life(e, 30f, 10f, Explosion), "isImpactMessage", true);
             if (host != null) e.AddComponent<DockingController>();
             Parts(e, controller, bodyObject);
             if (itsMotors.TryGetValue(controller, out Type motorType))
@@ -292,14 +281,8 @@ namespace Example
             Armaments.Defences(body.GetComponent<DamageDetector>(), true);
             SF(body.GetComponent<DamageDetector>(), "itsImpactDefenceB", 30f);
             Make("RadarBlip", o.transform, typeof(SpriteRenderer));
-            ThrustMotor motor = o.AddComponent<ThrustMotor>();
-            SF(motor, "itsBody", body);
-            SF(motor, "itsJets", new GameObject[0]);
-            SF(motor, "itsMaxRotate", 0.5f);
-            SF(motor, "itsExternalForceRate", 1f);
-            LifeManager life = o.AddComponent<LifeManager>();
-            SF(life, "itsMaxLife", 20f);
-            SF(life, "itsCriticalRate", 0.3f);
+            Thrust(o, body, 0f, 0f, 0.5f);
+            Life(o, 20f);
             SF(o.AddComponent(controller), "itsSize", size);
             return o;
         }

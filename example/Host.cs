@@ -76,6 +76,43 @@ namespace Example
             throw new MissingFieldException(target.GetType().Name, field);
         }
 
+        /// <summary>The mouse of a scene: the cursor manager with its cursors, the dispatcher with its 2D cameras.</summary>
+        public static MouseClickDispatcher Mouse(GameObject g, int cursorCount, params Camera[] cameras2D)
+        {
+            MouseCursorManager cursors = g.AddComponent<MouseCursorManager>();
+            SF(cursors, "itsCursorM", Array(cursorCount, i => Blank(32, 32)));
+            SF(cursors, "itsCursorW", Array(cursorCount, i => Blank(32, 32)));
+            SF(cursors, "itsHotspot", Array(cursorCount, i => Vector2.zero));
+            MouseClickDispatcher dispatcher = g.AddComponent<MouseClickDispatcher>();
+            SF(dispatcher, "itsCamera2D", cameras2D);
+            SF(dispatcher, "itsCamera3D", new Camera[0]);
+            SF(dispatcher, "itsMouseCursorManager", cursors);
+            return dispatcher;
+        }
+
+        /// <summary>A thrust motor driving a body (speeds in units a second, turns in radians a second).</summary>
+        public static ThrustMotor Thrust(GameObject g, GameObject body, float speed, float thrust, float rotate, params GameObject[] jets)
+        {
+            ThrustMotor motor = g.AddComponent<ThrustMotor>();
+            SF(motor, "itsBody", body);
+            SF(motor, "itsJets", jets);
+            SF(motor, "itsMaxSpeed", speed);
+            SF(motor, "itsMaxThrust", thrust);
+            SF(motor, "itsMaxRotate", rotate);
+            SF(motor, "itsExternalForceRate", 1f);
+            return motor;
+        }
+
+        public static LifeManager Life(GameObject g, float life, float repair = 0f, GameObject explosion = null)
+        {
+            LifeManager manager = g.AddComponent<LifeManager>();
+            SF(manager, "itsMaxLife", life);
+            SF(manager, "itsMaxRepair", repair);
+            SF(manager, "itsCriticalRate", 0.3f);
+            SF(manager, "itsExplosion", explosion);
+            return manager;
+        }
+
         /// <summary>Blank art of the right size (the game's art is not in the repository).</summary>
         public static Texture2D Blank(int width, int height) => new Texture2D(width, height);
 

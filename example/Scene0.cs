@@ -100,14 +100,7 @@ namespace Example
             SF(entry, "itsEntrySelector", selector);
             SF(entry, "itsInitialHelp", initialHelp);
             hall.AddComponent<GameStatusMigrator>();
-            MouseCursorManager cursors = hall.AddComponent<MouseCursorManager>();
-            SF(cursors, "itsCursorM", Array(3, i => Blank(32, 32)));
-            SF(cursors, "itsCursorW", Array(3, i => Blank(32, 32)));
-            SF(cursors, "itsHotspot", Array(3, i => Vector2.zero));
-            MouseClickDispatcher dispatcher = hall.AddComponent<MouseClickDispatcher>();
-            SF(dispatcher, "itsCamera2D", new[] { uiCamera.GetComponent<Camera>() });
-            SF(dispatcher, "itsCamera3D", new Camera[0]);
-            SF(dispatcher, "itsMouseCursorManager", cursors);
+            Mouse(hall, 3, uiCamera.GetComponent<Camera>());
             hall.AddComponent<EntranceHallUiSetup>();
             OperationGuideManager guide = hall.AddComponent<OperationGuideManager>();
             HelpManager helpManager = hall.AddComponent<HelpManager>();

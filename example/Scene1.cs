@@ -204,14 +204,7 @@ namespace Example
             // the home base's own components, in the project's script execution order
             SF(sortie, "itsConsoleMenu", menu);
             SF(sortie, "itsMailManager", mail);
-            MouseCursorManager cursors = home.AddComponent<MouseCursorManager>();
-            SF(cursors, "itsCursorM", Array(2, i => Blank(32, 32)));
-            SF(cursors, "itsCursorW", Array(2, i => Blank(32, 32)));
-            SF(cursors, "itsHotspot", Array(2, i => Vector2.zero));
-            MouseClickDispatcher dispatcher = home.AddComponent<MouseClickDispatcher>();
-            SF(dispatcher, "itsCamera2D", new[] { miniGameCamera.GetComponent<Camera>() });
-            SF(dispatcher, "itsCamera3D", new Camera[0]);
-            SF(dispatcher, "itsMouseCursorManager", cursors);
+            Mouse(home, 2, miniGameCamera.GetComponent<Camera>());
             HomeBaseController controller = home.AddComponent<HomeBaseController>();
             SF(controller, "itsConsole", consoleManager);
             SF(controller, "itsPlayer", playerMotor);

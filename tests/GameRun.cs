@@ -29,6 +29,22 @@ namespace Tests
             Engine.LoadScene(scene);
         }
 
+        /// <summary>Slot 1 made in the entrance hall (prepared as a test needs), chosen, then a scene opened on it.</summary>
+        public static GameRun OnSlot(int scene, float seconds, System.Action<GameStatusHolder> prepare, int seed)
+        {
+            var run = new GameRun();
+            GameStatusHolder holder = Find<GameStatusHolder>();
+            holder.MakeEntry("GameStatus1", "Pilot");
+            holder.OpenStatus("GameStatus1");
+            prepare?.Invoke(holder);
+            holder.CloseStatus();
+            PlayerPrefs.SetInt("UserPrefs_CurrentEntry", 0);
+            UnityEngine.Random.InitState(seed);
+            Engine.LoadScene(scene);
+            run.Wait(seconds);
+            return run;
+        }
+
         public string SaveFolder => Path.Combine(Home, "Documents", "fenrilix", "UserData");
 
         static List<(FieldInfo field, object value)> itsInitialStatics;
@@ -86,20 +102,7 @@ namespace Tests
     public static class Home
     {
         /// <summary>Slot 1 made in the entrance hall (prepared as a test needs), then the home base opened on it.</summary>
-        public static GameRun Open(System.Action<GameStatusHolder> prepare = null, int seed = 4)
-        {
-            var run = new GameRun();
-            GameStatusHolder holder = GameRun.Find<GameStatusHolder>();
-            holder.MakeEntry("GameStatus1", "Pilot");
-            holder.OpenStatus("GameStatus1");
-            prepare?.Invoke(holder);
-            holder.CloseStatus();
-            PlayerPrefs.SetInt("UserPrefs_CurrentEntry", 0);
-            UnityEngine.Random.InitState(seed);
-            Engine.LoadScene(1);
-            run.Wait(2.5f);
-            return run;
-        }
+        public static GameRun Open(System.Action<GameStatusHolder> prepare = null, int seed = 4) => GameRun.OnSlot(1, 2.5f, prepare, seed);
 
         static readonly string[] itsDirections = { "Up", "Right", "Down", "Left" };
 
@@ -150,20 +153,7 @@ namespace Tests
     public static class Battle
     {
         /// <summary>Slot 1 made in the entrance hall (prepared as a test needs), then the battle field opened on it.</summary>
-        public static GameRun Open(System.Action<GameStatusHolder> prepare = null, int seed = 4)
-        {
-            var run = new GameRun();
-            GameStatusHolder holder = GameRun.Find<GameStatusHolder>();
-            holder.MakeEntry("GameStatus1", "Pilot");
-            holder.OpenStatus("GameStatus1");
-            prepare?.Invoke(holder);
-            holder.CloseStatus();
-            PlayerPrefs.SetInt("UserPrefs_CurrentEntry", 0);
-            UnityEngine.Random.InitState(seed);
-            Engine.LoadScene(2);
-            run.Wait(4f);
-            return run;
-        }
+        public static GameRun Open(System.Action<GameStatusHolder> prepare = null, int seed = 4) => GameRun.OnSlot(2, 4f, prepare, seed);
 
         public static GameObject Ship => GameRun.Named("PlayerShip");
 
