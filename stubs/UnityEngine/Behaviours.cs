@@ -10,15 +10,11 @@ namespace UnityEngine
         [NonSerialized] internal bool itsStarted;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(this, routine);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time, 0f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.Invoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking() => Engine.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
         public static void print(object message) => Engine.Print(message?.ToString() ?? "Null");
     }
 
@@ -58,9 +54,6 @@ namespace UnityEngine
         public static float time => Engine.itsTime;
         public static float deltaTime => Engine.itsDeltaTime;
         public static float fixedDeltaTime => Engine.FrameStep;
-        public static float unscaledDeltaTime => Engine.itsDeltaTime;
-        public static float timeSinceLevelLoad => Engine.itsTime;
-        public static int frameCount => Engine.itsFrame;
     }
 
     public enum KeyCode { None, LeftShift, RightShift, Escape, Space, Return }
@@ -99,27 +92,19 @@ namespace UnityEngine
 
         public static bool GetButton(string buttonName) => itsHeld.Contains(buttonName);
         public static bool GetButtonDown(string buttonName) => itsHeld.Contains(buttonName) && !itsLastHeld.Contains(buttonName);
-        public static bool GetButtonUp(string buttonName) => !itsHeld.Contains(buttonName) && itsLastHeld.Contains(buttonName);
         public static bool GetKey(KeyCode key) => itsHeld.Contains(key.ToString());
-        public static bool GetKeyDown(KeyCode key) => GetButtonDown(key.ToString());
         public static bool GetMouseButton(int button) => itsMouse[button];
         public static bool GetMouseButtonDown(int button) => itsMouse[button] && !itsLastMouse[button];
-        public static bool GetMouseButtonUp(int button) => !itsMouse[button] && itsLastMouse[button];
     }
 
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> itsValues = new Dictionary<string, object>();
         public static int GetInt(string key, int defaultValue = 0) => itsValues.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => itsValues.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => itsValues.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) { itsValues[key] = value; }
-        public static void SetFloat(string key, float value) { itsValues[key] = value; }
         public static void SetString(string key, string value) { itsValues[key] = value; }
-        public static bool HasKey(string key) => itsValues.ContainsKey(key);
-        public static void DeleteKey(string key) { itsValues.Remove(key); }
         public static void DeleteAll() { itsValues.Clear(); }
-        public static void Save() { }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, LinuxPlayer = 13, LinuxEditor = 16 }

@@ -14,7 +14,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Color32[] GetPixels32() => (Color32[])(itsPixels ?? new Color32[width * height]).Clone();
         public void SetPixels32(Color32[] colors) { itsPixels = (Color32[])colors.Clone(); }
-        public Color GetPixel(int x, int y) => itsPixels == null ? new Color(0f, 0f, 0f, 0f) : (Color)itsPixels[y * width + x];
         public void Apply() { }
     }
 
@@ -67,24 +66,17 @@ namespace UnityEngine
             get { return itsMaterial ??= new Material(sharedMaterial); }
             set { itsMaterial = value; }
         }
-        public int sortingOrder;
-        public bool isVisible => enabled && gameObject.IsLive;
     }
     public class MeshRenderer : Renderer { }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
-        public bool flipY;
     }
     public class LineRenderer : Renderer
     {
         public Color startColor = Color.white;
         public Color endColor = Color.white;
-        public float startWidth = 1f;
-        public float endWidth = 1f;
-        public bool useWorldSpace = true;
         Vector3[] itsPositions = new Vector3[2];
         public int positionCount
         {
@@ -93,13 +85,11 @@ namespace UnityEngine
         }
         public void SetPosition(int index, Vector3 position) { itsPositions[index] = position; }
         public Vector3 GetPosition(int index) => itsPositions[index];
-        public void SetPositions(Vector3[] positions) { itsPositions = (Vector3[])positions.Clone(); }
     }
     public class SpriteMask : Renderer { public Sprite sprite; }
     public class Light : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1f;
         public float range = 10f;
     }
 
@@ -108,7 +98,6 @@ namespace UnityEngine
         public float depth;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public Color backgroundColor = Color.black;
-        public bool orthographic = true;
         /// <summary>Half the height of the view in world units (the view is taken as orthographic).</summary>
         public float orthographicSize = 5f;
         public float aspect => rect.width * Screen.width / Math.Max(1f, rect.height * Screen.height);
@@ -163,7 +152,6 @@ namespace UnityEngine
         public float pitch = 1f;
         public float spatialBlend;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
         [NonSerialized] bool itsPlaying;
         [NonSerialized] float itsPosition;
@@ -189,7 +177,6 @@ namespace UnityEngine
             itsPosition = 0f;
         }
         public void Stop() { itsPlaying = false; itsPosition = 0f; }
-        public void Pause() { itsPlaying = false; }
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
@@ -219,7 +206,6 @@ namespace UnityEngine
     {
         public Vector3 intersection;
         public Vector3 normal;
-        public Vector3 velocity;
         public Component colliderComponent;
     }
 
@@ -249,7 +235,6 @@ namespace UnityEngine
             readonly ParticleSystem itsSystem;
             internal EmissionModule(ParticleSystem system) { itsSystem = system; }
             public bool enabled { get => itsSystem.itsEmissionEnabled; set => itsSystem.itsEmissionEnabled = value; }
-            public int burstCount => itsSystem.itsBursts.Count;
             public Burst GetBurst(int index) => itsSystem.itsBursts[index];
             public void SetBurst(int index, Burst burst)
             {
@@ -299,8 +284,6 @@ namespace UnityEngine
         public ShapeModule shape => new ShapeModule(this);
         public CollisionModule collision => new CollisionModule(this);
         public bool isPlaying => itsPlaying;
-        public bool isEmitting => itsEmitting;
-        public bool isStopped => !itsPlaying;
         public int particleCount => itsCount;
         public float time => itsElapsed;
 
@@ -339,7 +322,6 @@ namespace UnityEngine
         {
             foreach (ParticleSystem p in Systems(withChildren)) p.itsCount = 0;
         }
-        public void Pause() { itsEmitting = false; }
         public void Simulate(float t) => Simulate(t, true, true);
         public void Simulate(float t, bool withChildren, bool restart)
         {
@@ -352,7 +334,6 @@ namespace UnityEngine
                 p.itsPlaying = false;
             }
         }
-        public void Emit(int count) { itsCount += count; }
 
         internal override void EngineEnable() { if (itsPlayOnAwake) Begin(); }
         internal override void EngineDisable() { itsPlaying = false; itsEmitting = false; itsCount = 0; }

@@ -40,7 +40,6 @@ namespace UnityEngine
         public static readonly List<string> Errors = new List<string>();
         public static bool QuitRequested { get; internal set; }
         public static int CurrentScene { get; private set; } = -1;
-        public static int FrameCount => itsFrame;
         /// <summary>Called after a scene has been built, with its index.</summary>
         public static Action<int> SceneLoaded;
         /// <summary>Called each fixed step after the rigidbodies moved (where a host raises contacts).</summary>
@@ -451,19 +450,6 @@ namespace UnityEngine
             foreach (Coroutine c in itsCoroutines) if (c.itsOwner == (object)owner) c.itsDone = true;
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine routine)
-        {
-            if (routine != null) routine.itsDone = true;
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in itsCoroutines)
-            {
-                if (c.itsOwner == (object)owner && c.itsStack.Count > 0 && c.itsStack.ToArray()[c.itsStack.Count - 1] == routine) c.itsDone = true;
-            }
-        }
-
         sealed class Invocation
         {
             public MonoBehaviour itsOwner;
@@ -486,8 +472,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string name) =>
-            itsInvokes.Exists(i => !i.itsDone && i.itsOwner == (object)owner && (name == null || i.itsName == name));
 
         static void RunInvokes()
         {

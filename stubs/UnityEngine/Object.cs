@@ -9,7 +9,6 @@ namespace UnityEngine
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum Space { World, Self }
-    public enum HideFlags { None }
 
     public class Object
     {
@@ -42,7 +41,6 @@ namespace UnityEngine
             (T)Engine.Clone(original, parent, position, rotation);
         public static void Destroy(Object obj) => Engine.Destroy(obj);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void DontDestroyOnLoad(Object target) { }
         /// <summary>Host side: the scene's components of a type (prefabs left out), for the checks of a test.</summary>
         public static T[] FindObjectsOfType<T>(bool includeInactive = true) where T : Object
         {
@@ -107,7 +105,6 @@ namespace UnityEngine
             }
         }
         internal bool IsLive => !itsDestroyed && !itsAsset && activeInHierarchy;
-        public bool isPrefab => itsAsset;
 
         public void SetActive(bool value)
         {
@@ -117,7 +114,6 @@ namespace UnityEngine
             Engine.ActiveChanged(this, before);
         }
 
-        public bool CompareTag(string tag) => this.tag == tag;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type componentType)
@@ -211,7 +207,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             var list = new List<GameObject>();
@@ -238,7 +233,6 @@ namespace UnityEngine
         public Transform transform => itsGameObject.transform;
         public override string name { get => itsGameObject.name; set => itsGameObject.name = value; }
         public string tag { get => itsGameObject.tag; set => itsGameObject.tag = value; }
-        public bool CompareTag(string tag) => itsGameObject.tag == tag;
 
         public T GetComponent<T>() => itsGameObject.GetComponent<T>();
         public Component GetComponent(Type type) => itsGameObject.GetComponent(type);
@@ -271,7 +265,6 @@ namespace UnityEngine
                 Engine.EnabledChanged(this);
             }
         }
-        public bool isActiveAndEnabled => itsEnabled && gameObject.IsLive;
     }
 
     public class Transform : Component, System.Collections.IEnumerable
@@ -360,7 +353,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(float x, float y, float z) => rotation * new Vector3(x, y, z);
         public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
         public Vector3 InverseTransformDirection(float x, float y, float z) => InverseTransformDirection(new Vector3(x, y, z));
-        public Vector3 TransformVector(Vector3 v) => rotation * v;
 
         public void Translate(Vector3 translation) => Translate(translation, Space.Self);
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
@@ -386,8 +378,6 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
-        public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
-        public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
     }
 
     public class RectTransform : Transform

@@ -20,7 +20,6 @@ namespace UnityEngine
     {
         bool itsEnabled = true;
         public bool enabled { get => itsEnabled; set => itsEnabled = value; }
-        public bool isTrigger;
         /// <summary>Host side: the collider is taken as a sphere of this radius around its transform.</summary>
         public float radius = 0.5f;
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
@@ -35,18 +34,13 @@ namespace UnityEngine
         internal bool Active => enabled && !itsDestroyed && gameObject.IsLive;
     }
 
-    public class SphereCollider : Collider { }
     public class CapsuleCollider : Collider { }
-    public class BoxCollider : Collider { }
-    public class MeshCollider : Collider { }
 
     public class Collider2D : Behaviour
     {
         /// <summary>Host side: the collider is taken as a circle of this radius around its transform.</summary>
         public float radius = 0.5f;
     }
-    public class CircleCollider2D : Collider2D { }
-    public class BoxCollider2D : Collider2D { }
 
     public struct RaycastHit
     {
@@ -88,8 +82,6 @@ namespace UnityEngine
         public Rigidbody rigidbody => collider.attachedRigidbody;
         public Vector3 relativeVelocity { get; }
         public ContactPoint[] contacts { get; }
-        public int contactCount => contacts.Length;
-        public ContactPoint GetContact(int index) => contacts[index];
     }
 
     public class Rigidbody : Component
@@ -100,10 +92,8 @@ namespace UnityEngine
         public float angularDamping = 0.05f;
         public float mass = 1f;
         public bool isKinematic;
-        public bool useGravity;
         public int solverIterations = 6;
         public RigidbodyConstraints constraints;
-        public Vector3 velocity { get => linearVelocity; set => linearVelocity = value; }
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
@@ -114,14 +104,12 @@ namespace UnityEngine
             linearVelocity += Change(force, mode, mass);
         }
         public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(force), mode);
         public void AddTorque(Vector3 torque) => AddTorque(torque, ForceMode.Force);
         public void AddTorque(Vector3 torque, ForceMode mode)
         {
             if (isKinematic) return;
             angularVelocity += Change(torque, mode, mass);
         }
-        public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => AddTorque(transform.TransformDirection(torque), mode);
         static Vector3 Change(Vector3 v, ForceMode mode, float mass)
         {
             switch (mode)
@@ -132,10 +120,7 @@ namespace UnityEngine
                 default: return v;
             }
         }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
         public void Sleep() { linearVelocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
 
         internal void Integrate(float dt)
         {
@@ -165,10 +150,9 @@ namespace UnityEngine
         public float breakTorque = float.PositiveInfinity;
         public bool enablePreprocessing = true;
         public Vector3 axis = Vector3.right;
-        public Vector3 anchor;
     }
     public class FixedJoint : Joint { }
-    public struct JointLimits { public float min; public float max; public float bounciness; }
+    public struct JointLimits { public float min; public float max; }
     public struct JointSpring { public float spring; public float damper; public float targetPosition; }
     public class HingeJoint : Joint
     {
@@ -216,8 +200,6 @@ namespace UnityEngine
             => Raycast(origin, direction, out _, maxDistance, layerMask);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
             => SphereCast(origin, 0f, direction, out hitInfo, maxDistance, layerMask);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-            => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
 
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
@@ -258,8 +240,6 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-            => Array.FindAll(SphereCastAll(origin, 0f, direction, maxDistance, layerMask), h => h.distance > 0f);
 
         public static Collider[] OverlapSphere(Vector3 position, float radius) => OverlapSphere(position, radius, AllLayers);
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
@@ -281,7 +261,6 @@ namespace UnityEngine
             return n;
         }
 
-        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers) => OverlapSphere(position, radius, layerMask).Length > 0;
 
         public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
         {
@@ -292,14 +271,6 @@ namespace UnityEngine
         /// <summary>Host side: whether a contact between the two is to be raised.</summary>
         public static bool GetIgnoreCollision(Collider collider1, Collider collider2) => itsIgnored.Contains((collider1, collider2));
         internal static void ClearIgnored() { itsIgnored.Clear(); }
-    }
-
-    public struct Ray
-    {
-        public Vector3 origin;
-        public Vector3 direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) => origin + direction * distance;
     }
 
     public static class Physics2D

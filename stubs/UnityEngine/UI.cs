@@ -12,10 +12,8 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
     }
 
-    public class RawImage : Graphic { public Texture2D texture; }
 
     public class Text : Graphic
     {
@@ -60,8 +58,6 @@ namespace UnityEngine.UI
         public static InputField focused { get; internal set; }
         string itsText = "";
         public string text { get => itsText; set => itsText = value ?? ""; }
-        public int characterLimit;
-        public bool isFocused => focused == this && gameObject.activeInHierarchy;
         public void ActivateInputField() { focused = this; }
         public void DeactivateInputField() { if (focused == this) focused = null; }
     }
