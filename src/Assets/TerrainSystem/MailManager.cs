@@ -10,7 +10,6 @@ public class MailManager : MonoBehaviour
     private void GameStatusOpend(GameStatusHolder theStatusHolder)
     {
         itsGameStatus = theStatusHolder.RefMailStatus();
-        UpdatePrompt();
     }
 
     private void GameStatusClosed()
@@ -19,17 +18,13 @@ public class MailManager : MonoBehaviour
         itsUnreadCount = -1;
     }
 
-    // Mails are read at the terminal: the prompt follows the unread count.
+    // Mails come from here and are read at the terminal: the prompt follows the unread count.
     private void Update()
     {
-        if (itsGameStatus != null)
+        if (itsGameStatus == null)
         {
-            UpdatePrompt();
+            return;
         }
-    }
-
-    private void UpdatePrompt()
-    {
         int theUnreadCount = itsGameStatus.GetUnreadCount();
         if (theUnreadCount != itsUnreadCount)
         {
@@ -41,12 +36,10 @@ public class MailManager : MonoBehaviour
     public void SendMail(int theMailId)
     {
         itsGameStatus.AddMailLog(theMailId, true);
-        UpdatePrompt();
     }
 
     public void ResetMail()
     {
         itsGameStatus.ResetMailLog();
-        UpdatePrompt();
     }
 }

@@ -26,6 +26,6 @@ public class TerminalEnemySubsystem : TerminalSubsystem
 
     protected override string SelectItem(int theIndex)
     {
-        return "Enemy #" + itsCatalogStatus.GetOccurrence(theIndex).ToString("D2") + ": its wreck has been brought home.";
+        return GetItemText(theIndex) + ": its wreck has been brought home.";
     }
 }
