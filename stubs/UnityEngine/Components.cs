@@ -19,11 +19,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
-        public Vector4 border { get; private set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f, uint extrude = 0, SpriteMeshType meshType = SpriteMeshType.Tight)
             => Create(texture, rect, pivot, pixelsPerUnit, extrude, meshType, Vector4.zero);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border)
@@ -33,7 +28,7 @@ namespace UnityEngine
                 Engine.Print("Could not create a sprite: the texture rectangle " + rect + " is outside the texture.");
                 return null;
             }
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, border = border, name = texture.name };
+            return new Sprite { name = texture.name };
         }
     }
     public enum SpriteMeshType { FullRect, Tight }
@@ -44,8 +39,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-        public Material() { }
-        public Material(Material source) { if (source != null) { color = source.color; name = source.name; } }
     }
 
     public class TextAsset : Object
@@ -59,11 +52,10 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material sharedMaterial;
         [NonSerialized] Material itsMaterial;
         public Material material
         {
-            get { return itsMaterial ??= new Material(sharedMaterial); }
+            get { return itsMaterial ??= new Material(); }
             set { itsMaterial = value; }
         }
     }

@@ -65,8 +65,8 @@ namespace UnityEngine
         }
 
         /// <summary>While building, added components wait; EndBuild wakes them in the order they were added.</summary>
-        public static void BeginBuild() { itsBuilding++; }
-        public static void EndBuild()
+        internal static void BeginBuild() { itsBuilding++; }
+        internal static void EndBuild()
         {
             if (--itsBuilding > 0) return;
             var queue = itsAwakeQueue.ToArray();
@@ -97,25 +97,16 @@ namespace UnityEngine
             itsDeltaTime = FrameStep;
             Input.NextFrame();
             RunStarts();
-            foreach (MonoBehaviour b in itsBehaviours.ToArray())
-            {
-                if (b.itsStarted && b.enabled && b.gameObject.IsLive) Call(b, Lifecycle.Get(b.GetType()).FixedUpdate);
-            }
+            CallStarted(l => l.FixedUpdate);
             Physics.Simulate(FrameStep);
             PhysicsStepped?.Invoke();
             RunStarts();
-            foreach (MonoBehaviour b in itsBehaviours.ToArray())
-            {
-                if (b.itsStarted && b.enabled && b.gameObject.IsLive) Call(b, Lifecycle.Get(b.GetType()).Update);
-            }
+            CallStarted(l => l.Update);
             RunInvokes();
             RunCoroutines();
             foreach (AudioSource a in itsAudios.ToArray()) a.Advance(FrameStep);
             foreach (ParticleSystem p in itsParticles.ToArray()) p.Advance(FrameStep);
-            foreach (MonoBehaviour b in itsBehaviours.ToArray())
-            {
-                if (b.itsStarted && b.enabled && b.gameObject.IsLive) Call(b, Lifecycle.Get(b.GetType()).LateUpdate);
-            }
+            CallStarted(l => l.LateUpdate);
             ProcessDestroyQueue();
             Compact();
             if (itsPendingScene >= 0 && itsScenes.ContainsKey(itsPendingScene)) LoadScene(itsPendingScene);
@@ -256,6 +247,15 @@ namespace UnityEngine
             foreach (Transform child in t.itsChildren.ToArray()) SleepTree(child);
         }
 
+        /// <summary>Calls a per-frame message on every started, enabled, live behaviour.</summary>
+        static void CallStarted(Func<Lifecycle, MethodInfo> message)
+        {
+            foreach (MonoBehaviour b in itsBehaviours.ToArray())
+            {
+                if (b.itsStarted && b.enabled && b.gameObject.IsLive) Call(b, message(Lifecycle.Get(b.GetType())));
+            }
+        }
+
         static void RunStarts()
         {
             foreach (MonoBehaviour b in itsBehaviours.ToArray())
@@ -294,7 +294,7 @@ namespace UnityEngine
         }
 
         /// <summary>Destroys at once (the end of frame has come).</summary>
-        public static void DestroyNow(Object obj)
+        internal static void DestroyNow(Object obj)
         {
             if (obj is null || obj.itsDestroyed) return;
             if (obj is GameObject g)
@@ -471,7 +471,6 @@ namespace UnityEngine
                 if (i.itsOwner == (object)owner && (name == null || i.itsName == name)) i.itsDone = true;
             }
         }
-
 
         static void RunInvokes()
         {

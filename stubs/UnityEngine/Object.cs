@@ -67,14 +67,8 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0, false)
         {
-            this.name = name;
-            bool rect = Array.IndexOf(components, typeof(RectTransform)) >= 0;
-            itsTransform = rect ? new RectTransform() : new Transform();
-            itsTransform.Attach(this);
-            itsComponents.Add(itsTransform);
-            Engine.Register(this);
             foreach (Type t in components)
             {
                 if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
@@ -113,7 +107,6 @@ namespace UnityEngine
             itsActiveSelf = value;
             Engine.ActiveChanged(this, before);
         }
-
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type componentType)

@@ -240,7 +240,6 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-
         public static Collider[] OverlapSphere(Vector3 position, float radius) => OverlapSphere(position, radius, AllLayers);
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
@@ -260,7 +259,6 @@ namespace UnityEngine
             Array.Copy(all, results, n);
             return n;
         }
-
 
         public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
         {

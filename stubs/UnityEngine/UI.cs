@@ -6,14 +6,13 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         Color itsColor = Color.white;
-        public virtual Color color { get => itsColor; set => itsColor = value; }
+        public Color color { get => itsColor; set => itsColor = value; }
     }
 
     public class Image : Graphic
     {
         public Sprite sprite;
     }
-
 
     public class Text : Graphic
     {
@@ -71,9 +70,7 @@ namespace TMPro
     public class TMP_Text : Graphic
     {
         string itsText = "";
-        Color itsColor = Color.white;
         public virtual string text { get => itsText; set => itsText = value ?? ""; }
-        public override Color color { get => itsColor; set => itsColor = value; }
     }
     public class TextMeshPro : TMP_Text { }
     public class TextMeshProUGUI : TMP_Text { }
