@@ -40,13 +40,7 @@ namespace Example
 
         // ---- parts ------------------------------------------------------------------------------------------
 
-        static AudioSource Audio(GameObject g, float seconds = 0.5f)
-        {
-            AudioSource a = g.AddComponent<AudioSource>();
-            a.playOnAwake = false;
-            a.clip = Silence(g.name, seconds);
-            return a;
-        }
+        static AudioSource Audio(GameObject g, float seconds = 0.5f) => Quiet(g.AddComponent<AudioSource>(), g.name, seconds);
 
         static LoopAudio Loop(GameObject g)
         {
@@ -69,18 +63,14 @@ namespace Example
 
         static GameObject Radius(Transform parent, string name, float power, params Type[] more)
         {
-            var scripts = new List<Type> { typeof(RadiusDamage) };
-            scripts.AddRange(more);
-            GameObject g = Emitter(parent, name, scripts.ToArray());
+            GameObject g = Emitter(parent, name, [typeof(RadiusDamage), .. more]);
             SF(g.GetComponent<RadiusDamage>(), "itsPower", power);
             return g;
         }
 
         static GameObject Composite(Transform parent, string name, float radius, float blast, params Type[] more)
         {
-            var scripts = new List<Type> { typeof(CompositeDamage) };
-            scripts.AddRange(more);
-            GameObject g = Emitter(parent, name, scripts.ToArray());
+            GameObject g = Emitter(parent, name, [typeof(CompositeDamage), .. more]);
             SF(g.GetComponent<CompositeDamage>(), "itsRadiusPower", radius);
             SF(g.GetComponent<CompositeDamage>(), "itsBlastPower", blast);
             return g;
@@ -139,8 +129,7 @@ namespace Example
         public static GameObject Warhead(Type action)
         {
             GameObject p = Prefab(action.Name, typeof(AudioSource));
-            p.GetComponent<AudioSource>().playOnAwake = false;
-            p.GetComponent<AudioSource>().clip = Silence("Blast", 0.5f);
+            Quiet(p.GetComponent<AudioSource>(), "Blast", 0.5f);
             foreach (string e in new[] { "FireEmitter1", "FireEmitter2", "FireEmitter3", "FireEmitter4", "FireEmitter2a", "FireEmitter2b", "FireEmitter2c", "FireEmitter2d", "FireEmitter2g", "FireEmitter2r", "EffectEmitter" })
             {
                 Composite(p.transform, e, 15f, 15f);
@@ -196,6 +185,8 @@ namespace Example
                     break;
                 case nameof(ArmClingflareAction):
                     Audio(a);
+                    SF(a.AddComponent(type), "itsClingflarePrefab", Flare("Clingflare", typeof(ClingflareController),
+                        new Dictionary<string, float> { ["itsSpeed"] = 40f, ["itsPower"] = 10f, ["itsDrag"] = 1f, ["itsAdrag"] = 1f }, "EffectEmitter", "FlareEmitter"));
                     break;
                 case nameof(ArmChaosfestAction):
                     Loop(a);
@@ -220,10 +211,10 @@ namespace Example
                     Audio(a); Emitter(t, "EffectEmitter");
                     break;
                 case nameof(ArmShieldorbAction):
-                    SF(a.GetComponent(type) ?? a.AddComponent(type), "itsBodyPrefab", Orb("Shieldorb", typeof(ShieldorbController)));
+                    SF(a.AddComponent(type), "itsBodyPrefab", Orb("Shieldorb", typeof(ShieldorbController)));
                     break;
                 case nameof(ArmArmourorbAction):
-                    SF(a.GetComponent(type) ?? a.AddComponent(type), "itsBodyPrefab", Orb("Armourorb", typeof(ArmourorbController)));
+                    SF(a.AddComponent(type), "itsBodyPrefab", Orb("Armourorb", typeof(ArmourorbController)));
                     break;
                 case nameof(ArmSilverpulseAction):
                 case nameof(ArmFireballAction):
@@ -320,28 +311,14 @@ namespace Example
                 case nameof(ArmQuickrepairAction):
                     break;
             }
-            if (type == typeof(ArmClingflareAction))
-            {
-                SF(a.AddComponent(type), "itsClingflarePrefab", Flare("Clingflare", typeof(ClingflareController),
-                    new Dictionary<string, float> { ["itsSpeed"] = 40f, ["itsPower"] = 10f, ["itsDrag"] = 1f, ["itsAdrag"] = 1f }, "EffectEmitter", "FlareEmitter"));
-            }
             ArmamentAction action = (ArmamentAction)(a.GetComponent(type) ?? a.AddComponent(type));
             foreach (var (field, value) in new (string, object)[] { ("itsBeamRange", 40f), ("itsBeamPower", 5f), ("itsBeamDrag", 1f), ("itsBeamAngle", 10f),
                 ("itsBeamStepLength", 4f), ("itsBeamStepCount", 10), ("itsPower", 10f), ("itsBias", 1f), ("itsAnchorWeight", 5f), ("itsRecoverForce", 5f),
                 ("itsPushPower", 10f), ("itsSpeedLimit", 20f), ("itsBreakingRate", 0.5f), ("itsNetRange", 30f), ("itsBirdlimeFriction", 2f), ("itsBirdlimeFrictionA", 2f) })
             {
-                if (HasField(type, field)) SF(action, field, value);
+                if (FindField(type, field) != null) SF(action, field, value);
             }
             return a;
-        }
-
-        static bool HasField(Type type, string field)
-        {
-            for (Type t = type; t != null; t = t.BaseType)
-            {
-                if (t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly) != null) return true;
-            }
-            return false;
         }
     }
 }

@@ -250,8 +250,7 @@ namespace Example
         static GameObject Warp()
         {
             GameObject w = Prefab("WarpEffect", typeof(SpriteRenderer), typeof(AudioSource), typeof(WandererWarpAction));
-            w.GetComponent<AudioSource>().clip = Silence("Warp", 0.5f);
-            w.GetComponent<AudioSource>().playOnAwake = false;
+            Quiet(w.GetComponent<AudioSource>(), "Warp", 0.5f);
             return w;
         }
 

@@ -52,28 +52,42 @@ namespace Example
             return g;
         }
 
+        /// <summary>A field of the type or of a base type, private ones included (null: there is none).</summary>
+        public static FieldInfo FindField(Type type, string field, BindingFlags more = 0)
+        {
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly | more);
+                if (f != null) return f;
+            }
+            return null;
+        }
+
         /// <summary>Sets a serialized field, as the scene file would.</summary>
         public static T SF<T>(T target, string field, object value)
         {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f == null) continue;
-                f.SetValue(target, value);
-                return target;
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
+            (FindField(target.GetType(), field) ?? throw new MissingFieldException(target.GetType().Name, field)).SetValue(target, value);
+            return target;
         }
 
         /// <summary>Reads a field (for the scene's wiring and the checks of a test).</summary>
-        public static object Field(object target, string field)
+        public static object Field(object target, string field) =>
+            (FindField(target.GetType(), field, BindingFlags.Static) ?? throw new MissingFieldException(target.GetType().Name, field)).GetValue(target);
+
+        /// <summary>The save files' manager, as each scene holds it.</summary>
+        public static UserDataManager UserData(GameObject g)
         {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return f.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
+            UserDataManager userData = g.AddComponent<UserDataManager>();
+            SF(userData, "itsFolderName", "UserData");
+            SF(userData, "itsFileName", "");
+            return userData;
+        }
+
+        /// <summary>The console menu's current line as the screen shows it (null: none shown).</summary>
+        public static string MenuLine(ConsoleMenu menu, TMPro.TextMeshProUGUI[] texts)
+        {
+            int current = (int)Field(menu, "itsCurrentMenu");
+            return texts[current].enabled && texts[current].text != "" ? texts[current].text : null;
         }
 
         /// <summary>The mouse of a scene: the cursor manager with its cursors, the dispatcher with its 2D cameras.</summary>
@@ -119,6 +133,14 @@ namespace Example
         /// <summary>A silent clip of the given length (the game's audio is not in the repository).</summary>
         public static AudioClip Silence(string name, float seconds) =>
             AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+
+        /// <summary>Gives an audio source a silent clip that waits to be played.</summary>
+        public static AudioSource Quiet(AudioSource source, string clip, float seconds)
+        {
+            source.playOnAwake = false;
+            source.clip = Silence(clip, seconds);
+            return source;
+        }
 
         /// <summary>The text of a data file shipped in data/, as the project's TextAsset would hold it.</summary>
         public static TextAsset Data(string path) =>

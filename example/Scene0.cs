@@ -24,12 +24,7 @@ namespace Example
             SF(Make("SpriteProvider", null).AddComponent<GameSpriteProvider0>(), "itsBaseTexture", Blank(1024, 1024));
             GameObject audio = Make("AudioPlayer", null, typeof(AudioSource));
             audio.GetComponent<AudioSource>().playOnAwake = false;
-            AudioClipPlayer0 clips = audio.AddComponent<AudioClipPlayer0>();
-            foreach (string clip in new[] { "Ready", "Select", "Opening", "Page" })
-            {
-                SF(clips, "its" + clip + "Clip", Silence(clip, 0.5f));
-                SF(clips, "its" + clip + "Volume", 0.8f);
-            }
+            Clips(audio.AddComponent<AudioClipPlayer0>());
             GameObject fader = Ui("GlobalFader", null, 0f, 0f, typeof(Image), typeof(FaderSpriteSetup0), typeof(GlobalFader));
             fader.GetComponent<Image>().color = Color.black;
 
@@ -91,9 +86,7 @@ namespace Example
             // The hall's own components, in the order of the project's script execution order.
             SF(hall.AddComponent<UiTabButton>(), "itsTabButton", pageButtons);
             SF(hall.AddComponent<GameStatusHolder>(), "itsGameWorld", new GameObject[0]);
-            UserDataManager userData = hall.AddComponent<UserDataManager>();
-            SF(userData, "itsFolderName", "UserData");
-            SF(userData, "itsFileName", "");
+            UserData(hall);
             PlayerEntryManagerM entry = hall.AddComponent<PlayerEntryManagerM>();
             SF(entry, "itsEntryMenu", entryMenu);
             SF(entry, "itsEntryGroup", entryGroup);

@@ -75,9 +75,7 @@ namespace Example
             MailManager mail = home.AddComponent<MailManager>();
             GameStatusHolder holder = home.AddComponent<GameStatusHolder>();
             SF(holder, "itsGameWorld", new[] { theWorld.gameObject });
-            UserDataManager userData = home.AddComponent<UserDataManager>();
-            SF(userData, "itsFolderName", "UserData");
-            SF(userData, "itsFileName", "");
+            UserData(home);
             home.AddComponent<PlayerEntryManagerS>();
             SortieManagerM sortie = home.AddComponent<SortieManagerM>();
             ArmamentManagerM armaments = home.AddComponent<ArmamentManagerM>();
@@ -115,8 +113,7 @@ namespace Example
             Ui("AudioVolumeText", volumeDisplay.transform, 0f, -40f, typeof(Text));
             Ui("AudioVolumePi", Ui("AudioVolumeMask", volumeDisplay.transform, 0f, 0f, typeof(Image)).transform, 0f, 0f, typeof(Image));
             GameObject audioSetting = Make("AudioSetting", medium.transform, typeof(AudioSource));
-            audioSetting.GetComponent<AudioSource>().playOnAwake = false;
-            audioSetting.GetComponent<AudioSource>().clip = Silence("Kagura", 0.6f);
+            Quiet(audioSetting.GetComponent<AudioSource>(), "Kagura", 0.6f);
             audioSetting.AddComponent<AudioVolumeManager>();
             audioSetting.AddComponent<LoopAudio>();
             AudioVolumeSetting volumeSetting = audioSetting.AddComponent<AudioVolumeSetting>();
@@ -190,8 +187,7 @@ namespace Example
             // the hangar, the shrine, the map
             ChamberController chamber = Chamber(playerT);
             GameObject shrine = Make("LuckyShrine", theWorld, new Vector3(0f, 0f, 14f), typeof(Collider), typeof(AudioSource), typeof(LoopAudio), typeof(PlayerDistanceTest1));
-            shrine.GetComponent<AudioSource>().clip = Silence("Monument", 2f);
-            shrine.GetComponent<AudioSource>().playOnAwake = false;
+            Quiet(shrine.GetComponent<AudioSource>(), "Monument", 2f);
             Make("MonumentBody", shrine.transform, typeof(MeshRenderer));
             Make("MonumentShadow", shrine.transform, typeof(SpriteRenderer));
             GameObject light = Make("MonumentLight", shrine.transform, typeof(Light));
@@ -224,14 +220,8 @@ namespace Example
             WatchLog("log", logLines);
             Watch("player", () => playerT.position.y < -1f ? "in the hangar" : "(" + Mathf.RoundToInt(playerT.position.x) + ", " + Mathf.RoundToInt(playerT.position.z) + ")");
             Watch("console", () => playerName.text == "" ? null : playerName.text);
-            Watch("area", () => CurrentArea(menu, menuTexts));
+            Watch("area", () => MenuLine(menu, menuTexts));
             foreach (TerminalSubsystem s in subsystems) WatchTerminal(s);
-        }
-
-        static string CurrentArea(ConsoleMenu menu, TextMeshProUGUI[] texts)
-        {
-            int current = (int)Field(menu, "itsCurrentMenu");
-            return texts[current].enabled ? texts[current].text : null;
         }
 
         static void WatchTerminal(TerminalSubsystem subsystem)
@@ -255,8 +245,7 @@ namespace Example
         {
             GameObject g = Make(name, theWorld, new Vector3(x, 0f, z), typeof(Collider), typeof(AudioSource));
             g.GetComponent<Collider>().radius = 0.45f;
-            g.GetComponent<AudioSource>().playOnAwake = false;
-            g.GetComponent<AudioSource>().clip = Silence("Step", 0.1f);
+            Quiet(g.GetComponent<AudioSource>(), "Step", 0.1f);
             Make("CharacterFace", g.transform, new Vector3(0f, 0.5f, 0f), typeof(SpriteRenderer));
             var d = (BillboardCharacterDresser)g.AddComponent(dresser ?? typeof(BillboardCharacterDresser));
             SF(d, "itsBaseTexture", Array(Math.Max(1, sheets), i => Blank(128, 64)));
@@ -292,9 +281,7 @@ namespace Example
             Make("LockedDoor", door.transform, typeof(SpriteRenderer));
             Transform open = Inactive(Make("OpenDoor", door.transform)).transform;
             Make("RoomFloor", open, typeof(SpriteRenderer));
-            Transform mask = Make("DoorMask", open, typeof(SpriteMask)).transform;
-            Make("LeftDoor", mask, typeof(SpriteRenderer));
-            Make("RightDoor", mask, typeof(SpriteRenderer));
+            DoorMask(open);
             return door.AddComponent<EldersDoorAction>();
         }
 
@@ -365,13 +352,10 @@ namespace Example
         static ChamberController Chamber(Transform player)
         {
             GameObject chamber = Make("Chamber", theWorld, new Vector3(0f, 0f, 9f), typeof(AudioSource));
-            chamber.GetComponent<AudioSource>().clip = Silence("ChamberNoise", 1f);
-            chamber.GetComponent<AudioSource>().playOnAwake = false;
-            chamber.GetComponent<AudioSource>().loop = true;
+            Quiet(chamber.GetComponent<AudioSource>(), "ChamberNoise", 1f).loop = true;
             SF(chamber.AddComponent<ChamberNoiseFader>(), "itsPlayer", player);
             GameObject a26 = Make("ChamberA26r", chamber.transform, typeof(AudioSource));
-            a26.GetComponent<AudioSource>().playOnAwake = false;
-            a26.GetComponent<AudioSource>().clip = Silence("Launch", 1f);
+            Quiet(a26.GetComponent<AudioSource>(), "Launch", 1f);
             Make("A26rBody", a26.transform, typeof(MeshRenderer));
             Make("A26rEngine2", a26.transform, typeof(MeshRenderer));
             ChamberA26rAction action = a26.AddComponent<ChamberA26rAction>();
@@ -455,10 +439,16 @@ namespace Example
         static GameObject Door(string name, Vector3 position)
         {
             GameObject door = Make(name, theWorld, position);
-            Transform mask = Make("DoorMask", door.transform, typeof(SpriteMask)).transform;
+            DoorMask(door.transform);
+            return door;
+        }
+
+        /// <summary>The two leaves of a door, behind the mask that hides them as they slide.</summary>
+        static void DoorMask(Transform parent)
+        {
+            Transform mask = Make("DoorMask", parent, typeof(SpriteMask)).transform;
             Make("LeftDoor", mask, typeof(SpriteRenderer));
             Make("RightDoor", mask, typeof(SpriteRenderer));
-            return door;
         }
     }
 }

@@ -68,7 +68,8 @@ namespace Example
             SF(console.AddComponent<GameMonitorAction>(), "itsFrameRateText", frameRate);
 
             // the ship
-            GameObject ship = Ship(space.transform, out LifeManager life);
+            GameObject wreck = WreckPrefab();
+            GameObject ship = Ship(space.transform, wreck, out LifeManager life);
             SF(ship.GetComponent<WreckCollector>(), "itsWreckConsole", wreckConsole);
             SF(ship.GetComponent<WreckCollector>(), "itsBattleLog", battleLog);
             SF(ship.GetComponent<ArmamentManagerS>(), "itsConsoleMenu", consoleMenu.GetComponent<ConsoleMenu>());
@@ -82,8 +83,7 @@ namespace Example
             SF(pointer.AddComponent<HomePointerController>(), "itsHomeMark", homeMark);
             SF(mainCamera.AddComponent<PlayerFollowerMotor2>(), "itsTarget", ship.transform);
             GameObject backdrop = Make("Backdrop", space.transform, new Vector3(0f, 0f, 10f), typeof(SpriteRenderer), typeof(AudioSource), typeof(LoopAudio));
-            backdrop.GetComponent<AudioSource>().clip = Silence("Bgm", 4f);
-            backdrop.GetComponent<AudioSource>().playOnAwake = false;
+            Quiet(backdrop.GetComponent<AudioSource>(), "Bgm", 4f);
             SF(backdrop.AddComponent<BackdropMotor2>(), "itsPlayer", ship.transform);
             ConsoleManager2 consoleManager = console.AddComponent<ConsoleManager2>();
             SF(consoleManager, "itsMaskImage", consoleMask.GetComponent<Image>());
@@ -93,9 +93,7 @@ namespace Example
             GameObject field = Make("BattleField", null);
             GameStatusHolder holder = field.AddComponent<GameStatusHolder>();
             SF(holder, "itsGameWorld", new[] { space, console });
-            UserDataManager userData = field.AddComponent<UserDataManager>();
-            SF(userData, "itsFolderName", "UserData");
-            SF(userData, "itsFileName", "");
+            UserData(field);
             field.AddComponent<PlayerEntryManagerS>();
             field.AddComponent<AudioVolumeManager>();
             field.AddComponent<BattleSettings>();
@@ -105,7 +103,7 @@ namespace Example
             SF(mother, "itsObstacles", Enemies.Obstacles());
             SF(mother, "itsEnemySeed", Prefab("EnemySeed", typeof(PlayerDistanceTest2), typeof(EnemySeedAction)));
             SF(mother, "itsObstacleSeed", Prefab("ObstacleSeed", typeof(PlayerDistanceTest2), typeof(ObstacleSeedAction)));
-            SF(mother, "itsWreck", WreckPrefab);
+            SF(mother, "itsWreck", wreck);
             SF(mother, "itsPickupEffect", Scene1.Effect("PickupEffect"));
             SF(mother, "itsRetrieveEffect", Scene1.Effect("RetrieveEffect"));
             SF(mother, "itsEnemyHub", enemies);
@@ -132,7 +130,7 @@ namespace Example
             Watch("ship", () => shipT ? "(" + Mathf.RoundToInt(shipT.position.x / 5f) * 5 + ", " + Mathf.RoundToInt(shipT.position.y / 5f) * 5 + ")" + (shipT.position.z > 50f ? " above the field" : "") : "lost");
             Watch("life", () => lifeValue.text == "" ? null : lifeValue.text);
             Watch("area", () => areaName.text == "" ? null : areaName.text);
-            Watch("armament", () => CurrentArmament(consoleMenu.GetComponent<ConsoleMenu>(), menuTexts));
+            Watch("armament", () => MenuLine(consoleMenu.GetComponent<ConsoleMenu>(), menuTexts));
             foreach (Transform line in logLines)
             {
                 Text text = line.GetComponent<Text>();
@@ -141,12 +139,6 @@ namespace Example
             Watch("enemies", () => enemies.childCount == 0 ? null : CountEnemies(enemies));
             Watch("nearest enemy", () => Nearest(enemies, shipT));
             Contacts.Install();
-        }
-
-        static string CurrentArmament(ConsoleMenu menu, TextMeshProUGUI[] texts)
-        {
-            int current = (int)Field(menu, "itsCurrentMenu");
-            return texts[current].enabled && texts[current].text != "" ? texts[current].text : null;
         }
 
         static string CountEnemies(Transform hub)
@@ -187,28 +179,25 @@ namespace Example
             return display;
         }
 
-        static GameObject WreckPrefab
+        static GameObject WreckPrefab()
         {
-            get
-            {
-                GameObject w = Prefab("EnemyWreck", typeof(Rigidbody));
-                w.GetComponent<Rigidbody>().linearDamping = 0.5f;
-                GameObject body = Make("Wreck", w.transform, typeof(Rigidbody), typeof(Collider), typeof(DamageDetector));
-                body.layer = Enemies.WreckLayer;
-                body.tag = "WreckBody";
-                body.GetComponent<Rigidbody>().isKinematic = true;
-                body.GetComponent<Collider>().radius = 1.5f;
-                Armaments.Defences(body.GetComponent<DamageDetector>(), true);
-                Make("RadarBlip", w.transform, typeof(SpriteRenderer));
-                Make("CatchEffect", w.transform, typeof(SpriteRenderer), typeof(CatchEffectMotor));
-                Thrust(w, body, 0f, 0f, 1f);
-                Life(w, 10f);
-                w.AddComponent<EnemyWreckController>();
-                return w;
-            }
+            GameObject w = Prefab("EnemyWreck", typeof(Rigidbody));
+            w.GetComponent<Rigidbody>().linearDamping = 0.5f;
+            GameObject body = Make("Wreck", w.transform, typeof(Rigidbody), typeof(Collider), typeof(DamageDetector));
+            body.layer = Enemies.WreckLayer;
+            body.tag = "WreckBody";
+            body.GetComponent<Rigidbody>().isKinematic = true;
+            body.GetComponent<Collider>().radius = 1.5f;
+            Armaments.Defences(body.GetComponent<DamageDetector>(), true);
+            Make("RadarBlip", w.transform, typeof(SpriteRenderer));
+            Make("CatchEffect", w.transform, typeof(SpriteRenderer), typeof(CatchEffectMotor));
+            Thrust(w, body, 0f, 0f, 1f);
+            Life(w, 10f);
+            w.AddComponent<EnemyWreckController>();
+            return w;
         }
 
-        static GameObject Ship(Transform space, out LifeManager life)
+        static GameObject Ship(Transform space, GameObject wreck, out LifeManager life)
         {
             GameObject ship = Make("PlayerShip", space, new Vector3(0f, 0f, 100f), typeof(Rigidbody));
             ship.tag = "Player";
@@ -232,7 +221,7 @@ namespace Example
             ship.AddComponent<LuckManagerP>();
             SF(ship.AddComponent<WreckCatcher>(), "itsRadius", 10f);
             WreckCollector collector = ship.AddComponent<WreckCollector>();
-            SF(collector, "itsWreckPrefab", WreckPrefab);
+            SF(collector, "itsWreckPrefab", wreck);
             ArmamentManagerS armaments = ship.AddComponent<ArmamentManagerS>();
             SF(armaments, "itsArmamentStorePrefab", Armaments.StorePrefab());
             GameObject portal = Prefab("WarpPortal", typeof(SpriteRenderer), typeof(PortalAction));
