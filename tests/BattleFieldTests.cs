@@ -5,13 +5,12 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests
 {
     public class BattleFieldTests
     {
-        static GameStatusHolder Holder => GameRun.Find<GameStatusHolder>();
-
         static void AtHome(System.Action<GameStatusSortie> check) => check(Holder.RefSortieStatus());
 
         [Fact]

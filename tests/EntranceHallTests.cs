@@ -4,13 +4,12 @@ using Example;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests
 {
     public class EntranceHallTests
     {
-        static GameStatusHolder Holder => GameRun.Find<GameStatusHolder>();
-
         static void CreateSlot(GameRun run, string name)
         {
             run.Feed("Select", "type " + name);

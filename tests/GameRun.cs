@@ -83,6 +83,9 @@ namespace Tests
             return null;
         }
 
+        /// <summary>The scene's save status holder.</summary>
+        public static GameStatusHolder Holder => Find<GameStatusHolder>();
+
         public static T[] FindAll<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>();
 
         public static GameObject Named(string name) => GameObject.Find(name);

@@ -5,13 +5,12 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests
 {
     public class HomeBaseTests
     {
-        static GameStatusHolder Holder => GameRun.Find<GameStatusHolder>();
-
         static void Reopen(System.Action<GameStatusHolder> check)
         {
             GameStatusHolder holder = Holder;
