@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 // A subsystem of the information terminal: its panel is shown while it is open, and a list on it is driven
 // with Up/Down/Select, as ConsoleMenu does.
-public class TerminalSubsystem : MonoBehaviour
+public abstract class TerminalSubsystem : MonoBehaviour
 {
     [SerializeField] protected GameStatusHolder itsStatusHolder;
     [SerializeField] private Text[] itsLineText;
@@ -80,24 +80,12 @@ public class TerminalSubsystem : MonoBehaviour
     }
 
     // Prepares the list; returns the item the cursor starts on.
-    protected virtual int SubsystemOpen()
-    {
-        return 0;
-    }
+    protected abstract int SubsystemOpen();
 
-    protected virtual int RefItemCount()
-    {
-        return 0;
-    }
+    protected abstract int RefItemCount();
 
-    protected virtual string GetItemText(int theIndex)
-    {
-        return "";
-    }
+    protected abstract string GetItemText(int theIndex);
 
     // Acts on the item; returns the text to show below the list.
-    protected virtual string SelectItem(int theIndex)
-    {
-        return "";
-    }
+    protected abstract string SelectItem(int theIndex);
 }
