@@ -34,7 +34,7 @@ namespace UnityEngine
     public enum SpriteMeshType { FullRect, Tight }
 
     public class Mesh : Object { }
-    public class MeshFilter : Component { public Mesh mesh; public Mesh sharedMesh { get => mesh; set => mesh = value; } }
+    public class MeshFilter : Component { public Mesh mesh; }
 
     public class Material : Object
     {
@@ -125,11 +125,10 @@ namespace UnityEngine
     {
         public int samples { get; private set; }
         public int frequency { get; private set; }
-        public int channels { get; private set; }
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
         /// <summary>A silent clip of the given length, as the project's audio asset would be.</summary>
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
     }
 
     public static class AudioListener

@@ -44,10 +44,9 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float minValue;
         public float maxValue = 1f;
         float itsValue;
-        public float value { get => itsValue; set => itsValue = Mathf.Clamp(value, minValue, maxValue); }
+        public float value { get => itsValue; set => itsValue = Mathf.Clamp(value, 0f, maxValue); }
         public virtual void SetValueWithoutNotify(float input) { value = input; }
     }
 
