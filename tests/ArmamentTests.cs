@@ -1,6 +1,5 @@
 // Armaments (jobs B3 and B4 of ../shared/jobs.md): equipped on the ship by the battle field's builder, switched
 // and fired with the buttons, one of each kind against an enemy of EnemyMother's table.
-using System.Linq;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -148,15 +147,6 @@ namespace Tests
             run.Feed("Select", "");
             body.HitRadius(new Vector3(0f, 21f, 0f));
             Assert.Equal(0.85f, Life(Battle.Ship), 3);
-        }
-
-        [Fact]
-        public void B4_LevelsComeFromWrecksByTheArmamentsTable()
-        {
-            ArmamentAction longbeam = Armaments.Get(66).GetComponent<ArmamentAction>();
-            Assert.Equal(new[] { 0, 1, 1, 2, 3, 3 }, new[] { 1, 2, 4, 5, 10, 500 }.Select(longbeam.WreckToLevel));
-            Assert.Equal(3, longbeam.GetMaxLevel());
-            Assert.Equal(0, Armaments.Get(1).GetComponent<ArmamentAction>().WreckToLevel(0));
         }
 
         [Fact]

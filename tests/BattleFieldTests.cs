@@ -167,7 +167,6 @@ namespace Tests
             Assert.True(enemy == null);
             Assert.NotNull(warhead);
             Assert.Equal(BattleFieldController.itsEnemySpace, warhead.transform.parent);
-            Assert.NotNull(warhead);
 
             GameObject other = Battle.Wake(14, new Vector2(200f, 0f));
             run.Wait(0.5f);

@@ -163,7 +163,7 @@ namespace Tests
             Assert.False(armament.GetStatus());
             gunner.FireDirection(1f, 10f, 0f);
             run.Feed("");
-            Assert.True(armament.GetStatus() || (float)Host.Field(gunner, "itsTriggerWait") > Time.time);
+            Assert.True(armament.GetStatus());
             float wait = (float)Host.Field(gunner, "itsTriggerWait");
             Assert.True(wait >= Time.time + 0.9f);
         }

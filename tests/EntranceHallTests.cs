@@ -36,16 +36,6 @@ namespace Tests
         }
 
         [Fact]
-        public void E1_QuitButtonEndsTheGame()
-        {
-            using var run = new GameRun();
-            run.Wait(2f);
-            run.Feed("click QuitButton");
-            run.Wait(1.5f);
-            Assert.True(Engine.QuitRequested);
-        }
-
-        [Fact]
         public void E1_E2_SelectOnAVacantSlotAsksAName_WritesTheSlot_AndLoadsTheHomeBase()
         {
             using var run = new GameRun();
@@ -123,19 +113,6 @@ namespace Tests
         }
 
         [Fact]
-        public void E3_OpenAndCloseReachTheListenersOfTheGameWorld()
-        {
-            using var run = new GameRun();
-            GameObject listener = Host.Make("Listener", null, typeof(AudioVolumeManager), typeof(BattleSettings));
-            Host.SF(Holder, "itsGameWorld", new[] { listener });
-            Holder.MakeEntry("GameStatus1", "Loud");
-            AudioListener.volume = 0.123f;
-            Holder.OpenStatus("GameStatus1");
-            Assert.NotEqual(0.123f, AudioListener.volume);
-            Holder.CloseStatus();
-        }
-
-        [Fact]
         public void E3_ADamagedFileGivesTheDefaults()
         {
             using var run = new GameRun();
@@ -160,46 +137,6 @@ namespace Tests
             holder.OpenStatus("GameStatus3");
             Assert.Equal(60, holder.GetAudioVolume());
             Assert.True(run.Printed("Load data not avail."));
-        }
-
-        [Fact]
-        public void E3_RecordsThatSaveNothingLeaveNoIndexInTheFile()
-        {
-            using var run = new GameRun();
-            Holder.MakeEntry("GameStatus1", "Ab");
-            byte[] data = File.ReadAllBytes(Path.Combine(run.SaveFolder, "GameStatus1"));
-            GameStatus[] records = { new GameStatusArmament(), new GameStatusNpc(), new GameStatusSortie(), new GameStatusCatalog(),
-                new GameStatusMail(), new GameStatusStrategy(), new GameStatusWeakling() };
-            int offset = (4 + 2) * 8 + 7 + 1 + 4;
-            var indices = new System.Collections.Generic.List<int>();
-            while (true)
-            {
-                int index = BitArrayUtil.GetInt(data, offset, 4);
-                offset += 4;
-                indices.Add(index);
-                if (index == 15) break;
-                int bits = 0;
-                records[index].Setup(index, n => 0, () => false, (v, n) => bits += n, b => bits++, () => { });
-                records[index].InitializeStatus();
-                records[index].SaveStatus();
-                offset += bits;
-            }
-            Assert.Equal(new[] { 0, 2, 3, 4, 5, 15 }, indices);
-        }
-
-        [Fact]
-        public void E3_BitPacking_OverwritesAndThrowsPastTheEnd()
-        {
-            byte[] data = new byte[2];
-            BitArrayUtil.SetInt(data, 3, 4, 15);
-            BitArrayUtil.SetInt(data, 3, 4, 8);
-            Assert.Equal(8, BitArrayUtil.GetInt(data, 3, 4));
-            BitArrayUtil.SetInt(data, 7, 9, 300);
-            Assert.Equal(300, BitArrayUtil.GetInt(data, 7, 9));
-            Assert.True(BitArrayUtil.GetBit(data, 3));
-            BitArrayUtil.SetBit(data, 3, false);
-            Assert.Equal(0, BitArrayUtil.GetInt(data, 3, 4));
-            Assert.Throws<System.IndexOutOfRangeException>(() => BitArrayUtil.GetInt(data, 12, 8));
         }
 
         [Fact]

@@ -15,6 +15,7 @@ namespace Tests
     {
         public readonly List<string> Lines = new List<string>();
         public readonly string Home;
+        readonly string itsHomeBefore = Environment.GetEnvironmentVariable("HOME");
 
         public GameRun(int scene = 0)
         {
@@ -95,6 +96,7 @@ namespace Tests
         public void Dispose()
         {
             Engine.Output = Console.WriteLine;
+            Environment.SetEnvironmentVariable("HOME", itsHomeBefore);
             try { Directory.Delete(Home, true); } catch (IOException) { }
         }
     }
