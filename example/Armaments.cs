@@ -293,9 +293,11 @@ namespace Example
                     SF(a.AddComponent(type), "itsSpherebusterPrefab", sphere);
                     break;
                 case nameof(ArmStalkingfireAction):
+                case nameof(ArmTrainingmissileAction):
                     Audio(a);
-                    SF(a.AddComponent(type), "itsStalkingfirePrefab", Flare("Stalkingfire", typeof(StalkingfireController),
-                        new Dictionary<string, float> { ["itsSpeed"] = 30f, ["itsView"] = 60f, ["itsLifetime"] = 5f, ["itsPower"] = 10f }, "EffectEmitter", "HitEmitter"));
+                    bool training = type == typeof(ArmTrainingmissileAction);
+                    SF(a.AddComponent(type), "itsStalkingfirePrefab", Flare(training ? "Trainingmissile" : "Stalkingfire", typeof(StalkingfireController),
+                        new Dictionary<string, float> { ["itsSpeed"] = 30f, ["itsView"] = 60f, ["itsLifetime"] = 5f, ["itsPower"] = training ? 5f : 10f }, "EffectEmitter", "HitEmitter"));
                     break;
                 case nameof(ArmStickyfireAction):
                     Audio(a);

@@ -138,6 +138,7 @@ namespace Example
             }
             Watch("enemies", () => enemies.childCount == 0 ? null : CountEnemies(enemies));
             Watch("nearest enemy", () => Nearest(enemies, shipT));
+            Watch("missiles", () => UnityEngine.Object.FindObjectsOfType<StalkingfireController>().Length + " in flight");
             Contacts.Install();
         }
 
@@ -162,7 +163,8 @@ namespace Example
             {
                 if (!t.GetComponent<EnemyController>()) continue;
                 float d = ((Vector2)(t.position - ship.position)).magnitude;
-                if (d < nearest) { nearest = d; name = t.name.Replace("(Clone)", ""); }
+                LifeManager life = t.GetComponent<LifeManager>();
+                if (d < nearest) { nearest = d; name = t.name.Replace("(Clone)", "") + (life ? ", life " + Mathf.RoundToInt(life.GetLifeRate() * 100f) + "%," : ""); }
             }
             return nearest < 300f ? name + " at " + Mathf.RoundToInt(nearest / 10f) * 10 : null;
         }

@@ -33,12 +33,19 @@ namespace Tests
         static float Life(GameObject g) => g.GetComponent<LifeManager>().GetLifeRate();
 
         [Fact]
-        public void B3_TheEquippedSlotsBecomeArmaments_TheNumbersSwitch_AndSelectFires()
+        public void B3_ANewSlotFiresItsTrainingMissile_TheEquippedSlotsBecomeArmaments_AndTheNumbersSwitch()
         {
             using var run = Equipped(58, 1);
             Assert.NotNull(Armament<ArmDustballAction>());
             Assert.NotNull(Armament<ArmChargedbeamAction>());
-            Assert.True(run.Printed("armament: 0  ?26"));
+            Assert.True(run.Printed("armament: 0  Trainingmissile_1"));
+            GameObject enemy = Target(26, 30f);
+            run.Feed("Select");
+            run.Wait(0.2f);
+            Assert.Null(GameRun.Find<StalkingfireController>().transform.parent);
+            run.Wait(1.5f);
+            Assert.True(Life(enemy) < 1f);
+            Assert.False(run.Printed("is not exist"));
             run.Feed("Select1", "");
             Assert.True(run.Printed("armament: 1  Dustball_1"));
             run.Feed("Select");

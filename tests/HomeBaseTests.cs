@@ -184,6 +184,7 @@ namespace Tests
             Assert.True(run.Printed("AcceptHelp 1"));
             Reopen(h =>
             {
+                Assert.Equal(2, h.RefArmamentStatus().GetNextLevel(26));
                 Assert.Equal(2, h.RefArmamentStatus().GetNextLevel(33));
                 Assert.Equal(1, h.RefWeaklingStatus().GetWeaklingCount());
                 Assert.Equal(0, h.RefWeaklingStatus().GetWeaklingLevel());
