@@ -71,8 +71,9 @@ namespace Tests
             run.Feed("Down", "", "Down", "", "Select5", "", "Up");
             Assert.Equal(3, (int)Host.Field(GameRun.Find<PlayerEntryManagerM>(), "itsCurrentEntry"));
             CreateSlot(run, "Pilot");
-            Engine.LoadScene(0);
+            run.Restart();
             run.Wait(2f);
+            Assert.Equal(3, (int)Host.Field(GameRun.Find<PlayerEntryManagerM>(), "itsCurrentEntry"));
             Assert.Equal("Pilot", GameRun.Named("EntryName4").GetComponent<Text>().text);
             run.Feed("Modify", "type Ace");
             run.Wait(0.5f);
@@ -143,10 +144,9 @@ namespace Tests
         public void E4_MigrateTurnsOldPrefsIntoASlotFile()
         {
             using var run = new GameRun();
-            PlayerPrefs.SetString("UserPrefs_2_EntryName", "Veteran");
-            PlayerPrefs.SetString("UserPrefs_2_99B00", "1500 1");
-            PlayerPrefs.SetString("UserPrefs_2_00A00", "4 3 2 9");
-            PlayerPrefs.SetString("UserPrefs_2_00A01", "12 -3");
+            File.WriteAllLines(run.PrefsFile, new[] { "UserPrefs_2_EntryName\tstring\tVeteran", "UserPrefs_2_99B00\tstring\t1500 1",
+                "UserPrefs_2_00A00\tstring\t4 3 2 9", "UserPrefs_2_00A01\tstring\t12 -3" });
+            run.Restart();
             run.Wait(2f);
             run.Feed("Migrate");
             run.Wait(2f);

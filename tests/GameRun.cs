@@ -19,16 +19,24 @@ namespace Tests
 
         public GameRun(int scene = 0)
         {
-            Engine.Reset();
-            ResetStatics(typeof(SceneMasterController).Assembly);
             UnityEngine.Random.InitState(7);
             Home = Path.Combine(Path.GetTempPath(), "fenrilix-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(Home, "Documents"));
             Environment.SetEnvironmentVariable("HOME", Home);
             Engine.Output = Lines.Add;
+            Restart(scene);
+        }
+
+        /// <summary>The game started again (a new process) on the same home folder, its saves and prefs.</summary>
+        public void Restart(int scene = 0)
+        {
+            Engine.Reset();
+            ResetStatics(typeof(SceneMasterController).Assembly);
             Host.Setup();
             Engine.LoadScene(scene);
         }
+
+        public string PrefsFile => Path.Combine(Home, ".fenrilix-prefs");
 
         /// <summary>Slot 1 made in the entrance hall (prepared as a test needs), chosen, then a scene opened on it.</summary>
         public static GameRun OnSlot(int scene, float seconds, System.Action<GameStatusHolder> prepare, int seed)

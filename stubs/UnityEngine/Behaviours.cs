@@ -2,6 +2,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -97,14 +99,50 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => itsMouse[button] && !itsLastMouse[button];
     }
 
+    /// <summary>Kept between runs, as Unity keeps them, in one text file of the home folder, ~/.fenrilix-prefs: a line a
+    /// key, "key TAB int|string TAB value". Read at the first use, written whenever a value is set.</summary>
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> itsValues = new Dictionary<string, object>();
-        public static int GetInt(string key, int defaultValue = 0) => itsValues.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => itsValues.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        public static void SetInt(string key, int value) { itsValues[key] = value; }
-        public static void SetString(string key, string value) { itsValues[key] = value; }
-        public static void DeleteAll() { itsValues.Clear(); }
+        static Dictionary<string, object> itsValues;
+
+        static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".fenrilix-prefs");
+
+        static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (itsValues != null) return itsValues;
+                itsValues = new Dictionary<string, object>();
+                if (!File.Exists(FilePath)) return itsValues;
+                foreach (string line in File.ReadAllLines(FilePath))
+                {
+                    string[] part = line.Split('\t', 3);
+                    if (part.Length < 3) continue;
+                    if (part[1] == "int" && int.TryParse(part[2], NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) itsValues[part[0]] = i;
+                    else if (part[1] == "string") itsValues[part[0]] = part[2];
+                }
+                return itsValues;
+            }
+        }
+
+        static void Set(string key, object value)
+        {
+            Values[key] = value;
+            var lines = new List<string>();
+            foreach (var kv in itsValues)
+            {
+                lines.Add(kv.Key + "\t" + (kv.Value is int ? "int" : "string") + "\t" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture));
+            }
+            File.WriteAllLines(FilePath, lines);
+        }
+
+        public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+        public static void SetInt(string key, int value) => Set(key, value);
+        public static void SetString(string key, string value) => Set(key, value);
+
+        /// <summary>Host side: a new start reads the file again at the first use.</summary>
+        internal static void Reset() { itsValues = null; }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, LinuxPlayer = 13, LinuxEditor = 16 }

@@ -118,7 +118,7 @@ namespace UnityEngine
             for (int i = 0; i < frames && !QuitRequested; i++) Step();
         }
 
-        /// <summary>Forgets the whole scene, the time, the prefs and the input: a new start.</summary>
+        /// <summary>Forgets the whole scene, the time, the prefs read and the input: a new start.</summary>
         public static void Reset()
         {
             UnloadAll();
@@ -132,7 +132,7 @@ namespace UnityEngine
             SceneLoaded = null;
             PhysicsStepped = null;
             Input.Clear();
-            PlayerPrefs.DeleteAll();
+            PlayerPrefs.Reset();
             Screen.Reset();
             Cursor.current = null;
             AudioListener.volume = 1f;
