@@ -57,7 +57,7 @@ namespace Example
             Ui("HelpContent", helpPanel, 0f, -20f, typeof(Image));
             UiButtonSwitcher[] pageButtons = Array(7, i => Button("PageButton" + (i + 1), helpPanel, -360f + 120f * i, 260f));
             for (int i = 0; i < 7; i++) Ui("PageLabel" + (i + 1), helpPanel, -360f + 120f * i, 260f, typeof(Image));
-            UiButtonSwitcher closeHelp = Button("CloseButton", helpPanel, 560f, -320f);
+            UiButtonSwitcher closeHelp = Button("CloseButton", helpPanel, 560f, 260f);
 
             Transform settingPanel = Inactive(Ui("SettingPanel", root, 0f, 0f, typeof(Image))).transform;
             Transform audioSetting = Inactive(Ui("AudioSetting", settingPanel, 0f, 0f, typeof(Image))).transform;
@@ -70,12 +70,12 @@ namespace Example
             UiSliderSwitcher sliderSwitcher = slider.AddComponent<UiSliderSwitcher>();
             sliderSwitcher.itsOnCursor = CursorOn;
             sliderSwitcher.itsOffCursor = CursorOff;
-            UiButtonSwitcher closeAudio = Button("CloseButtonA", audioSetting, 560f, -320f);
+            UiButtonSwitcher closeAudio = Button("CloseButtonA", audioSetting, 560f, 260f);
             Ui("AudioNote", Ui("AudioInfo", audioSetting, 0f, -60f, typeof(Image)).transform, 0f, 0f, typeof(Image));
 
             Transform winSizeSetting = Inactive(Ui("WinSizeSetting", settingPanel, 0f, 0f, typeof(Image))).transform;
             Ui("WinSizeLabel", winSizeSetting, -200f, 160f, typeof(Image));
-            UiButtonSwitcher closeWinSize = Button("CloseButtonW", winSizeSetting, 560f, -320f);
+            UiButtonSwitcher closeWinSize = Button("CloseButtonW", winSizeSetting, 560f, 260f);
             string[] labels = { WindowSizes[0], WindowSizes[1], WindowSizes[2], "Full Screen", "" };
             Toggle[] toggles = Array(labels.Length, i => WindowToggle("WinSizeToggle" + i, winSizeSetting, 100f - 50f * i, labels[i]));
             UiButtonSwitcher fitButton = Button("FitButton", winSizeSetting, 300f, -150f);
@@ -139,6 +139,17 @@ namespace Example
             OnClick(fitButton.GetComponent<Button>(), sizeSelector.FitWindow);
             OnValueChanged(slider.GetComponent<Slider>(), audioSettings.ChangeVolume);
             OnEndEdit(entryInput.GetComponent<InputField>(), entry.InputEntryName);
+
+            // What the screen shows: the slots with the selector, the open panel, the guide and the cursor.
+            Watch("slots", () => entryGroup.activeInHierarchy ? string.Join("  ", Array(9, i =>
+                (i == Mathf.RoundToInt(-selector.localPosition.y / 30f) ? ">" : "") + (i + 1) + " " + (entryMenu[i].text == "" ? "(vacant)" : entryMenu[i].text))) : null);
+            Watch("panel", () => helpPanel.gameObject.activeInHierarchy ? "help, page " + (1 + System.Array.FindIndex(pageButtons, b => !b.GetComponent<Button>().interactable))
+                : audioSetting.gameObject.activeInHierarchy ? "settings, volume " + Mathf.RoundToInt(slider.GetComponent<Slider>().value)
+                : winSizeSetting.gameObject.activeInHierarchy ? "settings, window " + Screen.width + "×" + Screen.height + (Screen.fullScreen ? " full screen" : "")
+                : entryInput.activeInHierarchy ? "name entry" : entryGroup.activeInHierarchy ? "menu" : null);
+            Watch("guide", () => guideBody.activeInHierarchy ? "shown" : "hidden");
+            Texture2D[] cursors = (Texture2D[])Field(hall.GetComponent<MouseCursorManager>(), "itsCursorM");
+            Watch("cursor", () => Cursor.current == null ? null : new[] { "normal", "on", "off" }[System.Array.IndexOf(cursors, Cursor.current)]);
         }
 
         static GameObject Receiver(GameObject g, float radius)
