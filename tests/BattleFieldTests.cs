@@ -47,6 +47,24 @@ namespace Tests
         }
 
         [Fact]
+        public void B1_H6_AfterADeathInTheExerciseField_AReturnedSortieIsCountedAsReturned()
+        {
+            using var run = Battle.Open(h => h.RefSortieStatus().SetCurrentArea(0));
+            Battle.Ship.GetComponent<LifeManager>().SelfDestroy();
+            run.Wait(8f);
+            Assert.Equal(1, Engine.CurrentScene);
+            run.Feed("Select1", "");
+            run.Wait(2f);
+            run.Feed("Select");
+            run.Wait(6f);
+            Assert.Equal(2, Engine.CurrentScene);
+            run.Feed("Escape");
+            run.Wait(4f);
+            Assert.Equal(1, Engine.CurrentScene);
+            AtHome(s => Assert.Equal((int)SortieManager.enumBattleResult.DONE, s.GetLastResult()));
+        }
+
+        [Fact]
         public void B2_UpThrusts_AndLeftTurnsTheShip()
         {
             using var run = Battle.Open();

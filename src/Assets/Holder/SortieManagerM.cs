@@ -15,6 +15,7 @@ public class SortieManagerM : SortieManager
         {
             int currentArea = RefCurrentArea();
             SetLastArea(currentArea);
+            SetBattleResult(enumBattleResult.NONE);
             if (0 < currentArea)
             {
                 (enumBattleResult theLastResult, int theConsecutiveResult) tuple = RefLastResult();
@@ -31,7 +32,6 @@ public class SortieManagerM : SortieManager
                 }
 
                 SetLastResult(lastResult, consecutiveResult);
-                SetBattleResult(enumBattleResult.NONE);
                 CountSortie();
             }
         }
