@@ -203,32 +203,33 @@ namespace Example
         static void Parts(GameObject e, Type controller, GameObject body)
         {
             Transform t = e.transform;
-            void Docked(string name, Type partController, string partBody, Arms arms, int armament) =>
-                Enemy(name, partController, partBody, arms, armament, t);
+            // the index-th of a host's count docked parts, on a ring around the host
+            void Docked(string name, Type partController, string partBody, Arms arms, int armament, int index, int count) =>
+                Enemy(name, partController, partBody, arms, armament, t).transform.localPosition = Quaternion.Euler(0f, 0f, 360f * index / count) * Vector3.up * 5f;
             switch (controller.Name)
             {
                 case nameof(EnemyA67aController):
-                    Docked("EnemyA67bL", typeof(EnemyA67bController), "A67b", Arms.Gunner, 67);
-                    Docked("EnemyA67bR", typeof(EnemyA67bController), "A67b", Arms.Gunner, 67);
+                    Docked("EnemyA67bL", typeof(EnemyA67bController), "A67b", Arms.Gunner, 67, 0, 2);
+                    Docked("EnemyA67bR", typeof(EnemyA67bController), "A67b", Arms.Gunner, 67, 1, 2);
                     break;
                 case nameof(EnemyD47aController):
-                    for (int i = 1; i <= 5; i++) Docked("EnemyD47b" + i, typeof(EnemyD47bController), "D47b", Arms.Switcher, 47);
+                    for (int i = 1; i <= 5; i++) Docked("EnemyD47b" + i, typeof(EnemyD47bController), "D47b", Arms.Switcher, 47, i - 1, 5);
                     break;
                 case nameof(EnemyM19aController):
-                    for (int i = 1; i <= 6; i++) Docked("EnemyM19b" + i, typeof(EnemyM19bController), "M19", Arms.None, 0);
+                    for (int i = 1; i <= 6; i++) Docked("EnemyM19b" + i, typeof(EnemyM19bController), "M19", Arms.None, 0, i - 1, 6);
                     break;
                 case nameof(EnemyM29aController):
-                    Docked("EnemyM29b", typeof(EnemyM29bController), "M29b", Arms.Switcher, 29);
+                    Docked("EnemyM29b", typeof(EnemyM29bController), "M29b", Arms.Switcher, 29, 0, 1);
                     break;
                 case nameof(EnemyG12aController):
-                    for (int i = 1; i <= 8; i++) Docked("EnemyG12b" + i, typeof(EnemyG12bController), "G12b", Arms.Gunner, 12);
+                    for (int i = 1; i <= 8; i++) Docked("EnemyG12b" + i, typeof(EnemyG12bController), "G12b", Arms.Gunner, 12, i - 1, 8);
                     break;
                 case nameof(EnemyX70aController):
-                    for (int i = 1; i <= 4; i++) Docked("EnemyX70b" + i, typeof(EnemyX70bController), "X70b", Arms.None, 0);
+                    for (int i = 1; i <= 4; i++) Docked("EnemyX70b" + i, typeof(EnemyX70bController), "X70b", Arms.None, 0, i - 1, 4);
                     break;
                 case nameof(EnemyX74aController):
-                    Docked("EnemyX74bL", typeof(EnemyX74bController), "X74b", Arms.Gunner, 74);
-                    Docked("EnemyX74bR", typeof(EnemyX74bController), "X74b", Arms.Gunner, 74);
+                    Docked("EnemyX74bL", typeof(EnemyX74bController), "X74b", Arms.Gunner, 74, 0, 2);
+                    Docked("EnemyX74bR", typeof(EnemyX74bController), "X74b", Arms.Gunner, 74, 1, 2);
                     break;
                 case nameof(EnemyX38aController):
                     Path(body.transform, "X38BodyA");

@@ -117,6 +117,23 @@ namespace Tests
         }
 
         [Fact]
+        public void B7_AClusterLetsItsPartsLooseEachFromItsOwnPlace_AndTheShipOutlivesThem()
+        {
+            using var run = Battle.Open();
+            GameObject host = Battle.Wake(19, new Vector2(0f, 25f));
+            run.Wait(1f);
+            Assert.True(host == null);
+            EnemyM19bController[] parts = GameRun.FindAll<EnemyM19bController>();
+            Assert.Equal(6, parts.Length);
+            var places = new System.Collections.Generic.HashSet<(int, int)>();
+            foreach (EnemyM19bController part in parts) places.Add((Mathf.RoundToInt(part.transform.position.x), Mathf.RoundToInt(part.transform.position.y)));
+            Assert.Equal(6, places.Count);
+            run.Wait(7f);
+            Assert.Empty(GameRun.FindAll<EnemyM19bController>());
+            Assert.True(Battle.Ship.GetComponent<LifeManager>().GetLifeRate() > 0f);
+        }
+
+        [Fact]
         public void B7_ASpecialMoverGoesForAWreck_AndTakesIt()
         {
             using var run = Battle.Open();
