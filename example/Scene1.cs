@@ -1,7 +1,8 @@
 // Scene 1, the home base: the objects its scene file would hold, in the order their Awakes need.
 // The base is a corridor running north (+z) from the start at (0, 0) to the hangar; the staff stand in its side
 // niches (east x = 1, west x = -1), the dormitory girl at the end of a west branch (-4, 6), and the way south
-// bends east at a corner (0, -3) to a dead end (4, -3); doors stand between two cells.
+// bends east at a corner (0, -3) to a dead end (4, -3); doors stand between two cells. A way south from (1, -3) leads
+// to a room around (62, -24), where the girl also appears, and a way north from (-3, 6) to a ring around the shrine.
 using System;
 using System.Collections.Generic;
 using TMPro;
@@ -19,6 +20,7 @@ namespace Example
         public static readonly Vector2Int Operator = new Vector2Int(1, 4), Elder = new Vector2Int(-1, 4);
         public static readonly Vector2Int Helper = new Vector2Int(1, 6), Girl = new Vector2Int(-4, 6);
         public static readonly Vector2Int Corner = new Vector2Int(0, -3), Deadend = new Vector2Int(4, -3);
+        public static readonly Vector2Int GirlsOtherPlace = new Vector2Int(62, -24), Shrine = new Vector2Int(0, 14);
 
         static Transform theWorld;
 
@@ -186,7 +188,7 @@ namespace Example
 
             // the hangar, the shrine, the map
             ChamberController chamber = Chamber(playerT);
-            GameObject shrine = Make("LuckyShrine", theWorld, new Vector3(0f, 0f, 14f), typeof(Collider), typeof(AudioSource), typeof(LoopAudio), typeof(PlayerDistanceTest1));
+            GameObject shrine = Make("LuckyShrine", theWorld, Cell(Shrine), typeof(Collider), typeof(AudioSource), typeof(LoopAudio), typeof(PlayerDistanceTest1));
             Quiet(shrine.GetComponent<AudioSource>(), "Monument", 2f);
             Make("MonumentBody", shrine.transform, typeof(MeshRenderer));
             Make("MonumentShadow", shrine.transform, typeof(SpriteRenderer));
@@ -403,6 +405,17 @@ namespace Example
             for (int z = -2; z <= 7; z++) walkable.Add(new Vector2Int(0, z));
             for (int x = 1; x <= 3; x++) walkable.Add(new Vector2Int(x, -3));
             for (int x = -3; x <= -1; x++) walkable.Add(new Vector2Int(x, 6));
+            // the way to the girl's other place: south from (1, -3), east along z = -19, south into a room around it
+            for (int z = -19; z <= -4; z++) walkable.Add(new Vector2Int(1, z));
+            for (int x = 2; x <= GirlsOtherPlace.x; x++) walkable.Add(new Vector2Int(x, -19));
+            for (int z = -22; z <= -20; z++) walkable.Add(new Vector2Int(GirlsOtherPlace.x, z));
+            for (int x = -1; x <= 1; x++) for (int z = -1; z <= 1; z++) walkable.Add(GirlsOtherPlace + new Vector2Int(x, z));
+            // a ring around the lucky shrine, three cells out, joined to the west branch at (-3, 6)
+            for (int z = 7; z <= 10; z++) walkable.Add(new Vector2Int(-3, z));
+            for (int i = -3; i <= 3; i++)
+            {
+                foreach (Vector2Int cell in new[] { new Vector2Int(i, -3), new Vector2Int(i, 3), new Vector2Int(-3, i), new Vector2Int(3, i) }) walkable.Add(Shrine + cell);
+            }
             var taken = new HashSet<Vector2Int> { Terminal, Clerk, Warehouse, Medium, Operator, Elder, Helper, Girl, Corner, Deadend };
             foreach (Vector2Int cell in walkable) Seed<FieldFloorSeed>(map, cell, "itsArea", 0);
             var niches = new List<Vector2Int>(walkable) { Terminal, Clerk, Warehouse, Medium, Operator, Elder, Helper, Girl };

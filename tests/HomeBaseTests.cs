@@ -222,6 +222,21 @@ namespace Tests
         }
 
         [Fact]
+        public void H4_TheGirlAtHerOtherPlaceIsWalkedTo_AndTalks()
+        {
+            using var run = Home.Open(h => h.RefNpcStatus().SetOption2(5, 12 + 50), seed: 1);
+            Assert.Equal(Scene1.GirlsOtherPlace, Home.Cell(GameRun.Find<NpcMotor>("DormitoryGirl").transform));
+            for (int i = 0; i < 3; i++) run.Walk("Down", 1);
+            run.Walk("Down", 16);
+            run.Walk("Right", 61);
+            run.Walk("Down", 4);
+            Assert.Equal(Scene1.GirlsOtherPlace + new Vector2Int(0, 1), Home.Cell(Home.Player));
+            run.Meet("Down");
+            run.Wait(2f);
+            Assert.True(run.Printed("log: こんにちは。"));
+        }
+
+        [Fact]
         public void H5_TheTerminalReadsMails_EquipsArmaments_AndListsTheCatalog()
         {
             using var run = Home.Open(h =>
@@ -324,6 +339,20 @@ namespace Tests
             run.Feed("Select");
             run.Wait(3f);
             Assert.True(run.Printed("LuckyShrint:GoToBattle False/True/"));
+        }
+
+        [Fact]
+        public void H8_CirclingTheShrineLightsIt()
+        {
+            using var run = Home.Open();
+            run.Walk("Up", 6);
+            run.Walk("Left", 3);
+            run.Walk("Up", 5);
+            for (int lap = 0; lap < 6; lap++)
+            {
+                foreach (string side in new[] { "Up", "Right", "Down", "Left" }) run.Walk(side, 6);
+            }
+            Assert.True((bool)Host.Field(GameRun.Find<LuckyShrine>(), "itsLuckyFlag"));
         }
 
         [Fact]
