@@ -203,9 +203,9 @@ namespace Example
         static void Parts(GameObject e, Type controller, GameObject body)
         {
             Transform t = e.transform;
-            // the index-th of a host's count docked parts, on a ring around the host
+            // the index-th of a host's count docked parts, on a ring around the host, clear of its body and of each other
             void Docked(string name, Type partController, string partBody, Arms arms, int armament, int index, int count) =>
-                Enemy(name, partController, partBody, arms, armament, t).transform.localPosition = Quaternion.Euler(0f, 0f, 360f * index / count) * Vector3.up * 5f;
+                Enemy(name, partController, partBody, arms, armament, t).transform.localPosition = Quaternion.Euler(0f, 0f, 360f * index / count) * Vector3.up * 6f;
             switch (controller.Name)
             {
                 case nameof(EnemyA67aController):
