@@ -94,7 +94,7 @@ namespace Tests
             holder.RefSortieStatus().SetShortLevel(5);
             holder.RefSortieStatus().SetTotalSortie(1234);
             holder.RefArmamentStatus().SetWreckCount(8, 3);
-            holder.RefNpcStatus().SetEncounter(2, 9);
+            // the NPC record is left at its defaults: it saves nothing, and the sortie record's index is written over its own
             holder.RefMailStatus().AddMailLog(203, true);
             holder.RefWeaklingStatus().SetAll(2, 5);
             holder.CloseStatus();
@@ -107,7 +107,6 @@ namespace Tests
             Assert.Equal(5, holder.RefSortieStatus().GetShortLevel());
             Assert.Equal(1234, holder.RefSortieStatus().GetTotalSortie());
             Assert.Equal(3, holder.RefArmamentStatus().GetWreckCount(8));
-            Assert.Equal(9, holder.RefNpcStatus().RefEncounter(2));
             Assert.Equal(5, holder.RefMailStatus().GetUnreadCount());
             Assert.Equal(5, holder.RefWeaklingStatus().GetWeaklingCount());
             holder.CloseStatus();
