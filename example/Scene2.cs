@@ -36,6 +36,7 @@ namespace Example
 
             // the console, with the log the ship writes to
             GameObject console = Ui("Console2", null, 440f, 0f, typeof(AudioSource));
+            Quiet(console.GetComponent<AudioSource>(), "Alarm", 0.3f);
             Ui("ConsoleU", console.transform, 0f, 150f, typeof(Image));
             Ui("ConsoleD", console.transform, 0f, -150f, typeof(Image));
             Text areaName = Ui("AreaName", console.transform, 0f, 300f, typeof(Text)).GetComponent<Text>();

@@ -74,6 +74,8 @@ namespace Tests
             run.Hold("Select", 1f);
             run.Wait(0.05f);
             Assert.True(Armament<ArmChargedbeamAction>().GetComponent<LineRenderer>().enabled);
+            run.Feed("Select", "");
+            Assert.True(Armament<ArmChargedbeamAction>().GetStatus());
             run.Wait(2f);
             Assert.False(Armament<ArmChargedbeamAction>().GetComponent<LineRenderer>().enabled);
         }
@@ -119,6 +121,21 @@ namespace Tests
         }
 
         [Fact]
+        public void B4_AHotflailSwitchedOffWhileItTurnsStopsTurningItsHead()
+        {
+            using var run = Equipped(10);
+            run.Feed("Select1", "", "Select", "");
+            run.Wait(0.3f);
+            run.Feed("Select", "");
+            run.Wait(0.5f);
+            Assert.False(Armament<ArmHotflailAction>().GetStatus());
+            Transform head = Armament<ArmHotflailAction>().transform.Find("Pivot").Find("Turret").Find("FireHead");
+            Vector3 resting = head.localPosition;
+            run.Wait(0.5f);
+            Assert.Equal(resting, head.localPosition);
+        }
+
+        [Fact]
         public void B4_TheShieldOrbTakesTheHitsMeantForTheShip()
         {
             using var run = Equipped(63);
@@ -159,7 +176,7 @@ namespace Tests
         [Fact]
         public void B4_AShieldLocksTheOtherShieldOut()
         {
-            using var run = Equipped(63, 21);
+            using var run = Equipped(63, 21, 63, 21);
             run.Feed("Select2", "", "Select", "");
             run.Wait(0.3f);
             Assert.True(Armament<ArmArmourorbAction>().GetStatus());
@@ -170,6 +187,10 @@ namespace Tests
             Assert.True(Armament<ArmShieldorbAction>().GetStatus());
             Assert.False(Armament<ArmArmourorbAction>().GetStatus());
             Assert.Null(GameRun.Find<ArmourorbController>());
+            run.Feed("Select2", "", "Select", "", "Select1", "", "Select", "");
+            run.Wait(0.3f);
+            Assert.Empty(Engine.Errors);
+            Assert.True(Armament<ArmShieldorbAction>().GetStatus());
         }
     }
 }

@@ -79,6 +79,8 @@ namespace Tests
             Assert.True(ship.position.x < -1f);
             run.Hold("Down", 2f);
             Assert.True(ship.GetComponent<Rigidbody>().linearVelocity.magnitude < 10f);
+            run.Feed("Up", "Up void", "Up");
+            Assert.True(ship.GetComponent<ThrustMotor>().GetThrust() > 0f);
         }
 
         [Fact]
@@ -230,6 +232,12 @@ namespace Tests
             run.Wait(0.5f);
             Assert.Equal("21", GameRun.Find<TextMeshProUGUI>("LifeValue").text);
             Assert.Equal(new Color(255, 255, 0), GameRun.Find<Image>("LifeStatus").color);
+            AudioSource alarm = GameRun.Named("Console2").GetComponent<AudioSource>();
+            GameRun.Find<PlayerStatusDisplay>().DisplayStop();
+            run.Wait(0.4f);
+            bool rings = false;
+            for (int i = 0; i < 30; i++) { run.Feed(""); rings |= alarm.isPlaying; }
+            Assert.False(rings);
         }
     }
 }

@@ -101,6 +101,23 @@ namespace Tests
         }
 
         [Fact]
+        public void B7_AStoppingNavigatorThrustsAgainstItsBackwardDrift()
+        {
+            using var run = Battle.Open();
+            GameObject enemy = Battle.Wake(26, new Vector2(0f, 200f));
+            run.Wait(0.5f);
+            Object.Destroy(enemy.GetComponent<EnemyA26Controller>());
+            run.Feed("");
+            foreach (float side in new[] { 1f, -1f })
+            {
+                enemy.GetComponent<Rigidbody>().linearVelocity = enemy.transform.TransformDirection(new Vector3(side, -10f, 0f));
+                enemy.GetComponent<EnemyNavigator>().StopMove();
+                run.Feed("");
+                Assert.True(enemy.GetComponent<ThrustMotor>().GetThrust() > 0f);
+            }
+        }
+
+        [Fact]
         public void B7_ACompositeHostReleasesItsDockedLegsWhenItBreaks()
         {
             using var run = Battle.Open();

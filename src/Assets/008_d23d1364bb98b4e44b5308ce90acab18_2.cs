@@ -36,6 +36,7 @@ public class ArmChargedbeamAction : ArmamentAction
     bool itsFireFlag;
     bool itsChargeFlag;
     bool itsBeamFlag;
+    bool itsCooldownFlag;
 
     //Awake時に一回だけ呼び出される。--------------------------------------------
     protected override void SetupArmament()
@@ -168,7 +169,7 @@ public class ArmChargedbeamAction : ArmamentAction
             itsChargeEmitter.Stop();
             StartCoroutine(FireSequence(theValue * 0.95f));
         }
-        else if (itsFireFlag == true)
+        else if (itsFireFlag == true && itsCooldownFlag == false)
         {
             itsFireFlag = false;
             SendBusySignal(false);
@@ -178,6 +179,7 @@ public class ArmChargedbeamAction : ArmamentAction
     //C.r-------------------------------------------------------------------
     IEnumerator FireSequence(float theCooldownTime)
     {
+        itsCooldownFlag = true;
         itsBeamFlag = true;
         itsAudio.Play();
 
@@ -187,6 +189,7 @@ public class ArmChargedbeamAction : ArmamentAction
         yield return new WaitForSeconds(theCooldownTime);
 
         itsFireFlag = false;
+        itsCooldownFlag = false;
         SendBusySignal(false);
     }
 

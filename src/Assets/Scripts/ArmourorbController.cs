@@ -50,6 +50,12 @@ public class ArmourorbController : MonoBehaviour {
 	}
 
 	//--------------------------------------------------------------------
+	void OnDestroy()
+	{
+		GameObject.Destroy( itsBodyMaterial );
+	}
+
+	//--------------------------------------------------------------------
 	void Update ()
 	{
 		if( itsActiveFlag ) {

@@ -47,6 +47,12 @@ public class ShieldorbController : MonoBehaviour {
 	}
 
 	//--------------------------------------------------------------------
+	void OnDestroy()
+	{
+		GameObject.Destroy( itsBodyMaterial );
+	}
+
+	//--------------------------------------------------------------------
 	void Update ()
 	{
 		if( itsActiveFlag ) {

@@ -126,6 +126,10 @@ public class StickyfireController : MonoBehaviour
                 break;
             case enumStickyfirePhase.STICK:
                 itsStickTarget.HitRadius(itsActualPower * (itsStickTarget.transform.position - itsTransform.position).normalized, 1, true);
+                if (1800f < (Time.time - itsHitTime))
+                {
+                    itsFirePhase = enumStickyfirePhase.END;
+                }
                 break;
             case enumStickyfirePhase.DUMMY:
                 if (0.5f < (Time.time - itsHitTime))

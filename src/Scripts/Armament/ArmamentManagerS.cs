@@ -128,6 +128,7 @@ public class ArmamentManagerS : ArmamentManager
     public void ArmamentStop()
     {
         itsActiveFlag = false;
+        itsEquippedArmaments[itsCurrentArmament]?.SetTrigger(false);
         for (int i = 10; i < 13; i++)
         {
             itsEquippedArmaments[i]?.SetTrigger(false);

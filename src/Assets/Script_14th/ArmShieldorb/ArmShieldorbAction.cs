@@ -79,6 +79,7 @@ public class ArmShieldorbAction : ArmamentAction, IShieldInterlock
                                 j++;
                             }
                         }
+                        System.Array.Resize(ref itsOtherShield, j);
                         itsInterlockStatus = enumInterlockStatus.ACTIVE;
                     }
                     else

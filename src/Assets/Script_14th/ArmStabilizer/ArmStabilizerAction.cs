@@ -61,7 +61,7 @@ public class ArmStabilizerAction : ArmamentAction
         itsActiveFlag = !itsActiveFlag;
         itsAnchorFlag = false;
 
-        itsEffect.SetActive(itsActiveFlag);
+        itsEffect.SetActive(itsActiveFlag && !itsThrustMotor);
         SendBusySignal(itsActiveFlag);
     }
 

@@ -29,7 +29,7 @@ public class DockingController : MonoBehaviour {
                     itsJoint = gameObject.AddComponent<FixedJoint>();
                     itsJoint.connectedBody = itsTransform.parent.GetComponent<Rigidbody>();
 
-                    if (itsJoint) {
+                    if (itsJoint.connectedBody) {
                         itsJoint.breakForce = float.PositiveInfinity;
                         itsJoint.breakTorque = float.PositiveInfinity;
                         itsJoint.enablePreprocessing = false;

@@ -40,7 +40,7 @@ public class LifeManager : MonoBehaviour {
                     float ret = Mathf.Min(delta + itsExternalRepair, itsMaxLife - itsLife);
 
                     itsLife += ret;
-                    itsRepair -= ret * (delta / (delta + itsExternalRepair));
+                    if (0f < ret) itsRepair -= ret * (delta / (delta + itsExternalRepair));
                 }
             }
             break;

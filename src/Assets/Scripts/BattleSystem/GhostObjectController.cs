@@ -245,8 +245,8 @@ public class StarballShellController : MonoBehaviour
 				yield return null;
 			}
 		}
-		if(theStickTarget) {
-			DamageDetector theDamageDetector = theStickTarget.GetComponent<DamageDetector>();
+		DamageDetector theDamageDetector = theStickTarget ? theStickTarget.GetComponent<DamageDetector>() : null;
+		if(theDamageDetector) {
 			theDamageDetector.HitRadius(itsPower * (theStickTarget.transform.position - itsTransform.position).normalized, 0, false);
 			yield return null;
 			theStartTime = Time.time;

@@ -191,6 +191,7 @@ public class ThrustMotor : MonoBehaviour {
 		if (theValue) {
 			itsShieldObject = theValue;
 			itsShieldBoost = 1.5f;
+			StopAllCoroutines();
 			StartCoroutine(ShieldTestSequence());
 		} else {
 			itsShieldObject = null;

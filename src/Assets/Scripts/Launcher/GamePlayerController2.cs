@@ -153,6 +153,8 @@ public class GamePlayerController2 : MonoBehaviour, IBattleObjectMark
       else {
         itsThrustMotor.SetThrust(0.0f);
         itsThrustMotor.SetRotate(0.0f);
+        itsThrustKey = enumThrustKey.NONE;
+        itsTurnKey = enumTurnKey.NONE;
       }
     }
   }

@@ -142,8 +142,12 @@ public class PlayerStatusDisplay : MonoBehaviour
   {
     if (itsActiveFlag) {
       CancelInvoke();
+      StopAllCoroutines();
 
       itsActiveFlag = false;
+      itsAlartPhase = enumAlartPhase.OFF;
+      itsLifeValue = -1;
+      itsRepairValue = -1;
 
       itsLifeText.text = "";
       itsRepairText.text = "";

@@ -74,6 +74,7 @@ public class ArmArmourorbAction : ArmamentAction, IShieldInterlock
 								theCount++;
 							}
 						}
+						System.Array.Resize(ref itsOtherShield, theCount);
 						itsInterlockStatus = enumInterlockStatus.ACTIVE;
 					}
 					else

@@ -3,7 +3,7 @@ using UnityEngine;
 public class ArmBalsamshotAction : ArmamentAction
 {
 	private AudioSource itsAudio;
-	private ParticleSystem[] itsEmitters;
+	private ParticleSystem[] itsEmitters = new ParticleSystem[0];
 	private bool itsActiveFlag;
 	private bool itsBusyFlag;
 

@@ -149,6 +149,7 @@ public class ArmHotflailAction : ArmamentAction
                 }
 
                 // finish
+                itsTurnFlag = false;
                 itsFireEmitter.Stop();
                 itsEffectEmitter.Stop();
                 var  theHoldTime = Time.time + 1.0f;

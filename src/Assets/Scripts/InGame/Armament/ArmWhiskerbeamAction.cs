@@ -78,7 +78,7 @@ public class ArmWhiskerbeamAction : ArmamentAction {
 				float theColorRate = 0.7f - Mathf.Cos(Mathf.PI*2*itsAudioCurrent/itsAudioSize)*0.29f;
 				for(int theCount = 0; theCount < itsBeamCount; theCount++) {
 					itsBeamRenderer[theCount].startColor = new Color(1f,0.8f,0f,theColorRate);
-					if(Physics.Raycast(theOrigin,itsBeamTransform[theCount].up,out RaycastHit theHitInfo,itsBeamRange)) {
+					if(Physics.Raycast(theOrigin,itsBeamTransform[theCount].up,out RaycastHit theHitInfo,itsBeamRange,itsTargetLayer)) {
 						DamageDetector theDamageDetector = theHitInfo.collider.GetComponent<DamageDetector>();
 						if(theDamageDetector) { theDamageDetector.HitRadius(itsActualPower * (theHitInfo.point-theOrigin).normalized,DamageDetector.DamageFactorEnum.RADIATION,false); }
 						itsHitTransform[theCount].position = theHitInfo.point;

@@ -194,10 +194,10 @@ public class EnemyNavigator : MonoBehaviour
 			lRotateInput = Mathf.Clamp ((itsTargetAngle) * 0.1f, -0.5f, 0.5f);
 			break;
 		case enumEnemyNavigateMode.STOP:
-			if (170f < lVelocityAngle) {
+			if (170f < Mathf.Abs (lVelocityAngle)) {
 				lThrustInput = 0.5f;
 			}
-			else if (lVelocityAngle < 10f) {
+			else if (Mathf.Abs (lVelocityAngle) < 10f) {
 				lThrustInput = -0.5f;
 			}
 			else {
