@@ -59,6 +59,7 @@ namespace Tests
             Assert.False(File.Exists(Path.Combine(run.SaveFolder, "GameStatus1")));
             Assert.Equal(-1, Engine.PendingScene);
             Assert.True(GameRun.Find<Button>("QuitButton").interactable);
+            Assert.True((bool)Host.Field(GameRun.Find<MouseClickDispatcher>(), "isActive"));
             run.Feed("Select");
             Assert.True(GameRun.Named("EntryInput").activeSelf);
         }
@@ -97,6 +98,11 @@ namespace Tests
             // the NPC record is left at its defaults: it saves nothing, and the sortie record's index is written over its own
             holder.RefMailStatus().AddMailLog(203, true);
             holder.RefWeaklingStatus().SetAll(2, 5);
+            for (int id = 0; id < 100; id++)
+            {
+                holder.RefArmamentStatus().AddOccurrence(id);
+                holder.RefCatalogStatus().AddOccurrence(id);
+            }
             holder.CloseStatus();
 
             holder.OpenStatus("GameStatus2");
@@ -109,6 +115,8 @@ namespace Tests
             Assert.Equal(3, holder.RefArmamentStatus().GetWreckCount(8));
             Assert.Equal(5, holder.RefMailStatus().GetUnreadCount());
             Assert.Equal(5, holder.RefWeaklingStatus().GetWeaklingCount());
+            Assert.Equal(99, holder.RefArmamentStatus().GetOccurrence(99));
+            Assert.Equal(99, holder.RefCatalogStatus().GetOccurrence(99));
             holder.CloseStatus();
         }
 

@@ -133,6 +133,13 @@ namespace Tests
             run.Feed("Select1");
             run.Wait(2f);
             Assert.True(run.Printed("現在までの出撃回数は 3 回。"));
+            GameLogManager log = GameRun.Find<GameLogManager>();
+            string last = GameRun.Find<Text>("LogLine6").text;
+            log.AddLog(0, "First", () => { });
+            log.OverwriteLog(0, "Busy", () => { });
+            run.Wait(1f);
+            Assert.Equal(last, GameRun.Find<Text>("LogLine5").text);
+            Assert.Equal("First", GameRun.Find<Text>("LogLine6").text);
         }
 
         [Fact]

@@ -65,6 +65,7 @@ public class EntranceHallController : SceneController {
     }
     private IEnumerator MenuSequence() {
         yield return null;
+        GetComponent<MouseClickDispatcher>().SetActive(true);
         itsOperationGuide.OpenGuide();
         SwitchButton(true);
         itsQuitFlag = false;

@@ -48,7 +48,7 @@ public class BillboardCharacterMotor : MonoBehaviour
 		itsFaceRenderer = itsTransform.Find("CharacterFace").GetComponent<SpriteRenderer>();
 		SetFaceIndex();
 		itsFaceSprites = GetComponent<BillboardCharacterDresser>().GetSprites(itsFaceIndex);
-		itsFaceRenderer.sprite = itsFaceSprites[itsDirection];
+		itsFaceRenderer.sprite = itsFaceSprites[(6 - itsDirection) % 4];
 		itsAudio = GetComponent<AudioSource>();
 	}
 

@@ -34,7 +34,7 @@ public class ChamberNoiseFader : MonoBehaviour
         }
         else if(-20.5f < theDistance)
         {
-          itsTargetRate = (theDistance + 21f) * 0.04f;
+          itsTargetRate = (theDistance + 21f) * 0.08f;
         }
         else
         {

@@ -91,7 +91,7 @@ public class GameLogManager : MonoBehaviour
 
     public void OverwriteLog(int theType,string theText,System.Action theDoneSignal)
     {
-        itsLogLine--;
+        if (!itsBusyFlag && 0 < itsLogLine) itsLogLine--;
         if (!itsBusyFlag){
             itsDoneSignal = theDoneSignal;
             itsPromptFlag = false;

@@ -76,5 +76,10 @@ public class MailPromptAction : MonoBehaviour
         itsBusyFlag = false;
         itsRenderer.enabled = false;
         itsText.enabled = false;
+        if (itsActiveFlag)
+        {
+            itsBusyFlag = true;
+            StartCoroutine(PromptSequence());
+        }
     }
 }

@@ -53,5 +53,6 @@ public class MediumPromptAction : MonoBehaviour
 
         itsBusyFlag = false;
         itsRenderer.enabled = false;
+        if (itsActiveFlag) PromptOn();
     }
 }

@@ -44,6 +44,7 @@ public class MonumentMotor : MonoBehaviour
     private void SightIn()
     {
         itsActiveFlag = true;
+        CancelInvoke("LightOff");
         itsLight.SetActive(true);
         itsLoopAudio.PlayAudio(1f);
     }

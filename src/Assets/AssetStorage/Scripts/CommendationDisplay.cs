@@ -55,5 +55,6 @@ public class CommendationDisplay : MonoBehaviour
   {
     itsCommendationImage?.gameObject.SetActive(false);
     itsWeaklingImage?.gameObject.SetActive(false);
+    itsCommendationLabelImage?.gameObject.SetActive(false);
   }
 }

@@ -63,7 +63,7 @@ public class HangerOperatorDialog : NpcDialogManager
                     gameLog3.AppendLog("慣れないうちは無理しない方がいいわよ。");
                 }
             }
-            itsGameLog.AppendLog("2それで、これまでの出撃状況を確認しておく？");
+            itsGameLog.AppendLog("それで、これまでの出撃状況を確認しておく？");
         }
     }
 

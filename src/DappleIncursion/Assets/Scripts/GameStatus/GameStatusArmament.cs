@@ -57,7 +57,7 @@ public class GameStatusArmament : GameStatus
             itsNextLevel[theIndex] = itsGetInt(3);
             itsWreckCount[theIndex] = itsGetInt(21);
         }
-        for (i = 0; i < 100; i++)
+        for (i = 0; i <= 100; i++) // a full list is followed by its terminator too
         {
             theIndex = itsGetInt(7);
             if (theIndex == 127)

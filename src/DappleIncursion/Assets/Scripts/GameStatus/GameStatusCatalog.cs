@@ -13,7 +13,7 @@ public class GameStatusCatalog : GameStatus
     public override void LoadStatus()
     {
         int theIndex;
-        for (int i = 0; i < 100; i++)
+        for (int i = 0; i <= 100; i++) // a full list is followed by its terminator too
         {
             theIndex = itsGetInt(7);
             if (theIndex == 127)

@@ -18,7 +18,7 @@ public class GameStatusMail : GameStatus
     public override void LoadStatus()
     {
         int theIndex;
-        for (int i = 0; i < 1024; i++)
+        for (int i = 0; i <= 1024; i++) // a full list is followed by its terminator too
         {
             theIndex = itsGetInt(9);
             if (theIndex == 511)

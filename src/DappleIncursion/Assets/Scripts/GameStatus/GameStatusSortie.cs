@@ -65,7 +65,8 @@ public class GameStatusSortie : GameStatus
 
     public void SetClearCount(int theValue)
     {
-        itsClearCount = theValue;
+        itsClearCount = Mathf.Clamp(theValue, 0, itsClearLimit);
+        itsUpdateMark();
     }
 
     public int AreaClear()
