@@ -151,7 +151,7 @@ namespace Example
 
         static GameObject Armament(Type type)
         {
-            GameObject a = Prefab(type.Name.Replace("Action", "").Replace("Arm", "Armament_"));
+            GameObject a = Prefab("Armament_" + type.Name[3..].Replace("Action", ""));
             Transform t = a.transform;
             switch (type.Name)
             {
