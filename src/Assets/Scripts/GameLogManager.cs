@@ -91,8 +91,8 @@ public class GameLogManager : MonoBehaviour
 
     public void OverwriteLog(int theType,string theText,System.Action theDoneSignal)
     {
-        if (!itsBusyFlag && 0 < itsLogLine) itsLogLine--;
         if (!itsBusyFlag){
+            if (0 < itsLogLine) itsLogLine--;
             itsDoneSignal = theDoneSignal;
             itsPromptFlag = false;
             itsBusyFlag = true;
