@@ -1,4 +1,3 @@
-using FM = FieldMgr;
 using C = ConstantData;
 
 public class EnemyField4 : EnemyField

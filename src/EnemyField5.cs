@@ -1,5 +1,4 @@
 using C = ConstantData;
-using FM = FieldMgr;
 
 public class EnemyField5 : EnemyField
 {

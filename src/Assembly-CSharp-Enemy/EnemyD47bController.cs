@@ -2,7 +2,6 @@
 
 using UnityEngine;
 using System;
-using static B83Library;
 
 public class EnemyD47bController : EnemyController {
   // = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = =

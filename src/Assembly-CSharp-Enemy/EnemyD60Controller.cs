@@ -1,7 +1,6 @@
 // = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = =
 
 using UnityEngine;
-using static B83Library;
 
 public class EnemyD60Controller : EnemyController {
   // = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = =

@@ -1,7 +1,6 @@
 // = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = =
 
 using UnityEngine;
-using static B83Library;
 
 public class EnemyE63Controller : EnemyController {
   // = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = =

@@ -2,7 +2,6 @@
 
 using UnityEngine;
 using System.Collections;
-using static B83Library;
 
 public class EnemyE94Controller : EnemyController {
   // = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = = =
