@@ -8,15 +8,15 @@ public class EnemyA22Controller : EnemyController
 
     protected override void MainControl((float, float, float, float) theTargetInfo)
     {
-        var (theStateTheta, theStateDistance, theRelativeAngle, theTargetDist) = theTargetInfo;
+        var (theStateTheta, theStateDistance, theTargetSpeed, theCameraDistance) = theTargetInfo;
         if (theStateDistance < 100f)
         {
-            itsNavigator.MoveDirection(theStateTheta, theStateDistance, theRelativeAngle, itsAttackMode);
+            itsNavigator.MoveDirection(theStateTheta, theStateDistance, theTargetSpeed, itsAttackMode);
             if (itsAttackFlag)
             {
                 if (theStateDistance < 30f)
                 {
-                    itsGunner.FireDirection(theStateTheta, theStateDistance, theRelativeAngle);
+                    itsGunner.FireDirection(theStateTheta, theStateDistance, theTargetSpeed);
                 }
             }
             else if (theStateDistance<50f)
@@ -40,7 +40,7 @@ public class EnemyA22Controller : EnemyController
             }
             else
             {
-                if (theTargetDist < 50f)
+                if (theCameraDistance < 50f)
                 {
                     itsNavigator.TurnRight();
                 }

@@ -13,7 +13,7 @@ public class EnemyA58Controller : EnemyController
 
     protected override void MainControl((float, float, float, float) theTargetInfo)
     {
-        var (theStateTheta, theStateDistance, theRelativeAngle, _) = theTargetInfo;
+        var (theStateTheta, theStateDistance, theTargetSpeed, _) = theTargetInfo;
         if (theStateDistance < 300f)
         {
             switch (itsAttackPhase)
@@ -38,11 +38,11 @@ public class EnemyA58Controller : EnemyController
                     break;
             }
 
-            itsNavigator.MoveDirection(theStateTheta, theStateDistance, theRelativeAngle, itsAttackMode);
+            itsNavigator.MoveDirection(theStateTheta, theStateDistance, theTargetSpeed, itsAttackMode);
 
             if (theStateDistance < 30f)
             {
-                itsGunner.FireDirection(theStateTheta, theStateDistance, theRelativeAngle);
+                itsGunner.FireDirection(theStateTheta, theStateDistance, theTargetSpeed);
             }
         }
         else

@@ -25,10 +25,10 @@ public class EnemyA67aController : EnemyController
     {
         if (!itsImpactFlag && !itsBodyLostFlag)
         {
-            var (theStateTheta, theStateDistance, theRelativeAngle, _) = theTargetInfo;
+            var (theStateTheta, theStateDistance, theTargetSpeed, _) = theTargetInfo;
             if (theStateDistance < 300f)
             {
-                itsNavigator.MoveDirection(theStateTheta, theStateDistance, theRelativeAngle, itsAttackMode);
+                itsNavigator.MoveDirection(theStateTheta, theStateDistance, theTargetSpeed, itsAttackMode);
             }
             else
             {

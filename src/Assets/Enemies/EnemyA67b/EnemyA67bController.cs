@@ -11,14 +11,14 @@ public class EnemyA67bController : EnemyController
 
     protected override void MainControl((float, float, float, float) theTargetInfo)
     {
-        var (theStateTheta, theStateDistance, theRelativeAngle, _) = theTargetInfo;
+        var (theStateTheta, theStateDistance, theTargetSpeed, _) = theTargetInfo;
         if (itsDockOffFlag)
         {
-            itsNavigator.MoveDirection(theStateTheta, theStateDistance, theRelativeAngle, itsAttackMode);
+            itsNavigator.MoveDirection(theStateTheta, theStateDistance, theTargetSpeed, itsAttackMode);
         }
         if (theStateDistance < 30f)
         {
-            itsGunner.FireDirection(theStateTheta, theStateDistance, theRelativeAngle);
+            itsGunner.FireDirection(theStateTheta, theStateDistance, theTargetSpeed);
         }
     }
 

@@ -6,13 +6,13 @@ public class EnemyB31Controller : EnemyController
 
     protected override void MainControl((float, float, float, float) theTargetInfo)
     {
-        var (theStateTheta, theStateDistance, theRelativeAngle, _) = theTargetInfo;
+        var (theStateTheta, theStateDistance, theTargetSpeed, _) = theTargetInfo;
         if (theStateDistance < 300f)
         {
-            itsNavigator.MoveDirection(theStateTheta, theStateDistance, theRelativeAngle, itsAttackMode);
+            itsNavigator.MoveDirection(theStateTheta, theStateDistance, theTargetSpeed, itsAttackMode);
             if (theStateDistance < 30f)
             {
-                itsGunner.FireDirection(theStateTheta, theStateDistance, theRelativeAngle);
+                itsGunner.FireDirection(theStateTheta, theStateDistance, theTargetSpeed);
             }
         }
         else

@@ -33,7 +33,7 @@ public class EnemyB77Controller : EnemyController {
   // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
 
   protected override void MainControl((float, float, float, float) theTargetInfo) {
-    var (itsTargetDirection, itsDistance, itsOpponentDirection, _) = theTargetInfo;
+    var (itsTargetDirection, itsDistance, itsTargetSpeed, _) = theTargetInfo;
 
     if (itsDistance < 300f) {
       switch (itsAttackPhase) {
@@ -73,7 +73,7 @@ public class EnemyB77Controller : EnemyController {
           }
           break;
       }
-      itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsOpponentDirection,
+      itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsTargetSpeed,
                                  itsAttackMode);
     } else {
       if (enumB77AttackPhase.APPLOACH < itsAttackPhase) {

@@ -141,7 +141,7 @@ public class EnemyController : MonoBehaviour, IBattleObjectMark
         }
     }
 
-    protected virtual void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected virtual void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
     }
 

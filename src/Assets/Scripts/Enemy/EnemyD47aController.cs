@@ -32,10 +32,10 @@ public class EnemyD47aController : EnemyController {
   // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
 
   protected override void MainControl((float, float, float, float) theTargetInfo) {
-    var (itsTargetDirection, itsDistance, itsOpponentDirection, _) = theTargetInfo;
+    var (itsTargetDirection, itsDistance, itsTargetSpeed, _) = theTargetInfo;
 
     if (itsDistance < 250f) {
-      itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsOpponentDirection,
+      itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsTargetSpeed,
                                  itsAttackMode);
     } else {
       if (0f <= itsProwlRange) {

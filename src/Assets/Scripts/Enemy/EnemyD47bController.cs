@@ -34,7 +34,7 @@ public class EnemyD47bController : EnemyController {
   // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
 
   protected override void MainControl((float, float, float, float) theTargetInfo) {
-    var (itsTargetDirection, itsDistance, itsOpponentDirection, _) = theTargetInfo;
+    var (itsTargetDirection, itsDistance, itsTargetSpeed, _) = theTargetInfo;
 
     switch (itsDockPhase) {
       case enumDockPhase.RELEASE:
@@ -48,7 +48,7 @@ public class EnemyD47bController : EnemyController {
         }
         break;
       case enumDockPhase.FREE:
-        itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsOpponentDirection,
+        itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsTargetSpeed,
                                    itsAttackMode);
         if (itsDistance < 7f) {
           if (!itsWhiskerbeamFlag) {

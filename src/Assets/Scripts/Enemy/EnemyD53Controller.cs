@@ -38,10 +38,10 @@ public class EnemyD53Controller : EnemyController {
   // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
 
   protected override void MainControl((float, float, float, float) theTargetInfo) {
-    var (itsTargetDirection, itsDistance, itsOpponentDirection, _) = theTargetInfo;
+    var (itsTargetDirection, itsDistance, itsTargetSpeed, _) = theTargetInfo;
 
     if (itsDistance < 300f) {
-      itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsOpponentDirection,
+      itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsTargetSpeed,
                                  itsAttackMode);
     } else {
       if (0f <= itsProwlRange) {

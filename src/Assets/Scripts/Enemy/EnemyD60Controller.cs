@@ -32,7 +32,7 @@ public class EnemyD60Controller : EnemyController {
   // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
 
   protected override void MainControl((float, float, float, float) theTargetInfo) {
-    var (itsTargetDirection, itsDistance, itsOpponentDirection, _) = theTargetInfo;
+    var (itsTargetDirection, itsDistance, itsTargetSpeed, _) = theTargetInfo;
 
     switch (itsAttackPhase) {
       case enumAttackPhase.STANDBY:
@@ -42,7 +42,7 @@ public class EnemyD60Controller : EnemyController {
         }
         break;
       case enumAttackPhase.FACE:
-        itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsOpponentDirection,
+        itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsTargetSpeed,
                                    EnemyNavigator.enumEnemyNavigateMode.FACE);
         if (150f < itsDistance) {
           itsAttackPhase = enumAttackPhase.STANDBY;
@@ -54,7 +54,7 @@ public class EnemyD60Controller : EnemyController {
         }
         break;
       case enumAttackPhase.ATTACK:
-        itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsOpponentDirection,
+        itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsTargetSpeed,
                                    EnemyNavigator.enumEnemyNavigateMode.NORMAL);
         if (300f < itsDistance) {
           itsAttackPhase = enumAttackPhase.STANDBY;

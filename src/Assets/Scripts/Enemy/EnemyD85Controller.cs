@@ -12,8 +12,8 @@ public class EnemyD85Controller : EnemyController {
   // LIGHTHOUSE[1] = 50m
 
   protected override void MainControl((float, float, float, float) theTargetInfo) {
-    float itsLighthouseDetection = theTargetInfo.Item4;
-    if (itsLighthouseDetection < 50f) {
+    float itsCameraDistance = theTargetInfo.Item4;
+    if (itsCameraDistance < 50f) {
       itsNavigator.TurnLeft();
     } else {
       itsNavigator.GoIdle();

@@ -33,7 +33,7 @@ public class EnemyD89Controller : EnemyController {
   // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
 
   protected override void MainControl((float, float, float, float) theTargetInfo) {
-    var (itsTargetDirection, itsDistance, itsOpponentDirection, _) = theTargetInfo;
+    var (itsTargetDirection, itsDistance, itsTargetSpeed, _) = theTargetInfo;
 
     if (itsDistance < 300f) {
       if (itsAttackPhase == enumAttackPhase.ATTACK) {
@@ -60,7 +60,7 @@ public class EnemyD89Controller : EnemyController {
           itsPhaseLimit   = Time.time + 5f;
         }
       }
-      itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsOpponentDirection,
+      itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsTargetSpeed,
                                  itsAttackMode);
     } else {
       if (0f <= itsProwlRange) {

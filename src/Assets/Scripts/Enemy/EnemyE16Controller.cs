@@ -10,8 +10,8 @@ public class EnemyE16Controller : EnemyController {
   // LIGHTHOUSE[1] = 60m
 
   protected override void MainControl((float, float, float, float) theTargetInfo) {
-    float itsLighthouseDetection = theTargetInfo.Item4;
-    if (itsLighthouseDetection < 60f) {
+    float itsCameraDistance = theTargetInfo.Item4;
+    if (itsCameraDistance < 60f) {
       itsNavigator.TurnLeft();
       if (!itsArmActiveFlag) {
         itsArmActiveFlag = true;

@@ -18,9 +18,9 @@ public class EnemyE63Controller : EnemyController {
   // LIGHTHOUSE[1] = 45m
 
   protected override void MainControl((float, float, float, float) theTargetInfo) {
-    float itsLighthouseDetection = theTargetInfo.Item4;
+    float itsCameraDistance = theTargetInfo.Item4;
     
-    if (itsLighthouseDetection < 45f) {
+    if (itsCameraDistance < 45f) {
       itsNavigator.TurnLeft();
     } else {
       itsNavigator.GoIdle();

@@ -11,19 +11,19 @@ public class EnemyE65Controller : EnemyController {
   // LIGHTHOUSE[1] = 45m
 
   protected override void MainControl((float, float, float, float) theTargetInfo) {
-    var (itsTargetDirection, itsDistance, itsOpponentDirection, 
-         itsLighthouseDetection) = theTargetInfo;
+    var (itsTargetDirection, itsDistance, itsTargetSpeed, 
+         itsCameraDistance) = theTargetInfo;
     
     if (itsDistance < 30f) {
       if (itsTargetDirection < 90f) {
-        itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsOpponentDirection,
+        itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsTargetSpeed,
                                    itsAttackMode);
-        itsGunner.FireDirection(itsTargetDirection, itsDistance, itsOpponentDirection);
+        itsGunner.FireDirection(itsTargetDirection, itsDistance, itsTargetSpeed);
       } else {
         itsNavigator.TurnLeft();
       }
     } else {
-      if (itsLighthouseDetection < 45f) {
+      if (itsCameraDistance < 45f) {
         itsNavigator.TurnLeft();
       } else {
         itsNavigator.GoIdle();

@@ -60,7 +60,7 @@ public class EnemyE94Controller : EnemyController {
   // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
 
   protected override void MainControl((float, float, float, float) theTargetInfo) {
-    var (itsTargetDirection, itsDistance, itsOpponentDirection, _) = theTargetInfo;
+    var (itsTargetDirection, itsDistance, itsTargetSpeed, _) = theTargetInfo;
 
     if (itsTargetWreck != null) {
       Vector2 itsWreckPosition
@@ -84,13 +84,13 @@ public class EnemyE94Controller : EnemyController {
     else {
       if (itsDistance < 300f) {
         if (itsNavigator.GetProwlError() < 2f) {
-          itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsOpponentDirection,
+          itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsTargetSpeed,
                                      itsAttackModeDistance);
         } else {
           if (0f <= itsProwlRange) {
             itsNavigator.ProwlAround();
           } else {
-            itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsOpponentDirection,
+            itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsTargetSpeed,
                                        itsAttackModeDistance);
           }
         }

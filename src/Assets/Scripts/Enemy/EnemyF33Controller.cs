@@ -10,12 +10,12 @@ public class EnemyF33Controller : EnemyController {
   // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
 
   protected override void MainControl((float, float, float, float) theTargetInfo) {
-    var (itsTargetDirection, itsDistance, itsOpponentDirection, _) = theTargetInfo;
+    var (itsTargetDirection, itsDistance, itsTargetSpeed, _) = theTargetInfo;
     if (itsDistance < 300f) {
-      itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsOpponentDirection,
+      itsNavigator.MoveDirection(itsTargetDirection, itsDistance, itsTargetSpeed,
                                  itsAttackMode);
       if (itsDistance < 28f) {
-        itsGunner.FireDirection(itsTargetDirection, itsDistance, itsOpponentDirection);
+        itsGunner.FireDirection(itsTargetDirection, itsDistance, itsTargetSpeed);
       }
     } else {
       if (0f <= itsProwlRange) {

@@ -17,11 +17,11 @@ public class EnemyF40Controller : EnemyController
     private enumF40AttackPhase itsAttackPhase;
 
     /// <returns>敵メインモーション(AI・アクション含む)</returns>
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
         float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
-        float itsTargetHeading = theTargetInfo.itsTargetHeading;
+        float itsTargetSpeed = theTargetInfo.itsTargetSpeed;
 
         if (itsDistanceToTarget < 300f)
         {
@@ -63,10 +63,10 @@ public class EnemyF40Controller : EnemyController
                 default:
                     break;
             }
-            itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading, itsAttackMode);
+            itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetSpeed, itsAttackMode);
             if (itsDistanceToTarget < 25f)
             {
-                itsGunner.FireDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading);
+                itsGunner.FireDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetSpeed);
             }
         }
         else

@@ -22,11 +22,11 @@ public class EnemyG12bController : EnemyController
     }
 
     /// <returns>敵メインモーション(AI・アクション含む)</returns>
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
         float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
-        float itsTargetHeading = theTargetInfo.itsTargetHeading;
+        float itsTargetSpeed = theTargetInfo.itsTargetSpeed;
 
         switch (itsDockPhase)
         {
@@ -34,7 +34,7 @@ public class EnemyG12bController : EnemyController
                 itsNavigator.GoIdle();
                 if (itsDistanceToTarget < 30f)
                 {
-                    itsGunner.FireDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading);
+                    itsGunner.FireDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetSpeed);
                 }
                 break;
             case enumG12bDockPhase.OFF:

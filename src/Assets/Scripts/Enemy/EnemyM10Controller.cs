@@ -7,12 +7,12 @@ public class EnemyM10Controller : EnemyController
     private bool itsWarheadFlag;
 
     /// <returns>敵メインモーション(AI・アクション含む)</returns>
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
-        float itsAngleOff = theTargetInfo.itsAngleOff;
+        float itsCameraDistance = theTargetInfo.itsCameraDistance;
 
-        if (itsAngleOff < 50f)
+        if (itsCameraDistance < 50f)
         {
             itsNavigator.TurnLeft();
         }

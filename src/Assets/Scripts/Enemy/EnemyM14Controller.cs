@@ -12,21 +12,21 @@ public class EnemyM14Controller : EnemyController
     }
 
     /// <returns>敵メインモーション(AI・アクション含む)</returns>
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
         float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
-        float itsTargetHeading = theTargetInfo.itsTargetHeading;
-        float itsAngleOff = theTargetInfo.itsAngleOff;
+        float itsTargetSpeed = theTargetInfo.itsTargetSpeed;
+        float itsCameraDistance = theTargetInfo.itsCameraDistance;
 
         if (itsDistanceToTarget < 50f)
         {
 
-            itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading, itsAttackMode);
+            itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetSpeed, itsAttackMode);
         }
         else
         {
-            if (itsAngleOff < 300f)
+            if (itsCameraDistance < 300f)
             {
 
                 itsNavigator.TurnRight();

@@ -37,12 +37,12 @@ public class EnemyM19aController : EnemyController
     }
 
     /// <returns>敵メインモーション(AI・アクション含む)</returns>
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
-        float itsAngleOff = theTargetInfo.itsAngleOff;
+        float itsCameraDistance = theTargetInfo.itsCameraDistance;
 
-        if ((itsClusterPhase == enumClusterPhase.ACTIVE) && (itsAngleOff < 45f))
+        if ((itsClusterPhase == enumClusterPhase.ACTIVE) && (itsCameraDistance < 45f))
         {
             if (itsDistanceToTarget < 28f)
             {

@@ -25,11 +25,11 @@ public class EnemyM19bController : EnemyController
     }
 
     /// <returns>敵メインモーション(AI・アクション含む)</returns>
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
         float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
-        float itsTargetHeading = theTargetInfo.itsTargetHeading;
+        float itsTargetSpeed = theTargetInfo.itsTargetSpeed;
 
         switch (itsBombPhase)
         {
@@ -51,7 +51,7 @@ public class EnemyM19bController : EnemyController
                 }
                 break;
             case enumClusterBombPhase.ACTIVE:
-                itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading, itsAttackMode);
+                itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetSpeed, itsAttackMode);
                 if (itsDistanceToTarget < 8f)
                 {
                     itsBombPhase = enumClusterBombPhase.UNLOCK;
@@ -59,7 +59,7 @@ public class EnemyM19bController : EnemyController
                 }
                 break;
             case enumClusterBombPhase.UNLOCK:
-                itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading, itsAttackMode);
+                itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetSpeed, itsAttackMode);
                 break;
             default:
                 break;

@@ -16,18 +16,18 @@ public class EnemyM29aController : EnemyController
     }
 
     /// <returns>敵メインモーション(AI・アクション含む)</returns>
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
         float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
-        float itsTargetHeading = theTargetInfo.itsTargetHeading;
-        float itsAngleOff = theTargetInfo.itsAngleOff;
+        float itsTargetSpeed = theTargetInfo.itsTargetSpeed;
+        float itsCameraDistance = theTargetInfo.itsCameraDistance;
 
         if (itsHead)
         {
             if (itsDistanceToTarget < 100f)
             {
-                itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading, itsAttackMode);
+                itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetSpeed, itsAttackMode);
                 if (itsDistanceToTarget < 28f && Mathf.Abs(itsRelativeHeading) < 5f)
                 {
                     ReleaseHead();
@@ -35,7 +35,7 @@ public class EnemyM29aController : EnemyController
             }
             else
             {
-                if (itsAngleOff < 150f)
+                if (itsCameraDistance < 150f)
                 {
                     itsNavigator.TurnRight();
                 }

@@ -13,25 +13,25 @@ public class EnemyM30Controller : EnemyController
     }
 
     /// <returns>敵メインモーション(AI・アクション含む)</returns>
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
         float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
-        float itsTargetHeading = theTargetInfo.itsTargetHeading;
-        float itsAngleOff = theTargetInfo.itsAngleOff;
+        float itsTargetSpeed = theTargetInfo.itsTargetSpeed;
+        float itsCameraDistance = theTargetInfo.itsCameraDistance;
 
         if (itsDistanceToTarget < 50f)
         {
-            itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading, itsAttackMode);
+            itsNavigator.MoveDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetSpeed, itsAttackMode);
             itsHoldTime = Time.time + 2f;
             if (itsDistanceToTarget < 30f)
             {
-                itsGunner.FireDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading);
+                itsGunner.FireDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetSpeed);
             }
         }
         else
         {
-            if ((itsHoldTime < Time.time) && (itsAngleOff < 70f))
+            if ((itsHoldTime < Time.time) && (itsCameraDistance < 70f))
             {
                 itsNavigator.TurnRight();
             }

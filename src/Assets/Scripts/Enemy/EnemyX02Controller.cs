@@ -29,11 +29,11 @@ public class EnemyX02Controller : EnemyController
     }
 
     /// <returns>敵メインモーション(AI・アクション含む)</returns>
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
         float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
-        float itsTargetHeading = theTargetInfo.itsTargetHeading;
+        float itsTargetSpeed = theTargetInfo.itsTargetSpeed;
 
         if (itsDistanceToTarget < 50f)
         {
@@ -49,7 +49,7 @@ public class EnemyX02Controller : EnemyController
         switch (itsGunPhase)
         {
             case enumX02GunPhase.SLEEP:
-                if ((itsGoawayFlag == false) && (itsHoldTime < Time.time) && (itsDistanceToTarget < 25f) && (10f < itsDistanceToTarget) && (Mathf.Abs(itsRelativeHeading) < 10f) && (itsTargetHeading < 20f))
+                if ((itsGoawayFlag == false) && (itsHoldTime < Time.time) && (itsDistanceToTarget < 25f) && (10f < itsDistanceToTarget) && (Mathf.Abs(itsRelativeHeading) < 10f) && (itsTargetSpeed < 20f))
                 {
 
                     itsDoorMotor.OpenDoor(() => {
@@ -60,7 +60,7 @@ public class EnemyX02Controller : EnemyController
                 break;
             case enumX02GunPhase.FIRE:
 
-                itsGunner.FireDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetHeading);
+                itsGunner.FireDirection(itsRelativeHeading, itsDistanceToTarget, itsTargetSpeed);
                 itsGunPhase = enumX02GunPhase.HOLD;
                 itsHoldTime = Time.time + 0.5f;
                 break;

@@ -10,11 +10,11 @@ public class EnemyX15Controller : EnemyController
     }
 
     /// <returns>敵メインモーション(AI・アクション含む)</returns>
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        float itsAngleOff = theTargetInfo.itsAngleOff;
+        float itsCameraDistance = theTargetInfo.itsCameraDistance;
 
-        if (itsAngleOff < 100f)
+        if (itsCameraDistance < 100f)
         {
 
             itsNavigator.TurnLeft();

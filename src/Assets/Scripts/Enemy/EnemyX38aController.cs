@@ -40,14 +40,14 @@ public class EnemyX38aController : EnemyController
         itsChilds[5] = child;
     }
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        (float angle, float distance, float direction, float network) = theTargetInfo;
+        (float angle, float distance, float speed, float cameraDistance) = theTargetInfo;
 
         if (distance < 50)
-            itsGunner.FireDirection(angle, distance, direction);
+            itsGunner.FireDirection(angle, distance, speed);
 
-        if (network < 320)
+        if (cameraDistance < 320)
             itsNavigator.TurnLeft();
         else
             itsNavigator.GoIdle();

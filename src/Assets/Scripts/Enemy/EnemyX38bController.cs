@@ -18,17 +18,17 @@ public class EnemyX38bController : EnemyController
         itsDockPhase = enumX38bDockPhase.ON;
     }
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        (float angle, float distance, float direction, float network) = theTargetInfo;
+        (float angle, float distance, float speed, float cameraDistance) = theTargetInfo;
 
         switch (itsDockPhase)
         {
             case enumX38bDockPhase.ON:
                 if (distance < 50)
-                    itsGunner.FireDirection(angle, distance, direction);
+                    itsGunner.FireDirection(angle, distance, speed);
 
-                if (network < 302)
+                if (cameraDistance < 302)
                     itsNavigator.TurnLeft();
                 else
                     itsNavigator.GoIdle();

@@ -2,13 +2,13 @@ public class EnemyX54Controller : EnemyController
 {
     private bool itsArmActiveFlag;
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        (_, _, _, float network) = theTargetInfo;
+        (_, _, _, float cameraDistance) = theTargetInfo;
 
-        if (network < 350)
+        if (cameraDistance < 350)
         {
-            if (network < 50)
+            if (cameraDistance < 50)
                 itsNavigator.TurnLeft();
             else
                 itsNavigator.GoIdle();

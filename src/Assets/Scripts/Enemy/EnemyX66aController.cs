@@ -40,13 +40,13 @@ public class EnemyX66aController : EnemyController
         }
     }
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        (_, float distance, _, float network) = theTargetInfo;
+        (_, float distance, _, float cameraDistance) = theTargetInfo;
 
         if (!itsGoawayFlag)
         {
-            if (network < 300)
+            if (cameraDistance < 300)
                 itsNavigator.TurnLeft();
             else
                 itsNavigator.GoIdle();

@@ -14,9 +14,9 @@ public class EnemyX66bController : EnemyController
         itsRestAngle = (itsGunAngle + 180) % 360;
     }
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        (float angle, float distance, float direction, _) = theTargetInfo;
+        (float angle, float distance, float speed, _) = theTargetInfo;
         float workAngle = itsTransform.localEulerAngles.z;
 
         float gAngle = (-angle + workAngle + 180) % 360 - 180;
@@ -40,7 +40,7 @@ public class EnemyX66bController : EnemyController
         }
 
         if (Mathf.Abs(aAngle) <= 72)
-            itsGunner.FireDirection(angle, distance, direction);
+            itsGunner.FireDirection(angle, distance, speed);
     }
 
     public void SetActive(bool theValue)

@@ -27,13 +27,13 @@ public class EnemyX70aController : EnemyController
         }
     }
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        (float angle, float distance, float direction, float network) = theTargetInfo;
+        (float angle, float distance, float speed, float cameraDistance) = theTargetInfo;
 
         if (distance < 150)
-            itsNavigator.MoveDirection(angle, distance, direction, itsAttackMode);
-        else if (network < 320)
+            itsNavigator.MoveDirection(angle, distance, speed, itsAttackMode);
+        else if (cameraDistance < 320)
             itsNavigator.TurnLeft();
         else
             itsNavigator.GoIdle();

@@ -20,7 +20,7 @@ public class EnemyX70bController : EnemyController
         itsDockPhase = enumG12bDockPhase.ON;
     }
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         switch (itsDockPhase)
         {

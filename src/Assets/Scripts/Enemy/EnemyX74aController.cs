@@ -14,16 +14,16 @@ public class EnemyX74aController : EnemyController
         Physics.IgnoreCollision(parentCollider, colliderR);
     }
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        (float angle, float distance, float direction, _) = theTargetInfo;
+        (float angle, float distance, float speed, _) = theTargetInfo;
 
         if (distance < 300 && itsNavigator.GetProwlError() < 0.9F)
         {
-            itsNavigator.MoveDirection(angle, distance, direction, itsAttackMode);
+            itsNavigator.MoveDirection(angle, distance, speed, itsAttackMode);
 
             if (distance < 50)
-                itsGunner.FireDirection(angle, distance, direction);
+                itsGunner.FireDirection(angle, distance, speed);
         }
         else if (0 <= itsProwlRange)
             itsNavigator.ProwlAround();

@@ -25,9 +25,9 @@ public class EnemyX74bController : EnemyController
         itsDockPhase = enumX74bDockPhase.ON;
     }
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        (float angle, float distance, float direction, _) = theTargetInfo;
+        (float angle, float distance, float speed, _) = theTargetInfo;
 
         switch (itsDockPhase)
         {
@@ -46,7 +46,7 @@ public class EnemyX74bController : EnemyController
 
                     itsTransform.Rotate(Vector3.forward * Mathf.Clamp(data * -5, -180, 180) * Time.deltaTime);
 
-                    itsGunner.FireDirection(angle, distance, direction);
+                    itsGunner.FireDirection(angle, distance, speed);
                 }
                 break;
             case enumX74bDockPhase.OFF:

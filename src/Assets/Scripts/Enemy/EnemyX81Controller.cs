@@ -20,9 +20,9 @@ public class EnemyX81Controller : EnemyController
         itsAttackPhase = enumX81AttackPhase.STANDBY;
     }
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        (float angle, float distance, float direction, _) = theTargetInfo;
+        (float angle, float distance, float speed, _) = theTargetInfo;
 
         if (distance < 300)
         {
@@ -59,10 +59,10 @@ public class EnemyX81Controller : EnemyController
                     break;
             }
 
-            itsNavigator.MoveDirection(angle, distance, direction, itsAttackMode);
+            itsNavigator.MoveDirection(angle, distance, speed, itsAttackMode);
 
             if (distance < 50)
-                itsGunner.FireDirection(angle, distance, direction);
+                itsGunner.FireDirection(angle, distance, speed);
         }
         else
         {

@@ -2,18 +2,18 @@ public class EnemyX86Controller : EnemyController
 {
     private static readonly EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.FACE;
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        (float angle, float distance, float direction, float network) = theTargetInfo;
+        (float angle, float distance, float speed, float cameraDistance) = theTargetInfo;
 
         if (distance < 100)
         {
-            itsNavigator.MoveDirection(angle, distance, direction, itsAttackMode);
+            itsNavigator.MoveDirection(angle, distance, speed, itsAttackMode);
 
             if (distance < 60)
-                itsGunner.FireDirection(angle, distance, direction);
+                itsGunner.FireDirection(angle, distance, speed);
         }
-        else if (network < 50)
+        else if (cameraDistance < 50)
             itsNavigator.TurnRight();
         else
             itsNavigator.GoIdle();

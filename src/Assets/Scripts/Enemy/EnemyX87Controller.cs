@@ -2,16 +2,16 @@ public class EnemyX87Controller : EnemyController
 {
     private EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.NORMAL;
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        (float angle, float distance, float direction, _) = theTargetInfo;
+        (float angle, float distance, float speed, _) = theTargetInfo;
 
         if (distance < 300)
         {
-            itsNavigator.MoveDirection(angle, distance, direction, itsAttackMode);
+            itsNavigator.MoveDirection(angle, distance, speed, itsAttackMode);
 
             if (distance < 20)
-                itsGunner.FireDirection(angle, distance, direction);
+                itsGunner.FireDirection(angle, distance, speed);
         }
         else if (0 <= itsProwlRange)
             itsNavigator.ProwlAround();

@@ -3,12 +3,12 @@ public class EnemyX93Controller : EnemyController
     private readonly EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.SHOOTING2;
     private bool itsVenommFlag;
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        (float angle, float distance, float direction, _) = theTargetInfo;
+        (float angle, float distance, float speed, _) = theTargetInfo;
 
         if (distance < 300)
-            itsNavigator.MoveDirection(angle, distance, direction, itsAttackMode);
+            itsNavigator.MoveDirection(angle, distance, speed, itsAttackMode);
         else if (0 <= itsProwlRange)
             itsNavigator.PatrolAround(1);
         else

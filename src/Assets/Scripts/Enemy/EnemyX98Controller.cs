@@ -23,12 +23,12 @@ public class EnemyX98Controller : EnemyController
         }
     }
 
-    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetHeading, float itsAngleOff) theTargetInfo)
+    protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
-        (float angle, float distance, float direction, _) = theTargetInfo;
+        (float angle, float distance, float speed, _) = theTargetInfo;
 
         if (distance < 25)
-            itsNavigator.MoveDirection(angle, distance, direction, itsAttackMode);
+            itsNavigator.MoveDirection(angle, distance, speed, itsAttackMode);
         else if (itsX99 != null)
         {
             Vector2 ownPosition = (Vector2) itsTransform.InverseTransformPoint(itsX99.position);
@@ -40,7 +40,7 @@ public class EnemyX98Controller : EnemyController
             itsNavigator.TurnRight();
 
         if (distance < 30)
-            itsGunner.FireDirection(angle, distance, direction);
+            itsGunner.FireDirection(angle, distance, speed);
     }
 
     public override int RefEnemyId()
