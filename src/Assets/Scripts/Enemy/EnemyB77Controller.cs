@@ -21,7 +21,7 @@ public class EnemyB77Controller : EnemyController {
 
   private EnemyNavigator.enumEnemyNavigateMode itsAttackMode
                                              = EnemyNavigator.enumEnemyNavigateMode.FLYBY;
-  private float itsDistance      = 300f;
+  private float itsLastDistance  = 300f;
   private float itsPhaseLimit    = float.PositiveInfinity;
 
   // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
@@ -44,7 +44,7 @@ public class EnemyB77Controller : EnemyController {
           }
           break;
         case enumB77AttackPhase.CLOSE:
-          if (this.itsDistance < itsDistance - 20f * Time.deltaTime || itsDistance < 17f) {
+          if (itsLastDistance < itsDistance - 20f * Time.deltaTime || itsDistance < 17f) {
             itsAttackMode  = EnemyNavigator.enumEnemyNavigateMode.ESCAPE;
             itsAttackPhase = enumB77AttackPhase.FIRE;
             itsPhaseLimit  = Time.time + 0.1f;
@@ -53,7 +53,7 @@ public class EnemyB77Controller : EnemyController {
             itsAttackPhase = enumB77AttackPhase.FIRE;
             itsPhaseLimit  = Time.time + 0.5f;
           } else {
-            this.itsDistance = itsDistance;
+            itsLastDistance = itsDistance;
           }
           break;
         case enumB77AttackPhase.FIRE:
@@ -68,7 +68,7 @@ public class EnemyB77Controller : EnemyController {
           if (itsPhaseLimit < Time.time) {
             itsAttackMode  = EnemyNavigator.enumEnemyNavigateMode.FLYBY;
             itsAttackPhase = enumB77AttackPhase.APPLOACH;
-            this.itsDistance = itsDistance;
+            itsLastDistance = itsDistance;
             itsPhaseLimit  = float.PositiveInfinity;
           }
           break;
@@ -79,7 +79,7 @@ public class EnemyB77Controller : EnemyController {
       if (enumB77AttackPhase.APPLOACH < itsAttackPhase) {
         itsAttackMode  = EnemyNavigator.enumEnemyNavigateMode.FLYBY;
         itsAttackPhase = enumB77AttackPhase.APPLOACH;
-        this.itsDistance = 300f;
+        itsLastDistance = 300f;
         itsPhaseLimit  = float.PositiveInfinity;
       }
       if (0f <= itsProwlRange) {

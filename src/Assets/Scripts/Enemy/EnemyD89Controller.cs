@@ -20,7 +20,7 @@ public class EnemyD89Controller : EnemyController {
 
   private EnemyNavigator.enumEnemyNavigateMode itsAttackMode
                                              = EnemyNavigator.enumEnemyNavigateMode.NORMAL;
-  private float itsDistance      = 300f;
+  private float itsLastDistance  = 300f;
   private float itsPhaseLimit    = float.PositiveInfinity;
 
   // - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - - -
@@ -38,11 +38,11 @@ public class EnemyD89Controller : EnemyController {
     if (itsDistance < 300f) {
       if (itsAttackPhase == enumAttackPhase.ATTACK) {
         if (35f < itsDistance) {
-          this.itsDistance = itsDistance;
+          itsLastDistance = itsDistance;
           itsPhaseLimit  = Time.time + 1f;
         } else {
-          if (itsDistance < this.itsDistance) {
-            this.itsDistance = itsDistance;
+          if (itsDistance < itsLastDistance) {
+            itsLastDistance = itsDistance;
             itsPhaseLimit  = Time.time + UnityEngine.Random.Range(5f, 10f);
           } else {
             if (itsPhaseLimit < Time.time) {
@@ -56,7 +56,7 @@ public class EnemyD89Controller : EnemyController {
         if (itsPhaseLimit < Time.time) {
           itsAttackMode   = EnemyNavigator.enumEnemyNavigateMode.NORMAL;
           itsAttackPhase  = enumAttackPhase.ATTACK;
-          this.itsDistance = itsDistance;
+          itsLastDistance = itsDistance;
           itsPhaseLimit   = Time.time + 5f;
         }
       }

@@ -71,7 +71,7 @@ public class EnemyF40Controller : EnemyController
         }
         else
         {
-            if ((int)itsAttackPhase > (int)enumF40AttackPhase.STANDBY)
+            if (itsAttackPhase > enumF40AttackPhase.STANDBY)
             {
                 itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.SHOOTING1;
                 itsAttackPhase = enumF40AttackPhase.STANDBY;

@@ -15,7 +15,7 @@ public class EnemyM19bController : EnemyController
 
     private readonly EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.NORMAL;
     private Action itsChildLostSignal;
-    float itsWaightTime;
+    float itsWaitTime;
     private enumClusterBombPhase itsBombPhase;
 
     /// <returns>敵スタートモーション(AI・アクション含む)</returns>
@@ -44,7 +44,7 @@ public class EnemyM19bController : EnemyController
                 }
                 else
                 {
-                    if (itsWaightTime < Time.time)
+                    if (itsWaitTime < Time.time)
                     {
                         itsBombPhase = enumClusterBombPhase.ACTIVE;
                     }
@@ -72,7 +72,7 @@ public class EnemyM19bController : EnemyController
         if ((!theStatus) && (itsBombPhase == enumClusterBombPhase.STANDBY))
         {
             itsBombPhase = enumClusterBombPhase.WAKEUP;
-            itsWaightTime = Time.time + 0.5f;
+            itsWaitTime = Time.time + 0.5f;
         }
     }
 

@@ -12,7 +12,7 @@ public class EnemyM29bController : EnemyController
     }
 
     private readonly EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.NORMAL;
-    private float itsWaightTime;
+    private float itsWaitTime;
     private enumBarrelHeadPhase itsHeadPhase;
 
     /// <returns>敵スタートモーション(AI・アクション含む)</returns>
@@ -35,7 +35,7 @@ public class EnemyM29bController : EnemyController
                 break;
             case enumBarrelHeadPhase.WAKEUP:
                 itsNavigator.GoFree();
-                if (itsWaightTime < Time.time)
+                if (itsWaitTime < Time.time)
                 {
                     itsHeadPhase = enumBarrelHeadPhase.ACTIVE;
                     UnlockWarhead();
@@ -56,7 +56,7 @@ public class EnemyM29bController : EnemyController
         if ((!theStatus) && (itsHeadPhase == enumBarrelHeadPhase.STANDBY))
         {
             itsHeadPhase = enumBarrelHeadPhase.WAKEUP;
-            itsWaightTime = Time.time + 0.2f;
+            itsWaitTime = Time.time + 0.2f;
         }
     }
 

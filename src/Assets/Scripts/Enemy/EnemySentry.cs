@@ -26,7 +26,7 @@ public class EnemySentry : MonoBehaviour
 	private float					itsTargetDistance      = Mathf.Infinity;
 	private float					itsTargetAngle         = 180f;
 	private float					itsTargetSpeed         = 0f;
-	private static float			itsRaderDistance       = 300f;
+	private static float			itsRadarDistance       = 300f;
 	private float					itsInterval            = 0f;
 
 	// Main Process ------------------------------------>
@@ -55,9 +55,9 @@ public class EnemySentry : MonoBehaviour
 		while (true) {
 			if (itsTargetTransform) {
 				Vector3 lRelative = itsTargetTransform.position - itsTransform.position;
-				Vector2 lPosition = (Vector2)lRelative;
+				Vector2 lPosition = lRelative;
 				itsCameraDistance = lPosition.magnitude;
-				if (itsCameraDistance < itsRaderDistance) {
+				if (itsCameraDistance < itsRadarDistance) {
 					if (lRelative.z < 50f) {
 						itsTargetDistance = itsCameraDistance;
 						itsTargetAngle = Vector2.SignedAngle (lPosition, itsTransform.up);
@@ -87,12 +87,12 @@ public class EnemySentry : MonoBehaviour
 
 	private float GetTargetSpeed ()
 	{
-		Vector2 lEnemyVelocity = itsTargetRigidbody.linearVelocity;
-		Vector2 lEnemyPosition = itsRigidbody.linearVelocity;
+		Vector2 lTargetVelocity = itsTargetRigidbody.linearVelocity;
+		Vector2 lOwnVelocity = itsRigidbody.linearVelocity;
 		return Mathf.Atan (
 			Mathf.Sin (
-				Mathf.DeltaAngle (Vector2.SignedAngle (lEnemyVelocity, lEnemyPosition), itsTargetAngle) * Mathf.Deg2Rad
-			) * (lEnemyVelocity - lEnemyPosition).magnitude / itsTargetDistance
+				Mathf.DeltaAngle (Vector2.SignedAngle (lTargetVelocity, lOwnVelocity), itsTargetAngle) * Mathf.Deg2Rad
+			) * (lTargetVelocity - lOwnVelocity).magnitude / itsTargetDistance
 		) * Mathf.Rad2Deg;
 	}
 
@@ -110,6 +110,6 @@ public class EnemySentry : MonoBehaviour
 
 	public static void SetStealthPlayer (bool theValue)
 	{
-		itsRaderDistance = (theValue) ? 30f : 300f;
+		itsRadarDistance = (theValue) ? 30f : 300f;
 	}
 }

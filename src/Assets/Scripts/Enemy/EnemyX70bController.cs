@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class EnemyX70bController : EnemyController
 {
-    private enum enumG12bDockPhase
+    private enum enumX70bDockPhase
     {
         INIT,
         ON,
@@ -12,26 +12,26 @@ public class EnemyX70bController : EnemyController
     }
 
     private float itsLifeTime = float.PositiveInfinity;
-    private enumG12bDockPhase itsDockPhase;
+    private enumX70bDockPhase itsDockPhase;
     private Action itsChildLostSignal;
 
     protected override void StartControl()
     {
-        itsDockPhase = enumG12bDockPhase.ON;
+        itsDockPhase = enumX70bDockPhase.ON;
     }
 
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         switch (itsDockPhase)
         {
-            case enumG12bDockPhase.ON:
+            case enumX70bDockPhase.ON:
                 itsNavigator.TurnLeft();
                 break;
-            case enumG12bDockPhase.OFF:
+            case enumX70bDockPhase.OFF:
                 itsNavigator.GoFree();
                 if (itsLifeTime < Time.time)
                 {
-                    itsDockPhase = enumG12bDockPhase.OUT;
+                    itsDockPhase = enumX70bDockPhase.OUT;
                     GetComponent<LifeManager>().ForceEnding();
                 }
                 break;
@@ -42,7 +42,7 @@ public class EnemyX70bController : EnemyController
     {
         if (!theStatus)
         {
-            itsDockPhase = enumG12bDockPhase.OFF;
+            itsDockPhase = enumX70bDockPhase.OFF;
             itsLifeTime = Time.time + UnityEngine.Random.Range(0.1F, 0.6F);
         }
     }

@@ -36,15 +36,15 @@ public class EnemyX74bController : EnemyController
 
                 if (distance < 50)
                 {
-                    float angle2 = Mathf.Repeat(-itsTransform.localEulerAngles.z + 540, 360) - 180;
-                    float step = Mathf.Repeat(angle2 + angle - itsAngleMed + 900, 360) - 180;
+                    float ownAngle = Mathf.Repeat(-itsTransform.localEulerAngles.z + 540, 360) - 180;
+                    float step = Mathf.Repeat(ownAngle + angle - itsAngleMed + 900, 360) - 180;
                     if (120 < Mathf.Abs(step))
                         step = 0;
                     else
                         step = Mathf.Clamp(step, -100, 100);
-                    float data = Mathf.Repeat(itsAngleMed + step - angle2 + 900, 360) - 180;
+                    float turnAngle = Mathf.Repeat(itsAngleMed + step - ownAngle + 900, 360) - 180;
 
-                    itsTransform.Rotate(Vector3.forward * Mathf.Clamp(data * -5, -180, 180) * Time.deltaTime);
+                    itsTransform.Rotate(Vector3.forward * Mathf.Clamp(turnAngle * -5, -180, 180) * Time.deltaTime);
 
                     itsGunner.FireDirection(angle, distance, speed);
                 }

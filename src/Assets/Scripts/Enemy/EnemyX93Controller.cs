@@ -1,7 +1,7 @@
 public class EnemyX93Controller : EnemyController
 {
     private readonly EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.SHOOTING2;
-    private bool itsVenommFlag;
+    private bool itsVenommistFlag;
 
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
@@ -14,18 +14,18 @@ public class EnemyX93Controller : EnemyController
         else
             itsNavigator.GoFree();
 
-        if (itsVenommFlag)
+        if (itsVenommistFlag)
         {
             if (50.5F < distance)
             {
                 itsArmSwitcher.SwitchArmament(false);
-                itsVenommFlag = false;
+                itsVenommistFlag = false;
             }
         }
         else if (distance < 49.5F)
         {
             itsArmSwitcher.SwitchArmament(true);
-            itsVenommFlag = true;
+            itsVenommistFlag = true;
         }
     }
 

@@ -31,9 +31,9 @@ public class EnemyX98Controller : EnemyController
             itsNavigator.MoveDirection(angle, distance, speed, itsAttackMode);
         else if (itsX99 != null)
         {
-            Vector2 ownPosition = (Vector2) itsTransform.InverseTransformPoint(itsX99.position);
-            float nextAngle = Vector2.Angle(ownPosition, Vector2.up) * Mathf.Sign(ownPosition.x);
-            float nextDistance = ownPosition.magnitude;
+            Vector2 x99Position = itsTransform.InverseTransformPoint(itsX99.position);
+            float nextAngle = Vector2.Angle(x99Position, Vector2.up) * Mathf.Sign(x99Position.x);
+            float nextDistance = x99Position.magnitude;
             itsNavigator.MoveDirection(nextAngle, nextDistance, 0, itsAttackMode);
         }
         else
