@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+/// <summary>雜魚のコントローラの追記(AI強化用)</summary>
 public class EnemyF40Controller : EnemyController
 {
     private enum enumF40AttackPhase
@@ -16,7 +16,7 @@ public class EnemyF40Controller : EnemyController
     private float itsPhaseLimit = float.PositiveInfinity;
     private enumF40AttackPhase itsAttackPhase;
 
-    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    /// <summary>敵メインモーション(AI・アクション含む)</summary>
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;

@@ -1,17 +1,17 @@
 using UnityEngine;
 
-/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+/// <summary>雜魚のコントローラの追記(AI強化用)</summary>
 public class EnemyF52Controller : EnemyController
 {
     private EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.SHOOTING2;
 
-    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    /// <summary>敵スタートモーション(AI・アクション含む)</summary>
     protected override void StartControl()
     {
         itsTransform.Find("RadarBlip").GetComponent<RadarBlipMotor>().SetMode(RadarBlipMotor.enumRadarBlipMode.HALF);
     }
 
-    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    /// <summary>敵メインモーション(AI・アクション含む)</summary>
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
@@ -39,7 +39,7 @@ public class EnemyF52Controller : EnemyController
         }
     }
 
-    /// <returns>別パートからのコール</returns>
+    /// <summary>別パートからのコール</summary>
     private void LifeCritical()
     {
         itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.ESCAPE;

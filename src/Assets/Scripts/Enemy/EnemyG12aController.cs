@@ -1,9 +1,9 @@
 using UnityEngine;
 
-/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+/// <summary>雜魚のコントローラの追記(AI強化用)</summary>
 public class EnemyG12aController : EnemyController
 {
-    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    /// <summary>敵スタートモーション(AI・アクション含む)</summary>
     protected override void StartControl()
     {
         Collider itsG12Body = itsTransform.Find("G12a").Find("G12Body").GetComponent<Collider>();
@@ -28,7 +28,7 @@ public class EnemyG12aController : EnemyController
         itsArmSwitcher.SwitchArmament(true);
     }
 
-    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    /// <summary>敵メインモーション(AI・アクション含む)</summary>
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsCameraDistance = theTargetInfo.itsCameraDistance;

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <returns>雜魚のコントローラの追記</returns>
+/// <summary>雜魚のコントローラの追記</summary>
 public class EnemyG12bController : EnemyController
 {
     private enum enumG12bDockPhase
@@ -15,13 +15,13 @@ public class EnemyG12bController : EnemyController
     private float itsLifeTime = float.PositiveInfinity;
     private enumG12bDockPhase itsDockPhase;
 
-    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    /// <summary>敵スタートモーション(AI・アクション含む)</summary>
     protected override void StartControl()
     {
         itsDockPhase = enumG12bDockPhase.ON;
     }
 
-    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    /// <summary>敵メインモーション(AI・アクション含む)</summary>
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
@@ -50,7 +50,7 @@ public class EnemyG12bController : EnemyController
         }
     }
 
-    /// <returns>別パーツからのコール</returns>
+    /// <summary>別パーツからのコール</summary>
     private void DockingAction(bool theStatus)
     {
         if (!theStatus)

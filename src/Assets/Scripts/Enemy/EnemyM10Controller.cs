@@ -1,12 +1,12 @@
 using UnityEngine;
 
-/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+/// <summary>雜魚のコントローラの追記(AI強化用)</summary>
 public class EnemyM10Controller : EnemyController
 {
     private bool itsHotflailFlag;
     private bool itsWarheadFlag;
 
-    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    /// <summary>敵メインモーション(AI・アクション含む)</summary>
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
@@ -45,7 +45,7 @@ public class EnemyM10Controller : EnemyController
         }
     }
 
-    /// <returns>別パートからのコール</returns>
+    /// <summary>別パートからのコール</summary>
     private void LifeCritical()
     {
         FireWarhead(0.05f);

@@ -1,17 +1,17 @@
 using UnityEngine;
 
-/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+/// <summary>雜魚のコントローラの追記(AI強化用)</summary>
 public class EnemyM14Controller : EnemyController
 {
     private static readonly EnemyNavigator.enumEnemyNavigateMode itsAttackMode = EnemyNavigator.enumEnemyNavigateMode.FACE;
 
-    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    /// <summary>敵スタートモーション(AI・アクション含む)</summary>
     protected override void StartControl()
     {
         itsArmSwitcher.SwitchArmament(true);
     }
 
-    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    /// <summary>敵メインモーション(AI・アクション含む)</summary>
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
@@ -39,7 +39,7 @@ public class EnemyM14Controller : EnemyController
         }
     }
 
-    /// <returns>別パートからのコール</returns>
+    /// <summary>別パートからのコール</summary>
     private void LifeCritical()
     {
         FireWarhead(0.05f);

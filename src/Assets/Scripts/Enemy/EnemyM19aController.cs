@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+/// <summary>雜魚のコントローラの追記(AI強化用)</summary>
 public class EnemyM19aController : EnemyController
 {
     private enum enumClusterPhase
@@ -13,7 +13,7 @@ public class EnemyM19aController : EnemyController
 
     private enumClusterPhase itsClusterPhase;
 
-    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    /// <summary>敵スタートモーション(AI・アクション含む)</summary>
     protected override void StartControl()
     {
         Collider itsParentBody = itsTransform.Find("M19").GetComponent<Collider>();
@@ -36,7 +36,7 @@ public class EnemyM19aController : EnemyController
         itsArmSwitcher.SwitchArmament(true);
     }
 
-    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    /// <summary>敵メインモーション(AI・アクション含む)</summary>
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsDistanceToTarget = theTargetInfo.itsDistanceToTarget;
@@ -61,7 +61,7 @@ public class EnemyM19aController : EnemyController
         }
     }
 
-    /// <returns>別パートからのコール</returns>
+    /// <summary>別パートからのコール</summary>
     private void ChildLost()
     {
         if (itsClusterPhase == enumClusterPhase.ACTIVE)
@@ -70,7 +70,7 @@ public class EnemyM19aController : EnemyController
         }
     }
 
-    /// <returns>別パートからのコール</returns>
+    /// <summary>別パートからのコール</summary>
     private void LifeCritical()
     {
         if (itsClusterPhase == enumClusterPhase.ACTIVE)

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+/// <summary>雜魚のコントローラの追記(AI強化用)</summary>
 public class EnemyM19bController : EnemyController
 {
     private enum enumClusterBombPhase
@@ -18,13 +18,13 @@ public class EnemyM19bController : EnemyController
     float itsWaitTime;
     private enumClusterBombPhase itsBombPhase;
 
-    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    /// <summary>敵スタートモーション(AI・アクション含む)</summary>
     protected override void StartControl()
     {
         itsBombPhase = enumClusterBombPhase.STANDBY;
     }
 
-    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    /// <summary>敵メインモーション(AI・アクション含む)</summary>
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
@@ -66,7 +66,7 @@ public class EnemyM19bController : EnemyController
         }
     }
 
-    /// <returns>別パーツからのコール</returns>
+    /// <summary>別パーツからのコール</summary>
     private void DockingAction(bool theStatus)
     {
         if ((!theStatus) && (itsBombPhase == enumClusterBombPhase.STANDBY))
@@ -76,7 +76,7 @@ public class EnemyM19bController : EnemyController
         }
     }
 
-    /// <returns>敵の消滅イベント(後始末含む)</returns>
+    /// <summary>敵の消滅イベント(後始末含む)</summary>
     private void LifeEnding()
     {
         if (itsChildLostSignal != null)
@@ -85,7 +85,7 @@ public class EnemyM19bController : EnemyController
         }
     }
 
-    /// <returns>別パートからのコール</returns>
+    /// <summary>別パートからのコール</summary>
     public void SetDelegate(Action theChildLostSignal)
     {
         itsChildLostSignal = theChildLostSignal;

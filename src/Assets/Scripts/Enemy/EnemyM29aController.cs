@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <returns>雜魚のコントローラの追記(AI強化用)</returns>
+/// <summary>雜魚のコントローラの追記(AI強化用)</summary>
 public class EnemyM29aController : EnemyController
 {
     [SerializeField]
@@ -9,13 +9,13 @@ public class EnemyM29aController : EnemyController
     private GameObject itsHead;
     private bool itsHeadLostFlag;
 
-    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    /// <summary>敵スタートモーション(AI・アクション含む)</summary>
     protected override void StartControl()
     {
         itsHead = itsTransform.Find("EnemyM29b").gameObject;
     }
 
-    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    /// <summary>敵メインモーション(AI・アクション含む)</summary>
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
@@ -56,7 +56,7 @@ public class EnemyM29aController : EnemyController
         }
     }
 
-    /// <returns>ヘッドを切り離す処理</returns>
+    /// <summary>ヘッドを切り離す処理</summary>
     private void ReleaseHead()
     {
         itsHead.GetComponent<DockingController>().DockOff();
@@ -64,7 +64,7 @@ public class EnemyM29aController : EnemyController
         Instantiate(itsReleaseEffect, itsTransform.TransformPoint(Vector3.up * 0.85f), itsTransform.rotation);
     }
 
-    /// <returns>別パートからのコール</returns>
+    /// <summary>別パートからのコール</summary>
     private void LifeCritical()
     {
         FireWarhead(0.05f);

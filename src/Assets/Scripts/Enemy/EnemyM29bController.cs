@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <returns>雜魚のコントローラの追記</returns>
+/// <summary>雜魚のコントローラの追記</summary>
 public class EnemyM29bController : EnemyController
 {
     private enum enumBarrelHeadPhase
@@ -15,13 +15,13 @@ public class EnemyM29bController : EnemyController
     private float itsWaitTime;
     private enumBarrelHeadPhase itsHeadPhase;
 
-    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    /// <summary>敵スタートモーション(AI・アクション含む)</summary>
     protected override void StartControl()
     {
         itsHeadPhase = enumBarrelHeadPhase.STANDBY;
     }
 
-    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    /// <summary>敵メインモーション(AI・アクション含む)</summary>
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
@@ -50,7 +50,7 @@ public class EnemyM29bController : EnemyController
         }
     }
 
-    /// <returns>別パーツからのコール</returns>
+    /// <summary>別パーツからのコール</summary>
     public void DockingAction(bool theStatus)
     {
         if ((!theStatus) && (itsHeadPhase == enumBarrelHeadPhase.STANDBY))

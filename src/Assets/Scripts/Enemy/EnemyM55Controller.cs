@@ -1,15 +1,15 @@
 using UnityEngine;
 
-/// <returns>雜魚のコントローラの追記</returns>
+/// <summary>雜魚のコントローラの追記</summary>
 public class EnemyM55Controller : EnemyController
 {
-    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    /// <summary>敵スタートモーション(AI・アクション含む)</summary>
     protected override void StartControl()
     {
         itsArmSwitcher.SwitchArmament(true);
     }
 
-    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    /// <summary>敵メインモーション(AI・アクション含む)</summary>
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsCameraDistance = theTargetInfo.itsCameraDistance;
@@ -24,7 +24,7 @@ public class EnemyM55Controller : EnemyController
         }
     }
 
-    /// <returns>別パートからのコール</returns>
+    /// <summary>別パートからのコール</summary>
     private void LifeCritical()
     {
         FireWarhead(0.05f);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <returns>雜魚のコントローラの追記</returns>
+/// <summary>雜魚のコントローラの追記</summary>
 public class EnemyX02Controller : EnemyController
 {
     private enum enumX02GunPhase
@@ -21,14 +21,14 @@ public class EnemyX02Controller : EnemyController
     private enumX02GunPhase itsGunPhase;
     private bool itsGoawayFlag;
 
-    /// <returns>敵固有のセットアップ処理</returns>
+    /// <summary>敵固有のセットアップ処理</summary>
     protected override void SetupEnemy()
     {
         itsDoorMotor = GetComponent<X02DoorMotor>();
         itsGunPhase = enumX02GunPhase.SLEEP;
     }
 
-    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    /// <summary>敵メインモーション(AI・アクション含む)</summary>
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsRelativeHeading = theTargetInfo.itsRelativeHeading;
@@ -86,7 +86,7 @@ public class EnemyX02Controller : EnemyController
         }
     }
 
-    /// <returns>別パートからのコール</returns>
+    /// <summary>別パートからのコール</summary>
     public void Withdraw()
     {
         if (itsGoawayFlag == false)
@@ -97,7 +97,7 @@ public class EnemyX02Controller : EnemyController
         }
     }
 
-    /// <returns>ウォーピングから別パートへのコール</returns>
+    /// <summary>ウォーピングから別パートへのコール</summary>
     private void WarpPeak()
     {
         Destroy(gameObject);

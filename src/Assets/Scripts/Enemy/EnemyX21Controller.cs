@@ -1,12 +1,12 @@
 using UnityEngine;
 
-/// <returns>雜魚のコントローラの追記</returns>
+/// <summary>雜魚のコントローラの追記</summary>
 public class EnemyX21Controller : EnemyController
 {
     private float itsHoldTime = Mathf.Infinity;
     private bool itsShieldActiveFlag;
 
-    /// <returns>敵スタートモーション(AI・アクション含む)</returns>
+    /// <summary>敵スタートモーション(AI・アクション含む)</summary>
     protected override void StartControl()
     {
         Collider itsX21Body = itsTransform.Find("X21").Find("X21Body").GetComponent<Collider>();
@@ -15,7 +15,7 @@ public class EnemyX21Controller : EnemyController
         itsHoldTime = Time.time + 5f;
     }
 
-    /// <returns>敵メインモーション(AI・アクション含む)</returns>
+    /// <summary>敵メインモーション(AI・アクション含む)</summary>
     protected override void MainControl((float itsRelativeHeading, float itsDistanceToTarget, float itsTargetSpeed, float itsCameraDistance) theTargetInfo)
     {
         float itsCameraDistance = theTargetInfo.itsCameraDistance;
