@@ -1,4 +1,4 @@
-// The enemy ids that EnemyField1-5 deploy by name: each is the RefEnemyId() of an enemy controller, the index into
+// The enemy ids that the enemy fields deploy by name: each is the RefEnemyId() of an enemy controller, the index into
 // EnemyMother's enemy table.
 public static class ConstantData
 {

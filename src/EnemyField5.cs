@@ -66,7 +66,7 @@ public class EnemyField5 : EnemyField
 
 			theX = UnityEngine.Mathf.Sin(theta) * 160 + itsCenterX;
 			theY = UnityEngine.Mathf.Cos(theta) * 160 + itsCenterY;
-			itsDeployEnemy(16, new UnityEngine.Vector2(theX,theY), new UnityEngine.Vector3(theX,theY,0), 0.00f, 13);
+			itsDeployEnemy(C.EneAnemone, new UnityEngine.Vector2(theX,theY), new UnityEngine.Vector3(theX,theY,0), 0.00f, 13);
 		}
 
 		yield return null;

@@ -1,3 +1,4 @@
+using C = ConstantData;
 using System.Collections;
 using UnityEngine;
 public class EnemyField9 : EnemyField
@@ -143,28 +144,28 @@ public class EnemyField9 : EnemyField
 			float _p = Mathf.Cos(_angle10) * 15;
 			_posX = _offsetX - 50;
 			float _y = _p + 980;
-			itsDeployEnemy(22, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 13);
+			itsDeployEnemy(C.EneFalcon, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 13);
 			_posX = _offsetX + 50;
 			_y = _p + 980;
-			itsDeployEnemy(22, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 13);
+			itsDeployEnemy(C.EneFalcon, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 13);
 			_posX = _offsetX - 1020;
 			_y = _p + 1950;
-			itsDeployEnemy(22, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 37);
+			itsDeployEnemy(C.EneFalcon, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 37);
 			_posX = _offsetX - 1020;
 			_y = _p + 2050;
-			itsDeployEnemy(22, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 39);
+			itsDeployEnemy(C.EneFalcon, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 39);
 			_posX = _offsetX - 50;
 			_y = _p + 3020;
-			itsDeployEnemy(22, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 54);
+			itsDeployEnemy(C.EneFalcon, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 54);
 			_posX = _offsetX + 50;
 			_y = _p + 3020;
-			itsDeployEnemy(22, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 54);
+			itsDeployEnemy(C.EneFalcon, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 54);
 			_posX = _offsetX + 1020;
 			_y = _p + 1950;
-			itsDeployEnemy(22, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 37);
+			itsDeployEnemy(C.EneFalcon, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 37);
 			_posX = _offsetX + 1020;
 			_y = _p + 2050;
-			itsDeployEnemy(22, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 39);
+			itsDeployEnemy(C.EneFalcon, new Vector2(_posX, _y), new Vector3(_posX, _y), 0, 39);
 		}
 		yield return null;
 		itsDeployEnemy(17, new Vector2(0, 3250), new Vector3(0, 3250, 50), 0, 0);
@@ -197,20 +198,20 @@ public class EnemyField9 : EnemyField
 		itsDeployEnemy(94, new Vector2(0, 350), new Vector3(0, 400, 200), 0, 0);
 		itsDeployEnemy(94, new Vector2(100, 300), new Vector3(50, 10, 50), 0, 0);
 		yield return null;
-		itsDeployEnemy(99, RandomOnUnitCircle() * 10000, new Vector3(0, 0, 10000), 0, -10);
+		itsDeployEnemy(C.EneNaijaExcel, RandomOnUnitCircle() * 10000, new Vector3(0, 0, 10000), 0, -10);
 		itsDeployEnemy(98, new Vector2(0, -1100), new Vector3(0, -1100), 0, 16);
 		itsDeployEnemy(93, new Vector2(-50, -1000), new Vector3(0, -1000, 50), 0, 14);
 		if (SortieManager.RefLongLevel() > 10)
 		{
-			itsDeployEnemy(66, RandomOnUnitCircle() * Random.Range(3700f, 4300f), new Vector3(3700, 4300, 0), 0, 0);
+			itsDeployEnemy(C.EneMimic, RandomOnUnitCircle() * Random.Range(3700f, 4300f), new Vector3(3700, 4300, 0), 0, 0);
 		}
 		if (DateTimeUtil.CheckAprilFool(true))
 		{
-			itsDeployEnemy(3, new Vector2(0, -390), new Vector3(0, 0, 250), 0, 1);
+			itsDeployEnemy(C.EneShipSailing, new Vector2(0, -390), new Vector3(0, 0, 250), 0, 1);
 		}
 		if (DateTimeUtil.GetMinute(true) <= 30 && DateTimeUtil.GetHour(true) == 2 && Random.value < 0.3f)
 		{
-			itsDeployEnemy(87, new Vector2(0, -360), new Vector3(0, 0, 280), 0, 1);
+			itsDeployEnemy(C.EnePigeon, new Vector2(0, -360), new Vector3(0, 0, 280), 0, 1);
 		}
 	}
 
