@@ -99,17 +99,17 @@ public class EnemyWreckController : MonoBehaviour, IBattleObjectMark
 
     public int Pickup ( )
         {
-        int itsWreckId  = -1 ;
+        int theWreckId  = -1 ;
 
         if ( this.itsPhase == EnemyWreckController.enumWreckPhase.ACTIVE )
             {
-            itsWreckId = this.itsWreckId ;
+            theWreckId = this.itsWreckId ;
             GameObject.Instantiate ( itsPickupEffect, 
                 this.itsTransform.position, this.itsTransform.rotation ) ;
             GameObject.Destroy ( this.gameObject ) ;
             }
 
-        return ( itsWreckId ) ;
+        return ( theWreckId ) ;
         }
 
     public void Retrieve()
@@ -133,11 +133,11 @@ public class EnemyWreckController : MonoBehaviour, IBattleObjectMark
 
     public static void SetPickupEffect (
             GameObject thePickupEffect,
-            GameObject theRetlieveEffect
+            GameObject theRetrieveEffect
             )
         {
         itsPickupEffect = thePickupEffect ;
-        itsRetrieveEffect   = theRetlieveEffect ;
+        itsRetrieveEffect   = theRetrieveEffect ;
         }
 
     }
