@@ -177,11 +177,11 @@ public class ArmamentAction : MonoBehaviour {
 	//--------------------------------------------------------------------
 	public void SetLayer( int theLayer )
 	{
-		Transform[] scripts = GetComponentsInChildren<Transform>(true);
-		if( scripts != null ) {
-			foreach( Transform s in scripts ) {
-				if( s.gameObject.layer == 0 ) {
-					s.gameObject.layer = theLayer;
+		Transform[] transforms = GetComponentsInChildren<Transform>(true);
+		if( transforms != null ) {
+			foreach( Transform t in transforms ) {
+				if( t.gameObject.layer == 0 ) {
+					t.gameObject.layer = theLayer;
 				}
 			}
 		}
@@ -207,15 +207,15 @@ public class ArmamentAction : MonoBehaviour {
 	{
 		int[] table = GetLevelTable();
 		
-		int pp = 5; 
+		int level = 5; 
 		for( int i = 0; i < 5; i++ ) {
 			if( theWreckCount < table[i] || 1000 < table[i] ) {
-				pp = i;
+				level = i;
 				break;
 			}
 		}
 		
-		return pp;
+		return level;
 	}
 
 	//--------------------------------------------------------------------
@@ -223,15 +223,15 @@ public class ArmamentAction : MonoBehaviour {
 	{
 		int[] table = GetLevelTable();
 		
-		int ml =  0;
+		int maxLevel =  0;
 		for( int i = 4; 0 <= i; i-- ) {
 			if( table[i] < 1000 ) {
-				ml = i+1;
+				maxLevel = i+1;
 				break;
 			}
 		}
 		
-		return ml;
+		return maxLevel;
 	}
 
 	//--------------------------------------------------------------------

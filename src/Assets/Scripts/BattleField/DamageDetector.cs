@@ -90,7 +90,7 @@ public class DamageDetector : MonoBehaviour {
     public void HitBlast (Vector3 thePower, int theGranuleCount = 0) {
         if (itsScapegoat != null) { itsScapegoat.HitBlast(thePower, theGranuleCount); return; }
 
-        float theDamage = (float)thePower.magnitude - itsBlastDefenceB;
+        float theDamage = thePower.magnitude - itsBlastDefenceB;
 
         if (0f < theDamage) {
             if (0 < theGranuleCount)
@@ -128,7 +128,7 @@ public class DamageDetector : MonoBehaviour {
                 return;
             }
         } else {
-            float theDamage = (float)thePower.magnitude - itsRadiusDefenceB;
+            float theDamage = thePower.magnitude - itsRadiusDefenceB;
 
             if (0f < theDamage) {
                 if (0 < theGranuleCount)

@@ -92,17 +92,17 @@ public class LifeManager : MonoBehaviour {
     }
 
     private void BombActivate () {
-        if ((int)itsPhase < (int)enumLifePhase.OVER)
+        if (itsPhase < enumLifePhase.OVER)
             itsPhase = enumLifePhase.OUT;
     }
 
     private void LeaveForHome () {
-        if ((int)itsPhase < (int)enumLifePhase.OVER)
+        if (itsPhase < enumLifePhase.OVER)
             itsPhase = enumLifePhase.OUT;
     }
 
     public void AddDamage (float theDamage, DamageDetector.enumDamageType theType) {
-        if ((int)enumLifePhase.NORMAL <= (int)itsPhase && (int)itsPhase <= (int)enumLifePhase.ENDING) {
+        if (enumLifePhase.NORMAL <= itsPhase && itsPhase <= enumLifePhase.ENDING) {
             if (itsDamageAbsorber)
                 itsLife -= itsDamageAbsorber.TestDamage(theDamage);
             else
@@ -118,12 +118,12 @@ public class LifeManager : MonoBehaviour {
     }
 
     public void ForceEnding () {
-        if ((int)itsPhase < (int)enumLifePhase.CRITICAL)
+        if (itsPhase < enumLifePhase.CRITICAL)
             itsLife = itsCriticalLife * 0.49f;
     }
 
     public void SelfDestroy (bool theDetouchFlag = false) {
-        if (theDetouchFlag && (int)itsPhase < (int)enumLifePhase.OVER) {
+        if (theDetouchFlag && itsPhase < enumLifePhase.OVER) {
             int count = itsTransform.childCount;
 
             itsTransform.GetComponent<DockingController>()?.DockOff();
@@ -132,14 +132,14 @@ public class LifeManager : MonoBehaviour {
                 itsTransform.GetChild(i).GetComponent<DockingController>()?.DockOff();
         }
 
-        if ((int)itsPhase < (int)enumLifePhase.ENDING) itsLife = 0f;
+        if (itsPhase < enumLifePhase.ENDING) itsLife = 0f;
     }
 
     public void AddExternalRepair (float theExternalRepair) {
         itsExternalRepair += theExternalRepair;
     }
 
-    private bool  GetLifeActive ()     { return (int)itsPhase < (int)enumLifePhase.OVER; }
+    private bool  GetLifeActive ()     { return itsPhase < enumLifePhase.OVER; }
     public float  GetLifeRate ()       { return Mathf.Max(itsLife / itsMaxLife, 0f); }
     public float  GetRepairRate ()     { return Mathf.Max(itsRepair / itsMaxRepair, 0f); }
     public enumLifePhase RefLifePhase ()  { return itsPhase; }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Controller for the ARM32 "Catchbeam" armament.
+/// Controller for the ARM38 "Catchbeam" armament.
 /// </summary>
 public class ArmCatchbeamAction : ArmamentAction
 {
@@ -89,23 +89,23 @@ public class ArmCatchbeamAction : ArmamentAction
                     break;
 
                 case enumCatchbeamPhase.ON:
-                    float t = Vector3.Angle(itsSearchDirection, theUp);
-                    float theRate = 0.73f < t ? 0.73f / t : 1;
-                    float s = 0.0f;
-                    bool flag = true;
+                    float theSearchAngle = Vector3.Angle(itsSearchDirection, theUp);
+                    float theRate = 0.73f < theSearchAngle ? 0.73f / theSearchAngle : 1;
+                    float theStep = 0.0f;
+                    bool theSearchFlag = true;
 
-                    while (flag == true)
+                    while (theSearchFlag == true)
                     {
-                        s += theRate;
+                        theStep += theRate;
 
-                        if (s < 1.0f)
+                        if (theStep < 1.0f)
                         {
-                            theDirection = Vector3.Slerp(itsSearchDirection, theUp, s);
+                            theDirection = Vector3.Slerp(itsSearchDirection, theUp, theStep);
                         }
                         else
                         {
                             theDirection = theUp;
-                            flag = false;
+                            theSearchFlag = false;
                         }
 
                         theOrigin = itsTransform.TransformPoint(itsLocalOrigin);
@@ -125,9 +125,9 @@ public class ArmCatchbeamAction : ArmamentAction
                             itsHitEmitter.Play();
 
                             itsFirePhase = enumCatchbeamPhase.HIT;
-                            flag = false;
+                            theSearchFlag = false;
                         }
-                        else if (flag == false)
+                        else if (theSearchFlag == false)
                         {
                             itsLineRenderer.SetPosition(1, itsBeamDirection * itsBeamRange);
                             itsLineRenderer.startColor = itsOnColor;
@@ -211,7 +211,7 @@ public class ArmCatchbeamAction : ArmamentAction
         }
         else
         {
-            if ((int)enumCatchbeamPhase.OFF < (int)itsFirePhase)
+            if (enumCatchbeamPhase.OFF < itsFirePhase)
             {
                 itsLoopAudio.StopAudio(0.1f);
                 itsLineRenderer.enabled = false;

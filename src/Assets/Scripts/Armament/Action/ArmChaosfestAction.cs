@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Controller for the ARM28 "Chaosfest" armament.
+/// Controller for the ARM99 "Chaosfest" armament.
 /// DamageRadius rotates around the unit while it is activated.
 /// </summary>
 public class ArmChaosfestAction : ArmamentAction

@@ -114,7 +114,7 @@ public class ArmChargedbeamAction : ArmamentAction
                     itsLineRenderer.SetPosition(1, Vector3.up * theHitInfo.distance);
                     itsHitTransform.position = theHitInfo.point;
 
-                    if ((int)itsFirePhase < (int)enumChargedbeamPhase.HIT)
+                    if (itsFirePhase < enumChargedbeamPhase.HIT)
                     {
                         itsHitEmitter.Play();
                         itsFirePhase = enumChargedbeamPhase.HIT;
@@ -132,7 +132,7 @@ public class ArmChargedbeamAction : ArmamentAction
         }
         else
         {
-            if ((int)enumChargedbeamPhase.OFF < (int)itsFirePhase)
+            if (enumChargedbeamPhase.OFF < itsFirePhase)
             {
                 itsLineRenderer.enabled = false;
                 itsHitEmitter.Stop();

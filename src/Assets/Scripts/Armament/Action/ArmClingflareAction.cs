@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Controller for the ARM14 "Clingflare" armament.
+/// Controller for the ARM87 "Clingflare" armament.
 /// </summary>
 public class ArmClingflareAction : ArmamentAction
 {

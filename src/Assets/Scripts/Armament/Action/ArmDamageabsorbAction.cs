@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Controller for the ARM12 "Damageabsorb" armament.
+/// Controller for the ARM14 "Damageabsorb" armament.
 /// </summary>
 public class ArmDamageabsorbAction : ArmamentAction
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Controller for the ARM30 "Darkfield" armament.
+/// Controller for the ARM70 "Darkfield" armament.
 /// </summary>
 public class ArmDarkfieldAction : ArmamentAction
 {

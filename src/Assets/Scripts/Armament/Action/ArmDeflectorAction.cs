@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Controller for the ARM29 "Deflector" armament.
+/// Controller for the ARM09 "Deflector" armament.
 /// </summary>
 public class ArmDeflectorAction : ArmamentAction
 {

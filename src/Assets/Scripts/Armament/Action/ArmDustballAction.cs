@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Controller for the ARM38 "Dustball" armament.
+/// Controller for the ARM58 "Dustball" armament.
 /// </summary>
 public class ArmDustballAction : ArmamentAction
 {
