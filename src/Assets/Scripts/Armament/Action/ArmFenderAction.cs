@@ -1,13 +1,13 @@
 using UnityEngine;
 
-// Armament Action ï¿½iFenderï?j
+// Armament Action (Fender)
 
 public class ArmFenderAction : ArmamentAction
 {
     [SerializeField] private float itsPower;
-    private static readonly float itsEffectMin = 0.4f;  // åä{âÊñlÅiç≈í·Åj
-    private static readonly float itsEffectMax = 0.8f;  // åä{âÊñlÅiç≈çÇÅj
-    private float itsEffectSpeed = 1f;  // åä{âÊñlóöîΩï˙ë¨ìx
+    private static readonly float itsEffectMin = 0.4f;
+    private static readonly float itsEffectMax = 0.8f;
+    private float itsEffectSpeed = 1f;
     private GameObject itsEffect;
     private SpriteRenderer itsEffectRenderer;
     private AudioSource itsAudio;
@@ -16,13 +16,11 @@ public class ArmFenderAction : ArmamentAction
     private bool itsEffectFlag;
     private bool itsActiveFlag;
 
-    // î∫ëﬁÉZÉbÉgÉAÉbÉvèàóùÅiî∫ëﬁÇ…ë∂ç›Ç∑ÇÈÉRÉìÉ|å≥Ç©ÇÁç≈èâÇ…åƒÇŒÇÍÇÈÅj
     protected override void SetupArmament()
     {
         itsAudio = GetComponent<AudioSource>();
     }
 
-    // î∫ëﬁä«ò_èâä˙âªèàóùÅiModel Changeå„Ç…åƒÇŒÇÍÇÈÅj
     protected override void StartArmament()
     {
         // Effect
@@ -31,7 +29,6 @@ public class ArmFenderAction : ArmamentAction
         itsEffectRenderer.sprite = ArmamentSpritesProvider.GetFender();
         itsEffectColor = itsEffectRenderer.color;
 
-        // v11.5 ÉAÅ[É}Ç≈Ç‡â¡ë¨Ç∑ÇÈÇÊÇ§Ç…ÉtÉå Å¶actionRange.z éQè∆
         if (itsPlayerFlag)
         {
             itsAudio.spatialBlend = 0;
@@ -40,7 +37,6 @@ public class ArmFenderAction : ArmamentAction
 
     private void Update()
     {
-        // ãsëÈÇÃìGÇèÚÇ∆åãÇ>v11.4
         if (itsActiveFlag)
         {
             Collider[] tmpColliderArray = Physics.OverlapSphere(itsTransform.position, 4.5f);
@@ -56,7 +52,7 @@ public class ArmFenderAction : ArmamentAction
 
                     if (tmpDamageDetector && tmpDamageDetector.RefMainBody() && tmpDamageDetector.RefMainObjectId() != itsMainObjectId)
                     {
-                        tmpForce = (tmpCollider.transform.position - itsTransform.position).normalized * itsPower;  // v11.2 î{óÔîΩä—
+                        tmpForce = (tmpCollider.transform.position - itsTransform.position).normalized * itsPower;
                         tmpDamageDetector.HitForce(tmpForce, 3);
                     }
                 }
@@ -150,7 +146,6 @@ public class ArmFenderAction : ArmamentAction
 
     public override bool GetOffsetMode()
     {
-        // v11.4 îΩì]ÇÇ∏ÇÁÇ∑
         return false;
     }
 

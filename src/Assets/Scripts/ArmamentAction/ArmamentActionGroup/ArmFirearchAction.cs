@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Armament Action ï¿½iFirearchï?j
+// Armament Action (Firearch)
 
 public class ArmFirearchAction : ArmamentAction
 {
@@ -9,13 +9,11 @@ public class ArmFirearchAction : ArmamentAction
     private ParticleSystem itsEffectEmitter;
     private bool itsFireFlag;
 
-    // î∫ëﬁÉZÉbÉgÉAÉbÉvèàóùÅiî∫ëﬁÇ…ë∂ç›Ç∑ÇÈÉRÉìÉ|å≥Ç©ÇÁç≈èâÇ…åƒÇŒÇÍÇÈÅj
     protected override void SetupArmament()
     {
         itsAudio = GetComponent<AudioSource>();
     }
 
-    // î∫ëﬁä«ò_èâä˙âªèàóùÅiModel Changeå„Ç…åƒÇŒÇÍÇÈÅj
     protected override void StartArmament()
     {
         // Emitter

@@ -1,10 +1,10 @@
 using UnityEngine;
 
-// Armament Action ï¿½iFireballï?j
+// Armament Action (Fireball)
 
 public class ArmFireballAction : ArmamentAction
 {
-    private static readonly int itsEmitterCount = 6;  // åöâ ñÇ≈é˚ÇﬂÇÈÇ≈
+    private static readonly int itsEmitterCount = 6;
     private GameObject[] itsEmitter = new GameObject[itsEmitterCount];
     private ParticleEmitterMotor[] itsEmitterMotor = new ParticleEmitterMotor[itsEmitterCount];
     private AudioSource itsAudio;
@@ -12,13 +12,11 @@ public class ArmFireballAction : ArmamentAction
     private bool itsFireFlag;
 
 
-    // î∫ëﬁÉZÉbÉgÉAÉbÉvèàóùÅiî∫ëﬁÇ…ë∂ç›Ç∑ÇÈÉRÉìÉ|å≥Ç©ÇÁç≈èâÇ…åƒÇŒÇÍÇÈÅj
     protected override void SetupArmament()
     {
         itsAudio = GetComponent<AudioSource>();
     }
 
-    // î∫ëﬁä«ò_èâä˙âªèàóùÅiModel Changeå„Ç…åƒÇŒÇÍÇÈÅj
     protected override void StartArmament()
     {
         // Get Emitter0

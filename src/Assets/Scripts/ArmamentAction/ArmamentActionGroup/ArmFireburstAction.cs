@@ -1,10 +1,10 @@
 using UnityEngine;
 
-// Armament Action ï¿½iFireburstï?j
+// Armament Action (Fireburst)
 
 public class ArmFireburstAction : ArmamentAction
 {
-    private static readonly int itsEmitterCount = 7;  // åöâ ñÇ≈é˚ÇﬂÇÈÇ≈
+    private static readonly int itsEmitterCount = 7;
     private GameObject[] itsEmitter = new GameObject[itsEmitterCount];
     private ParticleEmitterMotor[] itsEmitterMotor = new ParticleEmitterMotor[itsEmitterCount];
     private AudioSource itsAudio;
@@ -12,13 +12,11 @@ public class ArmFireburstAction : ArmamentAction
     private bool itsFireFlag;
 
 
-    // î∫ëﬁÉZÉbÉgÉAÉbÉvèàóùÅiî∫ëﬁÇ…ë∂ç›Ç∑ÇÈÉRÉìÉ|å≥Ç©ÇÁç≈èâÇ…åƒÇŒÇÍÇÈÅj
     protected override void SetupArmament()
     {
         itsAudio = GetComponent<AudioSource>();
     }
 
-    // î∫ëﬁä«ò_èâä˙âªèàóùÅiModel Changeå„Ç…åƒÇŒÇÍÇÈÅj
     protected override void StartArmament()
     {
         // Get Emitter0

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Armament Action ï¿½iFirepelletï?j
+// Armament Action (Firepellet)
 
 public class ArmFirepelletAction : ArmamentAction
 {
@@ -12,7 +12,6 @@ public class ArmFirepelletAction : ArmamentAction
     private bool itsActiveFlag;
 
 
-    // î∫ëﬁä«ò_èâä˙âªèàóùÅiModel Changeå„Ç…åƒÇŒÇÍÇÈÅj
     protected override void StartArmament()
     {
         // Firepellet

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Armament Action ï¿½iFiresneezeï?j
+// Armament Action (Firesneeze)
 
 public class ArmFiresneezeAction : ArmamentAction
 {
@@ -11,13 +11,11 @@ public class ArmFiresneezeAction : ArmamentAction
     private bool itsFireFlag;
 
 
-    // î∫ëﬁÉZÉbÉgÉAÉbÉvèàóùÅiî∫ëﬁÇ…ë∂ç›Ç∑ÇÈÉRÉìÉ|å≥Ç©ÇÁç≈èâÇ…åƒÇŒÇÍÇÈÅj
     protected override void SetupArmament()
     {
         itsAudio = GetComponent<AudioSource>();
     }
 
-    // î∫ëﬁä«ò_èâä˙âªèàóùÅiModel Changeå„Ç…åƒÇŒÇÍÇÈÅj
     protected override void StartArmament()
     {
         // Get Emitters
@@ -48,7 +46,6 @@ public class ArmFiresneezeAction : ArmamentAction
             itsFireEmitterMotor.ParticleFire(0f);
             itsEffectEmitterMotor.ParticleFire(0f);
 
-            // v11.4 îΩìÆïââûÉpÉâÉÅÅ[É^ï èÚóv7.2
             itsThrustMotor?.AddExternalForce(-itsTransform.up * 1000f);
 
             Invoke("FireOut", 4.95f);  // tweak emitter duration

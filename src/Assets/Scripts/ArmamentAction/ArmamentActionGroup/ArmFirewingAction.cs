@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Armament Action ï¿½iFirewingï?j
+// Armament Action (Firewing)
 
 public class ArmFirewingAction : ArmamentAction
 {
@@ -11,7 +11,6 @@ public class ArmFirewingAction : ArmamentAction
     private bool itsActiveFlag;
 
 
-    // î∫ëﬁä«ò_èâä˙âªèàóùÅiModel Changeå„Ç…åƒÇŒÇÍÇÈÅj
     protected override void StartArmament()
     {
         // Firewings
@@ -26,7 +25,6 @@ public class ArmFirewingAction : ArmamentAction
         itsLoopAudio1 = itsTransform.Find("FireAudio1").GetComponent<LoopAudio>();
         itsLoopAudio2 = itsTransform.Find("FireAudio2").GetComponent<LoopAudio>();
 
-        // v11.5 ÉAÅ[É}Ç≈Ç‡â¡ë¨Ç∑ÇÈÇÊÇ§Ç…ÉtÉå
         if (itsPlayerFlag)
         {
             itsLoopAudio1.GetComponent<AudioSource>().spatialBlend = 0;
@@ -86,7 +84,6 @@ public class ArmFirewingAction : ArmamentAction
 
     public override bool GetOffsetMode()
     {
-        // v11.4 îΩì]ÇÇ∏ÇÁÇ∑
         return false;
     }
 

@@ -1,11 +1,11 @@
 using UnityEngine;
 
-// Armament Action ï¿½iFirmgroundï?j
+// Armament Action (Firmground)
 
 public class ArmFirmgroundAction : ArmamentAction
 {
-    [SerializeField] private float itsAnchorWeight;  // ãzç~ó √gÅiÅÅ≠ÅœÅ~ÅÒÇ≈é©ìÆê›íËÅj·S
-    [SerializeField] private float itsRecoverForce;  // à íu•ïœâª çœÇÃï‘å≥óÕÅiÅï*Å~ÅÒÇ≈é©ìÆê›íËÅjçc
+    [SerializeField] private float itsAnchorWeight;
+    [SerializeField] private float itsRecoverForce;
 
     private AudioSource itsAudio;
     private GameObject itsEffect;
@@ -14,16 +14,13 @@ public class ArmFirmgroundAction : ArmamentAction
     private bool itsActiveFlag;
 
 
-    // î∫ëﬁÉZÉbÉgÉAÉbÉvèàóùÅiî∫ëﬁÇ…ë∂ç›Ç∑ÇÈÉRÉìÉ|å≥Ç©ÇÁç≈èâÇ…åƒÇŒÇÍÇÈÅj
     protected override void SetupArmament()
     {
         itsAudio = GetComponent<AudioSource>();
     }
 
-    // î∫ëﬁä«ò_èâä˙âªèàóùÅiModel Changeå„Ç…åƒÇŒÇÍÇÈÅj
     protected override void StartArmament()
     {
-        // ÇﬂÇËÇﬂÇËä«ó
         itsAnchorPoint = itsTransform.position;
 
         // Effect
@@ -33,7 +30,6 @@ public class ArmFirmgroundAction : ArmamentAction
         // ThrustMotor
         itsThrustMotor = itsTransform.parent ? itsTransform.parent.GetComponent<ThrustMotor>() : null;
 
-        // v11.5 ÉAÅ[É}Ç≈Ç‡â¡ë¨Ç∑ÇÈÇÊÇ§Ç…ÉtÉå
         if (itsPlayerFlag)
         {
             itsAudio.spatialBlend = 0;
@@ -112,7 +108,6 @@ public class ArmFirmgroundAction : ArmamentAction
 
     public override bool GetOffsetMode()
     {
-        // v11.4 îΩì]ÇÇ∏ÇÁÇ∑
         return false;
     }
 

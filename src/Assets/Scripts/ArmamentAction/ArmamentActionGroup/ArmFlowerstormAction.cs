@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Armament Action ï¿½iFlowerstormï?j
+// Armament Action (Flowerstorm)
 
 public class ArmFlowerstormAction : ArmamentAction
 {
@@ -8,7 +8,6 @@ public class ArmFlowerstormAction : ArmamentAction
     private bool itsActiveFlag;
 
 
-    // î∫ëﬁä«ò_èâä˙âªèàóùÅiModel Changeå„Ç…åƒÇŒÇÍÇÈÅj
     protected override void StartArmament()
     {
         // FlowerEmitter
@@ -67,7 +66,6 @@ public class ArmFlowerstormAction : ArmamentAction
 
     public override bool GetOffsetMode()
     {
-        // v11.4 îΩì]ÇÇ∏ÇÁÇ∑
         return false;
     }
 

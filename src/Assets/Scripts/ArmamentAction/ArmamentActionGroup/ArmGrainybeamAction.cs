@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-// Armament Action ï¿½iGrainybeamï?j
+// Armament Action (Grainybeam)
 
 public class ArmGrainybeamAction : ArmamentAction
 {
@@ -11,14 +11,12 @@ public class ArmGrainybeamAction : ArmamentAction
     private bool itsFireFlag;
     private bool itsBusyFlag;
 
-    // î∫ëﬁÉZÉbÉgÉAÉbÉvèàóùÅiî∫ëﬁÇ…ë∂ç›Ç∑ÇÈÉRÉìÉ|å≥Ç©ÇÁç≈èâÇ…åƒÇŒÇÍÇÈÅj
     protected override void SetupArmament()
     {
         itsAudio = GetComponent<AudioSource>();
     }
 
 
-    // î∫ëﬁä«ò_èâä˙âªèàóùÅiModel Changeå„Ç…åƒÇŒÇÍÇÈÅj
     protected override void StartArmament()
     {
         // Get Emitters

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Armament Action ï¿½iHeatcannonï?j
+// Armament Action (Heatcannon)
 
 public class ArmHeatcannonAction : ArmamentAction
 {
@@ -12,14 +12,12 @@ public class ArmHeatcannonAction : ArmamentAction
     private ParticleSystem itsEffectEmitter;
     private bool itsFireFlag;
 
-    // î∫ëﬁÉZÉbÉgÉAÉbÉvèàóùÅiî∫ëﬁÇ…ë∂ç›Ç∑ÇÈÉRÉìÉ|å≥Ç©ÇÁç≈èâÇ…åƒÇŒÇÍÇÈÅj
     protected override void SetupArmament()
     {
         itsAudio = GetComponent<AudioSource>();
     }
 
 
-    // î∫ëﬁä«ò_èâä˙âªèàóùÅiModel Changeå„Ç…åƒÇŒÇÍÇÈÅj
     protected override void StartArmament()
     {
         // Emitters
