@@ -111,18 +111,18 @@ public class ArmHorriblebeamAction : ArmamentAction
                 float theAlpha   = 1.0f - (0.8f * itsAudioCurrent / itsAudioSize);
                 var   theColor   = new Color(1.0f, 0.8f, 0.0f, theAlpha);
                 float thePower   = itsActualPower * theAlpha * 1.67f;
-                var   theOrigion = itsTransform.TransformPoint(itsLocalOrigin);
+                var   theOrigin = itsTransform.TransformPoint(itsLocalOrigin);
                 for (int i = 0; i < itsBeamCount; i++)
                 {
                     itsLineRenderer[i].startColor = theColor;
                     itsLineRenderer[i].endColor = theColor;
                     var theDirection = itsRendererTransform[i].up;
-                    if (Physics.SphereCast(theOrigion, 0.15f,
+                    if (Physics.SphereCast(theOrigin, 0.15f,
                                            theDirection, out var theHitInfo,
                                            itsActualBeamRange, itsTargetLayer))
                     {
                         var theHitObject = theHitInfo.collider.GetComponent<DamageDetector>();
-                        theHitObject?.HitRadius(thePower * (theHitInfo.point - theOrigion).normalized);
+                        theHitObject?.HitRadius(thePower * (theHitInfo.point - theOrigin).normalized);
                         itsLineRenderer[i].SetPosition(1, Vector3.up * (theHitInfo.distance + 0.15f));
                         itsHitTransform[i].position = theHitInfo.point;
                         if (itsFirePhase[i] < enumHorriblebeamPhase.HIT)

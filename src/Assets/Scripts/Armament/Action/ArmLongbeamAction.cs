@@ -17,14 +17,14 @@ public class ArmLongbeamAction : ArmamentAction
     float    itsPowerRate = 1.0f;
     float    itsLuckShift = 1.0f;
 
-    enum enumPowerbeamPhase
+    enum enumLongbeamPhase
     {
         INIT,
         OFF,
         ON,
         HIT
     }
-    enumPowerbeamPhase itsFirePhase;
+    enumLongbeamPhase itsFirePhase;
     bool itsFireFlag;
 
     protected override void SetupArmament()
@@ -44,22 +44,22 @@ public class ArmLongbeamAction : ArmamentAction
 
         itsActualBeamRange = itsBeamRange + 0.5f;
         SetPowerRate(itsRuntimeLevel);
-        itsFirePhase       = enumPowerbeamPhase.OFF;
+        itsFirePhase       = enumLongbeamPhase.OFF;
     }
     void Update()
     {
         if (itsFireFlag)
         {
-            if (itsFirePhase == enumPowerbeamPhase.OFF)
+            if (itsFirePhase == enumLongbeamPhase.OFF)
             {
                 itsLoopAudio.PlayAudio(0.1f);
-                var theOrigion = itsTransform.TransformPoint(itsLocalOrigin);
-                if (Physics.SphereCast(theOrigion, 0.2f,
+                var theOrigin = itsTransform.TransformPoint(itsLocalOrigin);
+                if (Physics.SphereCast(theOrigin, 0.2f,
                                        itsTransform.up, out var theHitInfo,
                                        itsActualBeamRange, itsTargetLayer))
                 {
                     var theHitObject = theHitInfo.collider.GetComponent<DamageDetector>();
-                    theHitObject?.HitRadius(itsActualPower * (theHitInfo.point - theOrigion).normalized, 2);
+                    theHitObject?.HitRadius(itsActualPower * (theHitInfo.point - theOrigin).normalized, 2);
                     var thePosition = Vector3.up * (theHitInfo.distance + 0.15f);
                     itsLineRenderer.SetPosition(1, thePosition);
                     itsLineRenderer.enabled = true;
@@ -68,7 +68,7 @@ public class ArmLongbeamAction : ArmamentAction
                     itsHitTransform.position = theHitInfo.point;
                     itsHitEmitter.Play();
                     itsHitEmitter.Simulate(0.1f);
-                    itsFirePhase = enumPowerbeamPhase.HIT;
+                    itsFirePhase = enumLongbeamPhase.HIT;
                 }
                 else
                 {
@@ -77,52 +77,52 @@ public class ArmLongbeamAction : ArmamentAction
                     itsLineRenderer.enabled = true;
                     itsBlipRenderer.SetPosition(1, thePosition);
                     itsBlipRenderer.enabled = true;
-                    itsFirePhase = enumPowerbeamPhase.ON;
+                    itsFirePhase = enumLongbeamPhase.ON;
                 }
 
                 return;
             }
 
-            var theOrigion2 = itsTransform.TransformPoint(itsLocalOrigin);
-            if (Physics.SphereCast(theOrigion2, 0.2f, 
+            var theOrigin2 = itsTransform.TransformPoint(itsLocalOrigin);
+            if (Physics.SphereCast(theOrigin2, 0.2f, 
                                    itsTransform.up, out var theHitInfo2,
                                    itsActualBeamRange, itsTargetLayer))
             {
                 var theHitObject = theHitInfo2.collider.GetComponent<DamageDetector>();
-                theHitObject?.HitRadius(itsActualPower * (theHitInfo2.point - theOrigion2).normalized, 2);
+                theHitObject?.HitRadius(itsActualPower * (theHitInfo2.point - theOrigin2).normalized, 2);
                 var thePosition = Vector3.up * (theHitInfo2.distance + 0.15f);
                 itsLineRenderer.SetPosition(1, thePosition);
                 itsBlipRenderer.SetPosition(1, thePosition);
                 itsHitTransform.position = theHitInfo2.point;
-                if (itsFirePhase == enumPowerbeamPhase.ON)
+                if (itsFirePhase == enumLongbeamPhase.ON)
                 {
                     itsHitEmitter.Play();
                     itsHitEmitter.Simulate(0.1f);
-                    itsFirePhase = enumPowerbeamPhase.HIT;
+                    itsFirePhase = enumLongbeamPhase.HIT;
                 }
             }
             else
             {
-                if (itsFirePhase == enumPowerbeamPhase.HIT)
+                if (itsFirePhase == enumLongbeamPhase.HIT)
                 {
                     ParticleSystemUtil.StopAndClear(itsHitEmitter);
                     var thePosition = Vector3.up * itsBeamRange;
                     itsLineRenderer.SetPosition(1, thePosition);
                     itsBlipRenderer.SetPosition(1, thePosition);
-                    itsFirePhase = enumPowerbeamPhase.ON;
+                    itsFirePhase = enumLongbeamPhase.ON;
                 }
             }
             return;
         }
 
-        if (itsFirePhase >= enumPowerbeamPhase.ON)
+        if (itsFirePhase >= enumLongbeamPhase.ON)
         {
             itsLoopAudio.StopAudio(0.1f);
             itsLineRenderer.enabled = false;
             itsBlipRenderer.enabled = false;
             ParticleSystemUtil.StopAndClear(itsHitEmitter);
             itsHitTransform.localPosition = Vector3.zero;
-            itsFirePhase = enumPowerbeamPhase.OFF;
+            itsFirePhase = enumLongbeamPhase.OFF;
         }
     }
     void SetPowerRate(float theValue)

@@ -7,8 +7,8 @@ public class ArmLuckyshiftAction : ArmamentAction
     bool         itsActiveFlag;
     protected override void StartArmament()
     {
-        var thePartobject = itsTransform.parent;
-        itsLuckManager = thePartobject?.GetComponent<LuckManager>();
+        var theParent = itsTransform.parent;
+        itsLuckManager = theParent?.GetComponent<LuckManager>();
         itsLuckLevel = itsRuntimeLevel;
     }
 

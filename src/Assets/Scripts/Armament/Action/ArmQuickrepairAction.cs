@@ -71,8 +71,7 @@ public class ArmQuickrepairAction : ArmamentAction
 
     public override Vector4 GetActionRange()
     {
-        var result = new Vector4(0f, 180f, 0, -1);
-        return result;
+        return new Vector4(0f, 180f, 0, -1);
     }
 
     protected override int[] GetLevelTable() => new int[] { 5, 15, 50, 150, 500 };

@@ -182,8 +182,7 @@ public class ArmScatterbeamAction : ArmamentAction
 
     public override Vector4 GetActionRange()
     {
-        var result = new Vector4(itsBeamRange, itsBeamAngle, 0, 0);
-        return result;
+        return new Vector4(itsBeamRange, itsBeamAngle, 0, 0);
     }
 
     protected override int[] GetLevelTable() => new int[] { 0, 15, 50, 150, 500 };

@@ -4,8 +4,8 @@ public class ArmShakerAction : ArmamentAction
 {
     //---------------------------------------------------------------------------------------
 
-    [SerializeField] private float itsPower;			// “–‚½‚è”»’è‚ÌU“®‹­“x
-    [SerializeField] private float itsBias;				// “–‚½‚è”»’è‚ÌŠî–{—Í
+    [SerializeField] private float itsPower;			// 当たり判定の振動強度
+    [SerializeField] private float itsBias;				// 当たり判定の基本力
 
     private AudioSource itsAudio;
     private int itsAudioHalf;
@@ -43,13 +43,13 @@ public class ArmShakerAction : ArmamentAction
     {
         if (itsShakerFlag)
         {
-            int tmp = itsAudio.timeSamples;
-            if (tmp < itsAudioCurrent && !itsActiveFlag)
+            int theCurrentSample = itsAudio.timeSamples;
+            if (theCurrentSample < itsAudioCurrent && !itsActiveFlag)
             {
                 itsShakerFlag = false;
                 itsAudio.Stop();
             }
-            itsAudioCurrent = tmp;
+            itsAudioCurrent = theCurrentSample;
 
             if (itsShakerFlag)
             {
@@ -141,8 +141,7 @@ public class ArmShakerAction : ArmamentAction
 
     public override Vector4 GetActionRange()
     {
-        var result = new Vector4(20f, 180f, 0, -1);
-        return result;
+        return new Vector4(20f, 180f, 0, -1);
     }
 
     protected override int[] GetLevelTable() => new int[] { 5, 9999, 9999, 9999, 9999 };

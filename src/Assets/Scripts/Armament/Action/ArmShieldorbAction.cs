@@ -65,21 +65,21 @@ public class ArmShieldorbAction : ArmamentAction, IShieldInterlock
             switch (itsInterlockStatus)
             {
                 case enumInterlockStatus.INIT:
-                    var tmp = itsTransform.parent.GetComponentsInChildren<IShieldInterlock>(true);
-                    if (tmp != null && tmp.Length > 1)
+                    var theShields = itsTransform.parent.GetComponentsInChildren<IShieldInterlock>(true);
+                    if (theShields != null && theShields.Length > 1)
                     {
-                        int j = 0;
-                        itsOtherShield = new IShieldInterlock[tmp.Length - 1];
-                        for (int i = 0; i < tmp.Length; i++)
+                        int theCount = 0;
+                        itsOtherShield = new IShieldInterlock[theShields.Length - 1];
+                        for (int i = 0; i < theShields.Length; i++)
                         {
-                            if (tmp[i].CheckOtherShield(GetArmamentId()))
+                            if (theShields[i].CheckOtherShield(GetArmamentId()))
                             {
-                                tmp[i].LockoutShield();
-                                itsOtherShield[j] = tmp[i];
-                                j++;
+                                theShields[i].LockoutShield();
+                                itsOtherShield[theCount] = theShields[i];
+                                theCount++;
                             }
                         }
-                        System.Array.Resize(ref itsOtherShield, j);
+                        System.Array.Resize(ref itsOtherShield, theCount);
                         itsInterlockStatus = enumInterlockStatus.ACTIVE;
                     }
                     else
@@ -155,8 +155,7 @@ public class ArmShieldorbAction : ArmamentAction, IShieldInterlock
 
     public override Vector4 GetActionRange()
     {
-        var result = new Vector4(30f, 180f, 0, -1);
-        return result;
+        return new Vector4(30f, 180f, 0, -1);
     }
 
     protected override int[] GetLevelTable() => new int[] { 5, 15, 50, 150, 500 };

@@ -79,8 +79,7 @@ public class ArmSilverpulseAction : ArmamentAction
 
     public override Vector4 GetActionRange()
     {
-        var result = new Vector4(20f, 30f, 0.32f, 0f);
-        return result;
+        return new Vector4(20f, 30f, 0.32f, 0f);
     }
 
     protected override int[] GetLevelTable() => new int[] { 5, 15, 50, 150, 500 };

@@ -181,8 +181,7 @@ public class ArmSnakybeamAction : ArmamentAction
 
     public override Vector4 GetActionRange()
     {
-        var result = new Vector4(itsBeamStepLength * itsBeamStepCount, 60, 0, 0);
-        return result;
+        return new Vector4(itsBeamStepLength * itsBeamStepCount, 60, 0, 0);
     }
 
     protected override int[] GetLevelTable() => new int[] { 0, 15, 50, 150, 500 };

@@ -64,8 +64,7 @@ public class ArmSpherebusterAction : ArmamentAction
 
     public override Vector4 GetActionRange()
     {
-        var result = new Vector4(18f, 180f, 0.05f, 2f);
-        return result;
+        return new Vector4(18f, 180f, 0.05f, 2f);
     }
 
     protected override int[] GetLevelTable() => new int[] { 5, 15, 50, 150, 500 };

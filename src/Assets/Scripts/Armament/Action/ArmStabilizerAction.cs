@@ -89,8 +89,7 @@ public class ArmStabilizerAction : ArmamentAction
 
     public override Vector4 GetActionRange()
     {
-        var result = new Vector4(0, 180, 0, -1);
-        return result;
+        return new Vector4(0, 180, 0, -1);
     }
 
     protected override int[] GetLevelTable() => new int[] { 5, 9999, 9999, 9999, 9999 };

@@ -68,8 +68,7 @@ public class ArmStalkingfireAction : ArmamentAction
 
     public override Vector4 GetActionRange()
     {
-        var result = new Vector4(1000f, 30f, 45f, 1.5f);
-        return result;
+        return new Vector4(1000f, 30f, 45f, 1.5f);
     }
 
     protected override int[] GetLevelTable() => new int[] { 3, 10, 30, 9999, 9999 };
