@@ -37,11 +37,11 @@ public class ArmStabilizerAction : ArmamentAction
     {
         if (itsActiveFlag && itsThrustMotor)
         {
-            bool tmp = Mathf.Abs(itsThrustMotor.GetThrust()) < 0.25f;
+            bool theNewFlag = Mathf.Abs(itsThrustMotor.GetThrust()) < 0.25f;
 
-            if (tmp != itsAnchorFlag)
+            if (theNewFlag != itsAnchorFlag)
             {
-                itsAnchorFlag = tmp;
+                itsAnchorFlag = theNewFlag;
 
                 itsEffect.SetActive(itsAnchorFlag);
                 if (itsAnchorFlag) itsAudio.Play();

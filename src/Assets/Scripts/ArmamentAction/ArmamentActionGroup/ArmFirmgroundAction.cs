@@ -10,7 +10,7 @@ public class ArmFirmgroundAction : ArmamentAction
     private AudioSource itsAudio;
     private GameObject itsEffect;
     private ThrustMotor itsThrustMotor;
-    private Vector3 itsAnchorPoint;  // ójçLíuíu
+    private Vector3 itsAnchorPoint;
     private bool itsActiveFlag;
 
 

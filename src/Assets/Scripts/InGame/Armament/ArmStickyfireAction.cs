@@ -30,10 +30,10 @@ public class ArmStickyfireAction : ArmamentAction {
 		yield return new WaitWhile(delegate { return Physics.Raycast(itsTransform.position,itsTransform.up,out RaycastHit theHitinfo,1f); });
 
 		itsAudio.Play();
-		GameObject g = Instantiate(itsStickyfirePrefab,itsTransform.position,itsTransform.rotation,itsTransform);
-		StickyfireController s = g.GetComponent<StickyfireController>();
-		g.layer = gameObject.layer;
-		s.SetupShell(itsRuntimeLevel,itsLuckLevel,itsMainObjectId);
+		GameObject theShell = Instantiate(itsStickyfirePrefab,itsTransform.position,itsTransform.rotation,itsTransform);
+		StickyfireController theController = theShell.GetComponent<StickyfireController>();
+		theShell.layer = gameObject.layer;
+		theController.SetupShell(itsRuntimeLevel,itsLuckLevel,itsMainObjectId);
 
 		yield return new WaitForSeconds(0.45f);
 		itsFireFlag = false;

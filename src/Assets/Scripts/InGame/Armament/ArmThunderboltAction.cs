@@ -47,7 +47,7 @@ public class ArmThunderboltAction : ArmamentAction {
 			if(theColliderArray != null) {
 				float theClosestDistance = 999.9f;
 				Collider theClosestHit = null;
-				Vector3 theClosestDirection = Vector3.zero;
+				Vector3 theClosestPoint = Vector3.zero;
 				foreach(Collider theCollider in theColliderArray) {
 					DamageDetector theDamageDetector = theCollider.GetComponent<DamageDetector>();
 					if(theDamageDetector == null || theDamageDetector.RefMainObjectId() != itsMainObjectId) {
@@ -56,12 +56,12 @@ public class ArmThunderboltAction : ArmamentAction {
 						if(itsLineOffset < theDistance && theDistance < theClosestDistance) {
 							theClosestHit = theCollider;
 							theClosestDistance = theDistance;
-							theClosestDirection = theHitPoint;
+							theClosestPoint = theHitPoint;
 						}
 					}
 				}
 				if(theClosestHit) {
-					StartCoroutine(FireSequence(theClosestHit,theClosestDirection));
+					StartCoroutine(FireSequence(theClosestHit,theClosestPoint));
 				}
 			}
 		}
