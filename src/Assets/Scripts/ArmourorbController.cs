@@ -84,15 +84,15 @@ public class ArmourorbController : MonoBehaviour {
 	public void SetShieldLevel( int theLevel, int theLuck )
 	{
 		if( itsDamageDetector ) {
-			float sl = theLevel * ( 1.0f + theLuck*0.08f );
+			float shieldRate = theLevel * ( 1.0f + theLuck*0.08f );
 			
-			itsDamageDetector.SetImpactDefenceA( itsImpactDefence * sl );
-			itsDamageDetector.SetBlastDefenceA( itsBlastDefence * sl );
-			itsDamageDetector.SetRadiusDefenceA( itsRadiusDefence * sl );
+			itsDamageDetector.SetImpactDefenceA( itsImpactDefence * shieldRate );
+			itsDamageDetector.SetBlastDefenceA( itsBlastDefence * shieldRate );
+			itsDamageDetector.SetRadiusDefenceA( itsRadiusDefence * shieldRate );
 			
-			itsSubDamageDetector.SetImpactDefenceA( itsImpactDefence * sl );
-			itsSubDamageDetector.SetBlastDefenceA( itsBlastDefence * sl );
-			itsSubDamageDetector.SetRadiusDefenceA( itsRadiusDefence * sl );
+			itsSubDamageDetector.SetImpactDefenceA( itsImpactDefence * shieldRate );
+			itsSubDamageDetector.SetBlastDefenceA( itsBlastDefence * shieldRate );
+			itsSubDamageDetector.SetRadiusDefenceA( itsRadiusDefence * shieldRate );
 			
 			itsThornRate = theLevel * ( 1.0f + theLuck*0.01f );
 		}

@@ -56,8 +56,8 @@ public class ClingflareController : MonoBehaviour {
 	{
 		RaycastHit theHit;
 		
-		float itsDuration = Time.time - itsStartTime;
-		Vector2 itsDragVelocity;
+		float theDuration = Time.time - itsStartTime;
+		Vector2 theDragVelocity;
 		
 		switch( itsFirePhase ) {
 		case enumClingflarePhase.FIRE:
@@ -82,14 +82,14 @@ public class ClingflareController : MonoBehaviour {
 					itsFirePhase = enumClingflarePhase.HIT;
 				} else {
 					itsTransform.Translate( 0.0f, itsSpeed * Time.deltaTime, 0.0f );
-					if( 0.05f < itsDuration ) {
+					if( 0.05f < theDuration ) {
 						itsTransform.parent = null;
 						itsFirePhase = enumClingflarePhase.MOVE;
 					}
 				}
 			} else {
 				itsTransform.Translate( 0.0f, itsSpeed * Time.deltaTime, 0.0f );
-				if( 0.05f < itsDuration ) {
+				if( 0.05f < theDuration ) {
 					itsTransform.parent = null;
 					itsFirePhase = enumClingflarePhase.MOVE;
 				}
@@ -104,9 +104,9 @@ public class ClingflareController : MonoBehaviour {
 				itsTransform.parent = theHit.collider.transform;
 				itsFirePhase = enumClingflarePhase.HIT;
 			} else {
-				itsDragVelocity = itsInitialVelocity / (1.0f + itsDuration*5.0f);
-				itsTransform.Translate( ( itsTransform.up * itsSpeed + (Vector3)itsDragVelocity) * Time.deltaTime, Space.World );
-				if( 1.02f < itsDuration ) {
+				theDragVelocity = itsInitialVelocity / (1.0f + theDuration*5.0f);
+				itsTransform.Translate( ( itsTransform.up * itsSpeed + (Vector3)theDragVelocity) * Time.deltaTime, Space.World );
+				if( 1.02f < theDuration ) {
 					itsFirePhase = enumClingflarePhase.END;
 				}
 			}

@@ -80,15 +80,15 @@ public class ShieldorbController : MonoBehaviour {
 	public void SetShieldLevel( int theLevel, int theLuck )
 	{
 		if( itsDamageDetector ) {
-			float sl = theLevel * ( 1.0f + theLuck*0.05f );
+			float shieldRate = theLevel * ( 1.0f + theLuck*0.05f );
 			
-			itsDamageDetector.SetImpactDefenceA( itsImpactDefence * sl );
-			itsDamageDetector.SetBlastDefenceA( itsBlastDefence * sl );
-			itsDamageDetector.SetRadiusDefenceA( itsRadiusDefence * sl );
+			itsDamageDetector.SetImpactDefenceA( itsImpactDefence * shieldRate );
+			itsDamageDetector.SetBlastDefenceA( itsBlastDefence * shieldRate );
+			itsDamageDetector.SetRadiusDefenceA( itsRadiusDefence * shieldRate );
 			
-			itsSubDamageDetector.SetImpactDefenceA( itsImpactDefence * sl );
-			itsSubDamageDetector.SetBlastDefenceA( itsBlastDefence * sl );
-			itsSubDamageDetector.SetRadiusDefenceA( itsRadiusDefence * sl );
+			itsSubDamageDetector.SetImpactDefenceA( itsImpactDefence * shieldRate );
+			itsSubDamageDetector.SetBlastDefenceA( itsBlastDefence * shieldRate );
+			itsSubDamageDetector.SetRadiusDefenceA( itsRadiusDefence * shieldRate );
 		}
 	}
 
@@ -96,13 +96,13 @@ public class ShieldorbController : MonoBehaviour {
 	public void SetOwner( GameObject theOwner )
 	{
 		itsOwner = theOwner;
-		Transform pa = itsOwner.transform.parent;
-		if( pa.tag != "DummyBody" ) {
-			GetComponent<HingeJoint>().connectedBody = pa.GetComponent<Rigidbody>();
+		Transform parent = itsOwner.transform.parent;
+		if( parent.tag != "DummyBody" ) {
+			GetComponent<HingeJoint>().connectedBody = parent.GetComponent<Rigidbody>();
 		}
 
 		if( itsDamageDetector ) {
-			DamageDetector[] scripts = pa.GetComponentsInChildren<DamageDetector>();
+			DamageDetector[] scripts = parent.GetComponentsInChildren<DamageDetector>();
 			if( scripts != null ) {
 				foreach( DamageDetector s in scripts ) {
 					if( s != itsDamageDetector ) {

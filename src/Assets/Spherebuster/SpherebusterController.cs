@@ -63,14 +63,14 @@ public class SpherebusterController : MonoBehaviour
 
     private void HitAction()
     {
-        Transform tr = transform;
+        Transform theTransform = transform;
 
-        Collider[] theTargetList = Physics.OverlapSphere(tr.position, 18f);
+        Collider[] theTargetList = Physics.OverlapSphere(theTransform.position, 18f);
         if (theTargetList != null && 0 < theTargetList.Length)
         {
-            GameObject efOb = transform.Find("EffectEmitter").gameObject;
+            GameObject theEffect = transform.Find("EffectEmitter").gameObject;
 
-            Vector3 thePosition = tr.position;
+            Vector3 thePosition = theTransform.position;
             float thePower;
             foreach (var theTarget in theTargetList)
             {
@@ -92,7 +92,7 @@ public class SpherebusterController : MonoBehaviour
                                 if (0f < thePower)
                                 {
                                     theTargetDetector.HitRadius(thePower * (theTarget.transform.position - thePosition).normalized, 0, true);
-                                    Instantiate(efOb, theRayEntry.point, Quaternion.identity);
+                                    Instantiate(theEffect, theRayEntry.point, Quaternion.identity);
                                 }
                                 break;
                             }
@@ -106,7 +106,7 @@ public class SpherebusterController : MonoBehaviour
                     {
                         if (theRayEntry.collider == theTarget)
                         {
-                            Instantiate(efOb, theRayEntry.point, Quaternion.identity);
+                            Instantiate(theEffect, theRayEntry.point, Quaternion.identity);
                             break;
                         }
                     }

@@ -103,11 +103,11 @@ public class StalkingfireController : MonoBehaviour
 
                 if (Physics.Raycast(itsTransform.position, itsTransform.up, out RaycastHit theHit, itsSpeed * 1.5f * Time.deltaTime))
                 {
-                    DamageDetector kob = theHit.collider.GetComponent<DamageDetector>();
+                    DamageDetector theDetector = theHit.collider.GetComponent<DamageDetector>();
                     GameObject theHitEffect = itsTransform.Find("HitEmitter").gameObject;
-                    if (kob && kob.RefMainObjectId() != itsMainObjectId)
+                    if (theDetector && theDetector.RefMainObjectId() != itsMainObjectId)
                     {
-                        kob.HitRadius(itsActualPower * (kob.transform.position - itsTransform.position).normalized, 0, false);
+                        theDetector.HitRadius(itsActualPower * (theDetector.transform.position - itsTransform.position).normalized, 0, false);
                     }
                     theHitEffect.transform.parent = null;
                     theHitEffect.transform.position = theHit.point;
