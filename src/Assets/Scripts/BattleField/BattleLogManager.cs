@@ -23,10 +23,10 @@ public class BattleLogManager : MonoBehaviour {
 
     private void Update () {
         if (itsMoveFlag) {
-            float temp = (Time.time - itsStartTime) * 5f;
+            float theProgress = (Time.time - itsStartTime) * 5f;
 
-            if (temp < 1f) {
-                for (int i = 0; i < 5; ++i) SetPosY(itsLogLine[(itsCurrentLine + i + 5) % 5], i + temp);
+            if (theProgress < 1f) {
+                for (int i = 0; i < 5; ++i) SetPosY(itsLogLine[(itsCurrentLine + i + 5) % 5], i + theProgress);
 
                 return;
             }
@@ -64,9 +64,9 @@ public class BattleLogManager : MonoBehaviour {
         }
 
         void SetPosY (Transform theTransform, float theLinePos) {
-            Vector3 temp = theTransform.localPosition;
-            temp.y = 44f - theLinePos * 22f;
-            theTransform.localPosition = temp;
+            Vector3 thePosition = theTransform.localPosition;
+            thePosition.y = 44f - theLinePos * 22f;
+            theTransform.localPosition = thePosition;
         }
     }
 

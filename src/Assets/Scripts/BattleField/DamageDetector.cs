@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class DamageDetector : MonoBehaviour {
     public enum enumDamageType { NONE, IMPACT, BLAST, RADIUS }
-    public static class DamageFactorEnum { public const int NORMAL = 0, SUPERHEAVY = 1, RADIATION = 1; }
 
     [SerializeField] private bool       isMainBody;
     [SerializeField] private GameObject itsImpactEffect;
@@ -71,7 +70,7 @@ public class DamageDetector : MonoBehaviour {
     }
 
     private void MakeImpactEffect (Collision theCollision) {
-        GameObject temp = null;
+        GameObject theEffect = null;
         ContactPoint[] theContactPoints = theCollision.contacts;
         Vector3 theTargetPoint = itsTransform.position;
         Vector3 pos;
@@ -81,9 +80,9 @@ public class DamageDetector : MonoBehaviour {
             pos = theContactPoint.point;
             rot = Quaternion.LookRotation(pos - theTargetPoint);
 
-            temp = Instantiate(itsImpactEffect, pos, rot, itsTransform);
-            temp.layer = gameObject.layer;
-            temp.GetComponent<ArmourorbDamage>()?.SetImpactTarget(theCollision.gameObject);
+            theEffect = Instantiate(itsImpactEffect, pos, rot, itsTransform);
+            theEffect.layer = gameObject.layer;
+            theEffect.GetComponent<ArmourorbDamage>()?.SetImpactTarget(theCollision.gameObject);
         }
     }
 

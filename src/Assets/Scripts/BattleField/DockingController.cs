@@ -41,12 +41,12 @@ public class DockingController : MonoBehaviour {
             }
         }
 
-        if (0 < (int)itsStatus)
+        if (enumDockingStatus.NONE < itsStatus)
             DockingMessage(true);
     }
 
     public void DockOff () {
-        if (0 < (int)itsStatus) {
+        if (enumDockingStatus.NONE < itsStatus) {
             itsTransform.parent = BattleFieldController.itsEnemySpace;
 
             if (itsStatus == enumDockingStatus.KINEMATIC) {

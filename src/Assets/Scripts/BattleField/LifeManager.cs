@@ -37,10 +37,10 @@ public class LifeManager : MonoBehaviour {
                     SelectMessage("LifeCritical", false);
                 } else if (0f < itsRepair) {
                     float delta = Time.deltaTime;
-                    float ret = Mathf.Min(delta + itsExternalRepair, itsMaxLife - itsLife);
+                    float repair = Mathf.Min(delta + itsExternalRepair, itsMaxLife - itsLife);
 
-                    itsLife += ret;
-                    if (0f < ret) itsRepair -= ret * (delta / (delta + itsExternalRepair));
+                    itsLife += repair;
+                    if (0f < repair) itsRepair -= repair * (delta / (delta + itsExternalRepair));
                 }
             }
             break;

@@ -97,12 +97,12 @@ public class ArmThunderboltAction : ArmamentAction {
 			itsLineRenderer.enabled = true;
 			if(theDamageDetector) {
 				Vector3 theDamage = itsActualPower * theHitVector;
-				theDamageDetector.HitRadius(theDamage,DamageDetector.DamageFactorEnum.NORMAL,false);
+				theDamageDetector.HitRadius(theDamage,0,false);
 				yield return null;
-				theDamageDetector.HitRadius(theDamage,DamageDetector.DamageFactorEnum.NORMAL,false);
+				theDamageDetector.HitRadius(theDamage,0,false);
 				yield return null;
-				theDamageDetector.HitRadius(theDamage,DamageDetector.DamageFactorEnum.NORMAL,false);
-				theDamageDetector.HitForce(itsPushPower*theHitVector,DamageDetector.DamageFactorEnum.NORMAL);
+				theDamageDetector.HitRadius(theDamage,0,false);
+				theDamageDetector.HitForce(itsPushPower*theHitVector,0);
 			}
 			else {
 				yield return null;

@@ -56,7 +56,7 @@ public class ArmTractorbeamAction : ArmamentAction {
 					itsTargetDamageDetector = itsTarget.GetComponent<DamageDetector>();
 					if(itsTargetDamageDetector) {
 						Vector3 theDirection = (theOrigin-itsTarget.position).normalized;
-						itsTargetDamageDetector.HitForce(theDirection*0.1f*itsBeamPower,DamageDetector.DamageFactorEnum.SUPERHEAVY);
+						itsTargetDamageDetector.HitForce(theDirection*0.1f*itsBeamPower,1);
 					}
 					itsLineRenderer.SetPosition(1,itsBeamDirection*(theHitInfo.distance+0.15f));
 					itsFirePhase = enumTractorbeamPhase.HIT;
@@ -85,10 +85,10 @@ public class ArmTractorbeamAction : ArmamentAction {
 									float theForceRate = Mathf.Clamp(1f-theProgress/itsSpeedLimit,0.01f,2f);
 									Vector3 theDirectedVelocity = theVelocity-theDirection*theProgress;
 									Vector3 theHitVector = theDirection * theForceRate * itsBeamPower - theDirectedVelocity * itsBreakingRate;
-									itsTargetDamageDetector.HitForce(theHitVector,DamageDetector.DamageFactorEnum.SUPERHEAVY);
+									itsTargetDamageDetector.HitForce(theHitVector,1);
 								}
 								else {
-									itsTargetDamageDetector.HitForce(theDirection*0.1f*itsBeamPower,DamageDetector.DamageFactorEnum.SUPERHEAVY);
+									itsTargetDamageDetector.HitForce(theDirection*0.1f*itsBeamPower,1);
 								}
 							}
 							itsLineRenderer.SetPosition(1,itsBeamDirection * (theHitInfo.distance+0.15f));

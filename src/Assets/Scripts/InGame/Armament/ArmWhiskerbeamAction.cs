@@ -80,7 +80,7 @@ public class ArmWhiskerbeamAction : ArmamentAction {
 					itsBeamRenderer[theCount].startColor = new Color(1f,0.8f,0f,theColorRate);
 					if(Physics.Raycast(theOrigin,itsBeamTransform[theCount].up,out RaycastHit theHitInfo,itsBeamRange,itsTargetLayer)) {
 						DamageDetector theDamageDetector = theHitInfo.collider.GetComponent<DamageDetector>();
-						if(theDamageDetector) { theDamageDetector.HitRadius(itsActualPower * (theHitInfo.point-theOrigin).normalized,DamageDetector.DamageFactorEnum.RADIATION,false); }
+						if(theDamageDetector) { theDamageDetector.HitRadius(itsActualPower * (theHitInfo.point-theOrigin).normalized,1,false); }
 						itsHitTransform[theCount].position = theHitInfo.point;
 						if(!itsHitEmitter[theCount].isPlaying) itsHitEmitter[theCount].Play();
 					}
