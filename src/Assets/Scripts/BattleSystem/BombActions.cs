@@ -281,12 +281,12 @@ public class BombStarballAction : WarheadAction
 		itsTransform.Find("FireEmitter3").GetComponent<ParticleSystem>().Play();
 		
 		for(int i = 0; i < 8; i++) {
-			GameObject BulletL = Instantiate(itsStarballShellPrefab, itsTransform.position, itsTransform.rotation);
-			BulletL.transform.Rotate(Vector3.forward * (i * 45.0f -  7.5f));
-			BulletL.layer = gameObject.layer;
-			GameObject BulletR = Instantiate(itsStarballShellPrefab, itsTransform.position, itsTransform.rotation);
-			BulletR.transform.Rotate(Vector3.forward * (i * 45.0f +  7.5f));
-			BulletR.layer = gameObject.layer;
+			GameObject theShellL = Instantiate(itsStarballShellPrefab, itsTransform.position, itsTransform.rotation);
+			theShellL.transform.Rotate(Vector3.forward * (i * 45.0f -  7.5f));
+			theShellL.layer = gameObject.layer;
+			GameObject theShellR = Instantiate(itsStarballShellPrefab, itsTransform.position, itsTransform.rotation);
+			theShellR.transform.Rotate(Vector3.forward * (i * 45.0f +  7.5f));
+			theShellR.layer = gameObject.layer;
 		}
 	}
 }

@@ -84,12 +84,12 @@ public class WarheadAction : MonoBehaviour
 				}
 				if(theCollider != null && 0 < theCollider.Length) {
 					Transform theHostTransform;
-					foreach(Collider Collider in theCollider) {
-						theHostTransform = Collider.GetComponentInParent<EnemyController>()?.transform;
-						if(theHostTransform == null) theHostTransform = Collider.GetComponentInParent<ShellController>()?.transform;
+					foreach(Collider theHit in theCollider) {
+						theHostTransform = theHit.GetComponentInParent<EnemyController>()?.transform;
+						if(theHostTransform == null) theHostTransform = theHit.GetComponentInParent<ShellController>()?.transform;
 						if(!theHostTransform || theHostTransform != itsHostTransform) {
 							if(itsSensorAngle < 180.0f) {
-								if(Vector3.Angle(itsTransform.InverseTransformPoint(Collider.transform.position), Vector3.up) < itsSensorAngle) theFlag = true;
+								if(Vector3.Angle(itsTransform.InverseTransformPoint(theHit.transform.position), Vector3.up) < itsSensorAngle) theFlag = true;
 							} else theFlag = true;
 						}
 					}
