@@ -40,10 +40,10 @@ public class WreckCatcher : MonoBehaviour
                         {
                         if ( this.itsPickupSignal != null )
                             {
-                            int itsWreckId  = theController.Pickup ( ) ;
-                            if ( 0 < itsWreckId )
+                            int theWreckId  = theController.Pickup ( ) ;
+                            if ( 0 < theWreckId )
                                 {
-                                this.itsPickupSignal ( itsWreckId ) ;
+                                this.itsPickupSignal ( theWreckId ) ;
                                 }
                             }
                         else

@@ -89,8 +89,8 @@ public class ThrustMotor : MonoBehaviour {
 			}
 			if (!isThrustDown) {
 				if (0 < itsMaxSpeed && 0.001f < Mathf.Abs(itsThrust)) {
-					var verlocityRate = itsTransform.InverseTransformDirection(itsRigidbody.linearVelocity).y;
-					var	aheadRate = (0 < itsThrust ? (0 < verlocityRate ? 1 - Mathf.Clamp01(Mathf.Pow(verlocityRate / itsMaxSpeed, 2)) : 1) : (verlocityRate < 0 ? 1 - Mathf.Clamp01(Mathf.Pow(verlocityRate / itsMaxSpeed, 2)) : 1));
+					var velocityRate = itsTransform.InverseTransformDirection(itsRigidbody.linearVelocity).y;
+					var	aheadRate = (0 < itsThrust ? (0 < velocityRate ? 1 - Mathf.Clamp01(Mathf.Pow(velocityRate / itsMaxSpeed, 2)) : 1) : (velocityRate < 0 ? 1 - Mathf.Clamp01(Mathf.Pow(velocityRate / itsMaxSpeed, 2)) : 1));
 					Vector2	itsNewVector = itsTransform.up * (itsThrust * aheadRate * itsShieldBoost);
 					itsThrustVector += itsNewVector;
 				}
@@ -180,9 +180,9 @@ public class ThrustMotor : MonoBehaviour {
 		if (!isThrustDown) {
 			itsRotate = theValue * itsMaxRotate;
 			if (1 < itsJointLimit) {
-				JointSpring	pos = itsBodyJoint.spring;
-				pos.targetPosition = Mathf.Clamp(-theValue * itsJointLimit, -itsJointLimit * 0.5f, itsJointLimit * 0.5f);
-				itsBodyJoint.spring = pos;
+				JointSpring	spring = itsBodyJoint.spring;
+				spring.targetPosition = Mathf.Clamp(-theValue * itsJointLimit, -itsJointLimit * 0.5f, itsJointLimit * 0.5f);
+				itsBodyJoint.spring = spring;
 			}
 		}
 	}

@@ -38,6 +38,6 @@ public class PlayerDistanceOrigin2 : MonoBehaviour
 
   private Vector2 GetPositionIn()
   {
-    return (Vector2)itsTransform.position;
+    return itsTransform.position;
   }
 }
