@@ -11,15 +11,15 @@ public class WandererWarpAction : MonoBehaviour
         Vector3             thePosition ;
         SpriteRenderer      theRenderer ;
 
-        thePosition         = base.transform.position ;
+        thePosition         = transform.position ;
         theRenderer =
-            base.GetComponent<SpriteRenderer> ( ) ;
+            GetComponent<SpriteRenderer> ( ) ;
 
         thePosition.z       = -5.0f ;
-        base.transform.position     = thePosition ;
+        transform.position     = thePosition ;
 
         theRenderer.sprite  = GameSpriteProvider2.GetWarp() ;
-        base.StartCoroutine ( this.WarpSequence ( theRenderer, thePeakSignal ) ) ;
+        StartCoroutine ( WarpSequence ( theRenderer, thePeakSignal ) ) ;
         }
 
     private IEnumerator WarpSequence ( 
@@ -30,7 +30,7 @@ public class WandererWarpAction : MonoBehaviour
         float   theAlpha    = 0.0f ;
         yield return null ;
 
-        base.GetComponent<AudioSource>().Play ( ) ;
+        GetComponent<AudioSource>().Play ( ) ;
         while ( theAlpha < 1.0f )
             {
             theAlpha        += Time.deltaTime ;
@@ -51,7 +51,7 @@ public class WandererWarpAction : MonoBehaviour
             yield return null ;
             }
 
-        Destroy ( this.gameObject ) ;
+        Destroy ( gameObject ) ;
         }
 
     }

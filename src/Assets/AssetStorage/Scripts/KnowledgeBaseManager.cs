@@ -108,7 +108,7 @@ public class KnowledgeBaseManager : MonoBehaviour
         itsCurrentUpSignal(itsKnowledgeCurrent);
 
         itsDataText = (itsKnowledgeBase[itsKnowledgeCurrent].text)
-                      .Split(Array.Empty<Char>());
+                      .Split();
 
         itsDataBound = itsDataText.Length;
       }

@@ -11,23 +11,23 @@ public class DormitoryGirlSensor : MonoBehaviour
 
     public void StartSensor(Action<int> theEnterSignal)
     {
-        base.StartCoroutine(this.SensorSequence(theEnterSignal));
+        StartCoroutine(SensorSequence(theEnterSignal));
     }
 
     public void StopSensor()
     {
-        base.StopAllCoroutines();
+        StopAllCoroutines();
         UnityEngine.Object.Destroy(this);
     }
 
     public void PauseSensor()
     {
-        base.StopAllCoroutines();
+        StopAllCoroutines();
     }
 
     private IEnumerator SensorSequence(Action<int> theEnterSignal)
     {
-        Transform theTransform = base.transform;
+        Transform theTransform = transform;
         if (itsInitFlag)
         {
             itsInitFlag = false;

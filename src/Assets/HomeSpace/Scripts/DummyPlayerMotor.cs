@@ -5,6 +5,6 @@ public class DummyPlayerMotor : BillboardCharacterMotor
 {
     public void Turn()
     {
-        this.Appear();
+        Appear();
     }
 }

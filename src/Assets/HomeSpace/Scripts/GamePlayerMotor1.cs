@@ -18,113 +18,113 @@ public class GamePlayerMotor1 : BillboardCharacterMotor
         {
             if (!Input.GetButton("void"))
             {
-                int theTemp = -1;
-                bool horFlag = false;
+                int theKey = -1;
+                bool theMultiKeyFlag = false;
                 if (Input.GetButton("Up"))
                 {
-                    if (theTemp < 0)
+                    if (theKey < 0)
                     {
-                        theTemp = 0;
+                        theKey = 0;
                     }
                     else
                     {
-                        horFlag = true;
+                        theMultiKeyFlag = true;
                     }
                 }
                 if (Input.GetButton("Right"))
                 {
-                    if (theTemp < 0)
+                    if (theKey < 0)
                     {
-                        theTemp = 1;
+                        theKey = 1;
                     }
                     else
                     {
-                        horFlag = true;
+                        theMultiKeyFlag = true;
                     }
                 }
                 if (Input.GetButton("Down"))
                 {
-                    if (theTemp < 0)
+                    if (theKey < 0)
                     {
-                        theTemp = 2;
+                        theKey = 2;
                     }
                     else
                     {
-                        horFlag = true;
+                        theMultiKeyFlag = true;
                     }
                 }
                 if (Input.GetButton("Left"))
                 {
-                    if (theTemp < 0)
+                    if (theKey < 0)
                     {
-                        theTemp = 3;
+                        theKey = 3;
                     }
                     else
                     {
-                        horFlag = true;
+                        theMultiKeyFlag = true;
                     }
                 }
-                if (horFlag)
+                if (theMultiKeyFlag)
                 {
-                    theTemp = this.itsCurrentKey;
+                    theKey = itsCurrentKey;
                 }
-                if (theTemp != this.itsCurrentKey)
+                if (theKey != itsCurrentKey)
                 {
-                    if (0 <= theTemp)
+                    if (0 <= theKey)
                     {
-                        this.itsActionQueue.SetData(theTemp);
-                        this.itsContinueFlag = true;
+                        itsActionQueue.SetData(theKey);
+                        itsContinueFlag = true;
                     }
-                    this.itsCurrentKey = theTemp;
+                    itsCurrentKey = theKey;
                     return;
                 }
             }
         }
-        else if (0 < this.itsActionQueue.RefDataCount())
+        else if (0 < itsActionQueue.RefDataCount())
         {
-            this.itsActionQueue.Reset();
+            itsActionQueue.Reset();
         }
     }
 
     protected override void StartStep()
     {
-        int theAction = this.itsActionQueue.GetData();
+        int theAction = itsActionQueue.GetData();
         if (0 <= theAction)
         {
-            int nowDirection = this.RefDirection();
+            int nowDirection = RefDirection();
             if (theAction == nowDirection)
             {
-                if (Physics.Raycast(this.RefPosition(), itsMoveTable[theAction], out RaycastHit hitInfo, 1f))
+                if (Physics.Raycast(RefPosition(), itsMoveTable[theAction], out RaycastHit hitInfo, 1f))
                 {
-                    IFieldObjectAction theIfoa = hitInfo.transform.GetComponent<IFieldObjectAction>();
-                    if (theIfoa != null)
+                    IFieldObjectAction theFieldObject = hitInfo.transform.GetComponent<IFieldObjectAction>();
+                    if (theFieldObject != null)
                     {
-                        Vector3 dispositionVector = theIfoa.Encounter(nowDirection);
+                        Vector3 dispositionVector = theFieldObject.Encounter(nowDirection);
                         if (0.5f < dispositionVector.magnitude)
                         {
-                            base.StartMove(dispositionVector);
+                            StartMove(dispositionVector);
                             return;
                         }
-                        this.itsActionQueue.Reset();
-                        this.itsContinueFlag = false;
+                        itsActionQueue.Reset();
+                        itsContinueFlag = false;
                         return;
                     }
                     else
                     {
-                        this.itsActionQueue.Reset();
-                        this.itsContinueFlag = false;
+                        itsActionQueue.Reset();
+                        itsContinueFlag = false;
                         return;
                     }
                 }
                 else
                 {
-                    this.StartMove(itsMoveTable[theAction]);
+                    StartMove(itsMoveTable[theAction]);
                     return;
                 }
             }
             else
             {
-                this.SetDirection(theAction);
+                SetDirection(theAction);
             }
         }
     }
@@ -133,15 +133,15 @@ public class GamePlayerMotor1 : BillboardCharacterMotor
     {
         if (HomeBaseController.RefOperationAvail())
         {
-            if (this.itsActionQueue.RefDataCount() != 0)
+            if (itsActionQueue.RefDataCount() != 0)
             {
                 return;
             }
-            if (this.itsCurrentKey < 0)
+            if (itsCurrentKey < 0)
             {
                 return;
             }
-            if (!this.itsContinueFlag)
+            if (!itsContinueFlag)
             {
                 return;
             }
@@ -153,13 +153,13 @@ public class GamePlayerMotor1 : BillboardCharacterMotor
             {
                 return;
             }
-            this.itsActionQueue.SetData(this.itsCurrentKey);
+            itsActionQueue.SetData(itsCurrentKey);
         }
     }
 
     public void Sortie()
     {
-        this.Disappear();
-        this.itsDummy.Turn();
+        Disappear();
+        itsDummy.Turn();
     }
 }

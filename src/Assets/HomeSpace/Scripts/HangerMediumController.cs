@@ -6,19 +6,19 @@ public class HangerMediumController : MonoBehaviour
 {
     private void ActionStart()
     {
-        base.Invoke("PromptTest", 0.7f);
+        Invoke("PromptTest", 0.7f);
     }
 
     private void PromptTest()
     {
-        if (base.GetComponent<HangerMediumDialog>().TestStatus(new Action(this.Encounter)))
+        if (GetComponent<HangerMediumDialog>().TestStatus(Encounter))
         {
-            (base.transform.Find("MediumPrompt")).GetComponent<MediumPromptAction>().PromptOn();
+            transform.Find("MediumPrompt").GetComponent<MediumPromptAction>().PromptOn();
         }
     }
 
     private void Encounter()
     {
-        (base.transform.Find("MediumPrompt")).GetComponent<MediumPromptAction>().PromptOff();
+        transform.Find("MediumPrompt").GetComponent<MediumPromptAction>().PromptOff();
     }
 }

@@ -14,26 +14,26 @@ public class HangerMediumDialog : NpcDialogManager
 
     public bool TestStatus(Action theEncounterSignal)
     {
-        this.itsEncounterSignal = theEncounterSignal;
-        this.itsInitFlag = RefLongCount() == 0;
-        this.itsResetFlag = 9 < SortieManager.RefShortLevel();
-        return this.itsResetFlag || this.itsInitFlag;
+        itsEncounterSignal = theEncounterSignal;
+        itsInitFlag = RefLongCount() == 0;
+        itsResetFlag = 9 < SortieManager.RefShortLevel();
+        return itsResetFlag || itsInitFlag;
     }
 
     protected override void StartDialog()
     {
-        if (this.RefMiddleCount() == 1)
+        if (RefMiddleCount() == 1)
         {
-            this.itsEncounterSignal();
-            itsGameLog.AddLog(2, "こんちは。", new Action(this.MediumAsk));
-            if (this.itsInitFlag)
+            itsEncounterSignal();
+            itsGameLog.AddLog(2, "こんちは。", MediumAsk);
+            if (itsInitFlag)
             {
-                this.itsInitFlag = false;
+                itsInitFlag = false;
                 itsGameLog.AppendLog("僕は､ここで神の使いをやってるドンドコだよ。");
                 itsGameLog.AppendLog("神の使いって､動作設定の仲介をしてるだけだけど。");
                 itsGameLog.AppendLog("“音量” や “お節介モード” の設定を変更したい時は僕に言ってね。");
             }
-            if (this.itsResetFlag)
+            if (itsResetFlag)
             {
                 itsGameLog.AppendLog("ゲームはクリアしてるから､リセット可能だよ。");
                 itsGameLog.AppendLog("リセット後は最初のエリアから再開するけど､現在の装備等は保存されるから");
@@ -42,17 +42,17 @@ public class HangerMediumDialog : NpcDialogManager
             itsGameLog.AppendLog("それで､用件は何だい。");
             return;
         }
-        itsGameLog.AddLog(2, "また何か。", new Action(this.MediumAsk));
+        itsGameLog.AddLog(2, "また何か。", MediumAsk);
     }
 
     private void MediumAsk()
     {
-        if (this.itsResetFlag)
+        if (itsResetFlag)
         {
-            itsGameLog.AddPrompt(3, "０：挨拶しただけです。 ／ １：音量調節 ／ ２：お節介モード ／ ３：リセット", 3, new Action<int>(this.MediumConfirm1));
+            itsGameLog.AddPrompt(3, "０：挨拶しただけです。 ／ １：音量調節 ／ ２：お節介モード ／ ３：リセット", 3, MediumConfirm1);
             return;
         }
-        itsGameLog.AddPrompt(3, "０：挨拶しただけです。 ／ １：音量調節 ／ ２：お節介モード", 2, new Action<int>(this.MediumConfirm1));
+        itsGameLog.AddPrompt(3, "０：挨拶しただけです。 ／ １：音量調節 ／ ２：お節介モード", 2, MediumConfirm1);
     }
 
     private void MediumConfirm1(int theResult)
@@ -60,36 +60,36 @@ public class HangerMediumDialog : NpcDialogManager
         switch (theResult)
         {
             case 1:
-                itsGameLog.OverwriteLog(1, "音量調節", new Action(this.SettingAudioLevel));
+                itsGameLog.OverwriteLog(1, "音量調節", SettingAudioLevel);
                 return;
             case 2:
-                itsGameLog.OverwriteLog(1, "お節介モード", new Action(this.SettingMeddlerMode));
+                itsGameLog.OverwriteLog(1, "お節介モード", SettingMeddlerMode);
                 return;
             case 3:
-                itsGameLog.OverwriteLog(1, "リセット", new Action(this.ResetGame));
+                itsGameLog.OverwriteLog(1, "リセット", ResetGame);
                 return;
             default:
-                itsGameLog.OverwriteLog(1, "挨拶しただけです。", new Action(this.NoTask));
+                itsGameLog.OverwriteLog(1, "挨拶しただけです。", NoTask);
                 return;
         }
     }
 
     private void SettingAudioLevel()
     {
-        itsGameLog.AddLog(2, "それじゃあ、僕が神楽を舞ってる間に調整してね。", new Action(this.AskAudioLevel));
+        itsGameLog.AddLog(2, "それじゃあ、僕が神楽を舞ってる間に調整してね。", AskAudioLevel);
     }
 
     private void AskAudioLevel()
     {
-        itsGameLog.AddPrompt(3, "上下の矢印キーで調整して数字の０キーで終了します。", 0, new Action<int>(this.ConfirmAudioLevel));
-        (base.transform.Find("AudioSetting")).GetComponent<AudioVolumeSetting>().StartSetting();
+        itsGameLog.AddPrompt(3, "上下の矢印キーで調整して数字の０キーで終了します。", 0, ConfirmAudioLevel);
+        transform.Find("AudioSetting").GetComponent<AudioVolumeSetting>().StartSetting();
     }
 
     private void ConfirmAudioLevel(int theResult)
     {
         if (theResult == 0)
         {
-            itsGameLog.AddLog(0, "音量設定終了", new Action(this.EndAudioLevel));
+            itsGameLog.AddLog(0, "音量設定終了", EndAudioLevel);
             return;
         }
         if (Application.isEditor)
@@ -100,40 +100,40 @@ public class HangerMediumDialog : NpcDialogManager
 
     private void EndAudioLevel()
     {
-        (base.transform.Find("AudioSetting")).GetComponent<AudioVolumeSetting>().EndSetting(new Action(this.EndAudioLevel2));
+        transform.Find("AudioSetting").GetComponent<AudioVolumeSetting>().EndSetting(EndAudioLevel2);
     }
 
     private void EndAudioLevel2()
     {
-        this.MediumNext();
+        MediumNext();
     }
 
     private void SettingMeddlerMode()
     {
-        if (this.itsStatusHolder.GetMeddlerMode())
+        if (itsStatusHolder.GetMeddlerMode())
         {
-            itsGameLog.AddLog(2, "現在､お節介モードだよ。", new Action(this.AskMeddlerModeOff));
+            itsGameLog.AddLog(2, "現在､お節介モードだよ。", AskMeddlerModeOff);
             itsGameLog.AppendLog("お節介モードを解除すると､一部の操作ガイドが出なくなるよ。");
             return;
         }
-        itsGameLog.AddLog(2, "お節介モードは解除されてるよ。", new Action(this.AskMeddlerModeOn));
+        itsGameLog.AddLog(2, "お節介モードは解除されてるよ。", AskMeddlerModeOn);
     }
 
     private void AskMeddlerModeOff()
     {
-        itsGameLog.AddPrompt(3, "０：そのまま。 ／ １：解除します。", 1, new Action<int>(this.ConfirmMeddlerModeOff));
+        itsGameLog.AddPrompt(3, "０：そのまま。 ／ １：解除します。", 1, ConfirmMeddlerModeOff);
     }
 
     private void ConfirmMeddlerModeOff(int theResult)
     {
         if (theResult == 1)
         {
-            itsGameLog.OverwriteLog(1, "解除します。", new Action(this.UpdateMeddlerModeOff));
+            itsGameLog.OverwriteLog(1, "解除します。", UpdateMeddlerModeOff);
             return;
         }
         if (theResult == 0)
         {
-            itsGameLog.OverwriteLog(1, "そのまま。", new Action(this.MediumNext));
+            itsGameLog.OverwriteLog(1, "そのまま。", MediumNext);
             return;
         }
         if (Application.isEditor)
@@ -144,25 +144,25 @@ public class HangerMediumDialog : NpcDialogManager
 
     private void UpdateMeddlerModeOff()
     {
-        this.itsStatusHolder.SetMeddlerMode(false);
-        itsGameLog.AddLog(2, "はい､解除したよ。", new Action(this.MediumNext));
+        itsStatusHolder.SetMeddlerMode(false);
+        itsGameLog.AddLog(2, "はい､解除したよ。", MediumNext);
     }
 
     private void AskMeddlerModeOn()
     {
-        itsGameLog.AddPrompt(3, "０：そのまま。 ／ １：設定します。", 1, new Action<int>(this.ConfirmMeddlerModeOn));
+        itsGameLog.AddPrompt(3, "０：そのまま。 ／ １：設定します。", 1, ConfirmMeddlerModeOn);
     }
 
     private void ConfirmMeddlerModeOn(int theResult)
     {
         if (theResult == 1)
         {
-            itsGameLog.OverwriteLog(1, "設定します。", new Action(this.UpdateMeddlerModeOn));
+            itsGameLog.OverwriteLog(1, "設定します。", UpdateMeddlerModeOn);
             return;
         }
         if (theResult == 0)
         {
-            itsGameLog.OverwriteLog(1, "そのまま。", new Action(this.MediumNext));
+            itsGameLog.OverwriteLog(1, "そのまま。", MediumNext);
             return;
         }
         if (Application.isEditor)
@@ -173,30 +173,30 @@ public class HangerMediumDialog : NpcDialogManager
 
     private void UpdateMeddlerModeOn()
     {
-        this.itsStatusHolder.SetMeddlerMode(true);
-        itsGameLog.AddLog(2, "はい､設定したよ。", new Action(this.MediumNext));
+        itsStatusHolder.SetMeddlerMode(true);
+        itsGameLog.AddLog(2, "はい､設定したよ。", MediumNext);
     }
 
     private void ResetGame()
     {
-        itsGameLog.AddLog(2, "本当にリセットするのかい。", new Action(this.AskReset));
+        itsGameLog.AddLog(2, "本当にリセットするのかい。", AskReset);
     }
 
     private void AskReset()
     {
-        itsGameLog.AddPrompt(3, "０：そのまま。 ／ １：リセットします。", 1, new Action<int>(this.ConfirmReset));
+        itsGameLog.AddPrompt(3, "０：そのまま。 ／ １：リセットします。", 1, ConfirmReset);
     }
 
     private void ConfirmReset(int theResult)
     {
         if (theResult == 1)
         {
-            itsGameLog.OverwriteLog(1, "リセットします。", new Action(this.GameResetOn));
+            itsGameLog.OverwriteLog(1, "リセットします。", GameResetOn);
             return;
         }
         if (theResult == 0)
         {
-            itsGameLog.OverwriteLog(1, "そのまま。", new Action(this.MediumNext));
+            itsGameLog.OverwriteLog(1, "そのまま。", MediumNext);
             return;
         }
         if (Application.isEditor)
@@ -207,17 +207,17 @@ public class HangerMediumDialog : NpcDialogManager
 
     private void GameResetOn()
     {
-        itsGameLog.AddLog(2, "では､処理の都合が有るから一旦終了するよ。", new Action(this.GameResetWait1));
+        itsGameLog.AddLog(2, "では､処理の都合が有るから一旦終了するよ。", GameResetWait1);
     }
 
     private void GameResetWait1()
     {
-        this.WaitTime(0.8f, new Action(this.GameResetFlow));
+        WaitTime(0.8f, GameResetFlow);
     }
 
     private void GameResetFlow()
     {
-        itsGameLog.AddLog(0, "　：", new Action(this.GameResetWait2));
+        itsGameLog.AddLog(0, "　：", GameResetWait2);
         itsGameLog.AppendLog("　：");
         itsGameLog.AppendLog("　：");
         itsGameLog.AppendLog("　：");
@@ -228,28 +228,28 @@ public class HangerMediumDialog : NpcDialogManager
 
     private void GameResetWait2()
     {
-        this.WaitTime(0.2f, new Action(this.GameResetMain));
+        WaitTime(0.2f, GameResetMain);
     }
 
     private void GameResetMain()
     {
-        this.itsHomeBaseController.ResetRequest();
-        base.EndDialog();
+        itsHomeBaseController.ResetRequest();
+        EndDialog();
     }
 
     private void MediumNext()
     {
-        itsGameLog.AddLog(2, "他に何か。", new Action(this.AskNext));
+        itsGameLog.AddLog(2, "他に何か。", AskNext);
     }
 
     private void AskNext()
     {
-        if (this.itsResetFlag)
+        if (itsResetFlag)
         {
-            itsGameLog.AddPrompt(3, "０：もう無いです。 ／ １：音量調節 ／ ２：お節介モード ／ ３：リセット", 3, new Action<int>(this.ConfirmNext));
+            itsGameLog.AddPrompt(3, "０：もう無いです。 ／ １：音量調節 ／ ２：お節介モード ／ ３：リセット", 3, ConfirmNext);
             return;
         }
-        itsGameLog.AddPrompt(3, "０：もう無いです。 ／ １：音量調節 ／ ２：お節介モード", 2, new Action<int>(this.ConfirmNext));
+        itsGameLog.AddPrompt(3, "０：もう無いです。 ／ １：音量調節 ／ ２：お節介モード", 2, ConfirmNext);
     }
 
     private void ConfirmNext(int theResult)
@@ -257,27 +257,27 @@ public class HangerMediumDialog : NpcDialogManager
         switch (theResult)
         {
             case 1:
-                itsGameLog.OverwriteLog(1, "音量調節", new Action(this.SettingAudioLevel));
+                itsGameLog.OverwriteLog(1, "音量調節", SettingAudioLevel);
                 return;
             case 2:
-                itsGameLog.OverwriteLog(1, "お節介モード", new Action(this.SettingMeddlerMode));
+                itsGameLog.OverwriteLog(1, "お節介モード", SettingMeddlerMode);
                 return;
             case 3:
-                itsGameLog.OverwriteLog(1, "リセット", new Action(this.ResetGame));
+                itsGameLog.OverwriteLog(1, "リセット", ResetGame);
                 return;
             default:
-                itsGameLog.OverwriteLog(1, "もう無いです。", new Action(this.EndTask));
+                itsGameLog.OverwriteLog(1, "もう無いです。", EndTask);
                 return;
         }
     }
 
     private void EndTask()
     {
-        itsGameLog.AddLog(2, "また何か有れば何時でも言ってね。", new Action(this.DefaultDone));
+        itsGameLog.AddLog(2, "また何か有れば何時でも言ってね。", DefaultDone);
     }
 
     private void NoTask()
     {
-        itsGameLog.AddLog(2, "それは御丁寧にどうも。", new Action(this.DefaultDone));
+        itsGameLog.AddLog(2, "それは御丁寧にどうも。", DefaultDone);
     }
 }

@@ -21,13 +21,13 @@ public class HangerOperatorDialog : NpcDialogManager
 
     protected override void StartDialog()
     {
-        this.itsTotalSortie = this.itsSortieManager.RefTotalSortie();
-        this.itsLastArea = this.itsSortieManager.RefLastArea();
-        if (this.itsTotalSortie == 0)
+        itsTotalSortie = itsSortieManager.RefTotalSortie();
+        itsLastArea = itsSortieManager.RefLastArea();
+        if (itsTotalSortie == 0)
         {
-            itsGameLog.AddLog(2, "出撃の準備は出来てるわよ。", new Action(this.DefaultDone));
+            itsGameLog.AddLog(2, "出撃の準備は出来てるわよ。", DefaultDone);
             itsGameLog.AppendLog("取りあえず出撃しないと何も始まらないからね。");
-            if (this.itsLastArea == 0)
+            if (itsLastArea == 0)
             {
                 itsGameLog.AppendLog("演習場は統計の外ですよ。");
                 return;
@@ -35,32 +35,29 @@ public class HangerOperatorDialog : NpcDialogManager
         }
         else
         {
-            if (this.RefMiddleCount() == 1)
+            if (RefMiddleCount() == 1)
             {
-                var theStatus = this.itsSortieManager.RefLastResult();
-                this.itsLastResult = theStatus.Item1;
-                this.itsConsecutiveResult = theStatus.Item2;
+                var theStatus = itsSortieManager.RefLastResult();
+                itsLastResult = theStatus.Item1;
+                itsConsecutiveResult = theStatus.Item2;
             }
-            itsGameLog.AddLog(2, "ご苦労さん。", new Action(this.OperatorAsk));
-            if (this.itsLastResult == SortieManager.enumBattleResult.FAIL && 4 < this.itsConsecutiveResult)
+            itsGameLog.AddLog(2, "ご苦労さん。", OperatorAsk);
+            if (itsLastResult == SortieManager.enumBattleResult.FAIL && 4 < itsConsecutiveResult)
             {
                 if (1 < SortieManager.RefLongLevel())
                 {
-                    GameLogManager gameLog = itsGameLog;
-                    gameLog.AppendLog("ちょっと連敗続きみたいね。");
-                    gameLog.AppendLog("あまり先を急がない方がいいんじゃない。");
+                    itsGameLog.AppendLog("ちょっと連敗続きみたいね。");
+                    itsGameLog.AppendLog("あまり先を急がない方がいいんじゃない。");
                 }
-                else if (this.itsConsecutiveResult == this.itsTotalSortie)
+                else if (itsConsecutiveResult == itsTotalSortie)
                 {
-                    GameLogManager gameLog2 = itsGameLog;
-                    gameLog2.AppendLog("手も足も出ないみたいだけど、大丈夫？");
-                    gameLog2.AppendLog("危なくなる前に早めに帰還してね。");
+                    itsGameLog.AppendLog("手も足も出ないみたいだけど、大丈夫？");
+                    itsGameLog.AppendLog("危なくなる前に早めに帰還してね。");
                 }
                 else
                 {
-                    GameLogManager gameLog3 = itsGameLog;
-                    gameLog3.AppendLog("ちょっと連敗続きみたいね。");
-                    gameLog3.AppendLog("慣れないうちは無理しない方がいいわよ。");
+                    itsGameLog.AppendLog("ちょっと連敗続きみたいね。");
+                    itsGameLog.AppendLog("慣れないうちは無理しない方がいいわよ。");
                 }
             }
             itsGameLog.AppendLog("それで、これまでの出撃状況を確認しておく？");
@@ -69,19 +66,19 @@ public class HangerOperatorDialog : NpcDialogManager
 
     private void OperatorAsk()
     {
-        itsGameLog.AddPrompt(3, "０：いいえ。 ／ １：はい。", 1, new Action<int>(this.OperatorConfirm));
+        itsGameLog.AddPrompt(3, "０：いいえ。 ／ １：はい。", 1, OperatorConfirm);
     }
 
     private void OperatorConfirm(int theResult)
     {
         if (theResult == 1)
         {
-            itsGameLog.OverwriteLog(1, "はい。", new Action(this.DisplayStatus));
+            itsGameLog.OverwriteLog(1, "はい。", DisplayStatus);
             return;
         }
         if (theResult == 0)
         {
-            itsGameLog.OverwriteLog(1, "いいえ。", new Action(this.OperatorBye));
+            itsGameLog.OverwriteLog(1, "いいえ。", OperatorBye);
             return;
         }
         LogHandler.DisplayLog("ERR: Confirm error.");
@@ -90,14 +87,14 @@ public class HangerOperatorDialog : NpcDialogManager
     private void DisplayStatus()
     {
         int theLongLevel = SortieManager.RefLongLevel();
-        int theWreckCount = this.itsArmamentManager.GetTotalWreck();
-        if (this.itsTotalSortie < 250000)
+        int theWreckCount = itsArmamentManager.GetTotalWreck();
+        if (itsTotalSortie < itsSortieLimit)
         {
-            itsGameLog.AddLog(2, "現在までの出撃回数は " + this.itsTotalSortie.ToString("D") + " 回。", new Action(this.OperatorBye));
+            itsGameLog.AddLog(2, "現在までの出撃回数は " + itsTotalSortie.ToString("D") + " 回。", OperatorBye);
         }
         else
         {
-            itsGameLog.AddLog(2, "もう数えきれないくらい出撃してるね。", new Action(this.OperatorBye));
+            itsGameLog.AddLog(2, "もう数えきれないくらい出撃してるね。", OperatorBye);
         }
         if (theLongLevel < 10)
         {
@@ -107,16 +104,15 @@ public class HangerOperatorDialog : NpcDialogManager
         {
             itsGameLog.AppendLog("壊滅したコロニーは " + (theLongLevel / 10).ToString("D") + " 箇所。");
         }
-        if (this.itsLastResult == SortieManager.enumBattleResult.DONE)
+        if (itsLastResult == SortieManager.enumBattleResult.DONE)
         {
-            int theConsecutiveResult = this.itsConsecutiveResult;
-            if (theConsecutiveResult < 2)
+            if (itsConsecutiveResult < 2)
             {
                 itsGameLog.AppendLog("前回の出撃は生還ね。");
             }
-            else if (theConsecutiveResult < 250000)
+            else if (itsConsecutiveResult < itsSortieLimit)
             {
-                itsGameLog.AppendLog("前回の出撃は生還。これで " + this.itsConsecutiveResult.ToString("D") + " 回連続ね。");
+                itsGameLog.AppendLog("前回の出撃は生還。これで " + itsConsecutiveResult.ToString("D") + " 回連続ね。");
             }
             else
             {
@@ -125,14 +121,13 @@ public class HangerOperatorDialog : NpcDialogManager
         }
         else
         {
-            int theConsecutiveResult2 = this.itsConsecutiveResult;
-            if (theConsecutiveResult2 < 2)
+            if (itsConsecutiveResult < 2)
             {
                 itsGameLog.AppendLog("前回の出撃は失敗ね。");
             }
-            else if (theConsecutiveResult2 < 250000)
+            else if (itsConsecutiveResult < itsSortieLimit)
             {
-                itsGameLog.AppendLog("前回の出撃は失敗。これで " + this.itsConsecutiveResult.ToString("D") + " 回連続ね。");
+                itsGameLog.AppendLog("前回の出撃は失敗。これで " + itsConsecutiveResult.ToString("D") + " 回連続ね。");
             }
             else
             {
@@ -147,7 +142,7 @@ public class HangerOperatorDialog : NpcDialogManager
         {
             itsGameLog.AppendLog("まだ回収した残骸は無し。");
         }
-        if (this.itsLastArea == 0)
+        if (itsLastArea == 0)
         {
             itsGameLog.AppendLog("演習場は統計の外ですけど。");
         }
@@ -155,6 +150,6 @@ public class HangerOperatorDialog : NpcDialogManager
 
     private void OperatorBye()
     {
-        itsGameLog.AddLog(2, "それじゃ、引き続き任務頑張ってね。", new Action(this.DefaultDone));
+        itsGameLog.AddLog(2, "それじゃ、引き続き任務頑張ってね。", DefaultDone);
     }
 }

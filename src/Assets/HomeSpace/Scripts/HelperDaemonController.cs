@@ -19,54 +19,53 @@ public class HelperDaemonController : MonoBehaviour
 
     private void Awake()
     {
-        this.itsMotor = base.GetComponent<NpcMotor>();
-        this.itsHelper = base.GetComponent<WeaklingHelper>();
-        this.itsDialog = base.GetComponent<HelperDaemonDialog>();
-        this.itsDialog.SetDelegate(new Action(delegate ()
+        itsMotor = GetComponent<NpcMotor>();
+        itsHelper = GetComponent<WeaklingHelper>();
+        itsDialog = GetComponent<HelperDaemonDialog>();
+        itsDialog.SetDelegate(delegate ()
         {
-            base.StartCoroutine(this.GoawaySequence());
-        }));
+            StartCoroutine(GoawaySequence());
+        });
     }
 
     private void GameStatusOpend(GameStatusHolder theStatusHolder)
     {
-        base.StartCoroutine(this.InitSequence());
+        StartCoroutine(InitSequence());
     }
 
     private IEnumerator InitSequence()
     {
         yield return null;
-        if (this.itsHelper.RefWeaklingLevel() == 0)
+        if (itsHelper.RefWeaklingLevel() == 0)
         {
-            this.itsMotor.Hide();
+            itsMotor.Hide();
         }
-        yield break;
     }
 
     private void ActionStart()
     {
-        base.Invoke("WeaklingTest", 1f);
+        Invoke("WeaklingTest", 1f);
     }
 
     private void WeaklingTest()
     {
-        if (this.itsHelper.RefWeaklingLevel() == 0)
+        if (itsHelper.RefWeaklingLevel() == 0)
         {
-            if (this.itsHelper.TestWeaklingOn())
+            if (itsHelper.TestWeaklingOn())
             {
-                base.GetComponent<HelperDaemonDialog>().SetEncounterSignal(new Action(this.Encounter));
-                base.StartCoroutine(this.AppearSequence());
+                GetComponent<HelperDaemonDialog>().SetEncounterSignal(Encounter);
+                StartCoroutine(AppearSequence());
                 return;
             }
         }
-        else if (this.itsHelper.TestWeaklingOff())
+        else if (itsHelper.TestWeaklingOff())
         {
-            base.StartCoroutine(this.GoawaySequence());
+            StartCoroutine(GoawaySequence());
             return;
         }
-        else if (base.GetComponent<HelperDaemonDialog>().TestStatus(new Action(this.Encounter)))
+        else if (GetComponent<HelperDaemonDialog>().TestStatus(Encounter))
         {
-            (base.transform.Find("HelperPrompt")).GetComponent<MediumPromptAction>().PromptOn();
+            transform.Find("HelperPrompt").GetComponent<MediumPromptAction>().PromptOn();
             return;
         }
     }
@@ -74,26 +73,24 @@ public class HelperDaemonController : MonoBehaviour
     private IEnumerator AppearSequence()
     {
         yield return new WaitForSeconds(0.1f);
-        this.itsMotor.Arrive();
-        UnityEngine.Object.Instantiate<GameObject>(this.itsInEffect, base.transform.position, Quaternion.identity);
-        base.GetComponent<BillboardCharacterJumper>().StartJump();
+        itsMotor.Arrive();
+        Instantiate(itsInEffect, transform.position, Quaternion.identity);
+        GetComponent<BillboardCharacterJumper>().StartJump();
         yield return new WaitForSeconds(1f);
-        (base.transform.Find("HelperPrompt")).GetComponent<MediumPromptAction>().PromptOn();
-        yield break;
+        transform.Find("HelperPrompt").GetComponent<MediumPromptAction>().PromptOn();
     }
 
     private IEnumerator GoawaySequence()
     {
         yield return new WaitForSeconds(0.1f);
-        UnityEngine.Object.Instantiate<GameObject>(this.itsOutEffect, base.transform.position, Quaternion.identity);
-        base.GetComponent<BillboardCharacterJumper>().StartJump();
+        Instantiate(itsOutEffect, transform.position, Quaternion.identity);
+        GetComponent<BillboardCharacterJumper>().StartJump();
         yield return new WaitForSeconds(0.3f);
-        this.itsMotor.Hide();
-        yield break;
+        itsMotor.Hide();
     }
 
     private void Encounter()
     {
-        (base.transform.Find("HelperPrompt")).GetComponent<MediumPromptAction>().PromptOff();
+        transform.Find("HelperPrompt").GetComponent<MediumPromptAction>().PromptOff();
     }
 }
