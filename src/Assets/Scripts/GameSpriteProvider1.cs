@@ -25,9 +25,9 @@ public class GameSpriteProvider1 : GameSpriteProvider
 	{
 		Vector2 _p = new(0.5f, 0.5f);
 		Vector4 _v = new(12, 12, 12, 12);
-		float _p32 = 60;
-		float _p42 = 80;
-		float _p66 = 200;
+		float _p60 = 60;
+		float _p80 = 80;
+		float _p200 = 200;
 		uint _extrude = 0;
 		SpriteMeshType _meshType = SpriteMeshType.FullRect;
 		Rect _r = new(0, 0, 400, 600);
@@ -41,20 +41,20 @@ public class GameSpriteProvider1 : GameSpriteProvider
 			for (; _col < 12; ++_col)
 			{
 				_r.x = 2 + _col * 64;
-				itsMapSprites[_row * 12 + _col] = Sprite.Create(itsBaseTexture, _r, _p, _p32, _extrude, _meshType);
+				itsMapSprites[_row * 12 + _col] = Sprite.Create(itsBaseTexture, _r, _p, _p60, _extrude, _meshType);
 			}
 		}
 		itsMoveSpeedSprites = new Sprite[3];
 		_r.x = 818;
 		_r.y = 34;
 		_r.width = _r.height = 124;
-		itsMoveSpeedSprites[0] = Sprite.Create(itsBaseTexture, _r, _p, _p66, _extrude, _meshType);
+		itsMoveSpeedSprites[0] = Sprite.Create(itsBaseTexture, _r, _p, _p200, _extrude, _meshType);
 		_r.x = 946;
 		_r.width = 44;
-		itsMoveSpeedSprites[1] = Sprite.Create(itsBaseTexture, _r, _p, _p66, _extrude, _meshType);
+		itsMoveSpeedSprites[1] = Sprite.Create(itsBaseTexture, _r, _p, _p200, _extrude, _meshType);
 		_r.x = 994;
 		_r.width = 14;
-		itsMoveSpeedSprites[2] = Sprite.Create(itsBaseTexture, _r, _p, _p66, _extrude, _meshType);
+		itsMoveSpeedSprites[2] = Sprite.Create(itsBaseTexture, _r, _p, _p200, _extrude, _meshType);
 		itsMediumPromptSprites = new Sprite[4];
 		_r.y = 962;
 		_r.width = _r.height = 60;
@@ -62,14 +62,14 @@ public class GameSpriteProvider1 : GameSpriteProvider
 		for (; _index < 4; _index++)
 		{
 			_r.x = 770 + _index * 64;
-			itsMediumPromptSprites[_index] = Sprite.Create(itsBaseTexture, _r, _p, _p42, _extrude, _meshType);
+			itsMediumPromptSprites[_index] = Sprite.Create(itsBaseTexture, _r, _p, _p80, _extrude, _meshType);
 		}
 		itsWeaklingSprites = new Sprite[6];
 		_r.x = 818;
 		_r.y = 484;
 		_r.width = 200;
 		_r.height = 128;
-		itsWeaklingSprites[0] = Sprite.Create(itsBaseTexture, _r, _p, _p66, _extrude, _meshType);
+		itsWeaklingSprites[0] = Sprite.Create(itsBaseTexture, _r, _p, _p200, _extrude, _meshType);
 		_r.x = 838;
 		_r.width = 160;
 		_r.height = 32;
@@ -77,14 +77,14 @@ public class GameSpriteProvider1 : GameSpriteProvider
 		for (; _row < 6; _row++)
 		{
 			_r.y = 584 + _row * 32;
-			itsWeaklingSprites[_row] = Sprite.Create(itsBaseTexture, _r, _p, _p66, _extrude, _meshType);
+			itsWeaklingSprites[_row] = Sprite.Create(itsBaseTexture, _r, _p, _p200, _extrude, _meshType);
 		}
-		itsMailPromptSprite = Sprite.Create(itsBaseTexture, new Rect(962, 898, 60, 60), _p, _p42, _extrude, _meshType);
-		itsExpertSprite = Sprite.Create(itsBaseTexture, new Rect(818, 352, 200, 128), _p, _p66, _extrude, _meshType);
-		itsExpertLabelSprite = Sprite.Create(itsBaseTexture, new Rect(818, 776, 100, 32), _p, _p66, _extrude, _meshType);
-		itsWeaklingLabelSprite = Sprite.Create(itsBaseTexture, new Rect(922, 776, 100, 32), _p, _p66, _extrude, _meshType);
-		itsAudioVolumeSprite = Sprite.Create(itsBaseTexture, new Rect(818, 162, 188, 188), _p, _p66, _extrude, _meshType);
-		itsLogFrameSprite = Sprite.Create(itsBaseTexture, new Rect(818, 2, 28, 28), _p, _p66, _extrude, _meshType, _v);
+		itsMailPromptSprite = Sprite.Create(itsBaseTexture, new Rect(962, 898, 60, 60), _p, _p80, _extrude, _meshType);
+		itsExpertSprite = Sprite.Create(itsBaseTexture, new Rect(818, 352, 200, 128), _p, _p200, _extrude, _meshType);
+		itsExpertLabelSprite = Sprite.Create(itsBaseTexture, new Rect(818, 776, 100, 32), _p, _p200, _extrude, _meshType);
+		itsWeaklingLabelSprite = Sprite.Create(itsBaseTexture, new Rect(922, 776, 100, 32), _p, _p200, _extrude, _meshType);
+		itsAudioVolumeSprite = Sprite.Create(itsBaseTexture, new Rect(818, 162, 188, 188), _p, _p200, _extrude, _meshType);
+		itsLogFrameSprite = Sprite.Create(itsBaseTexture, new Rect(818, 2, 28, 28), _p, _p200, _extrude, _meshType, _v);
 	}
 
 	protected override void SubDestroy()

@@ -25,8 +25,8 @@ public class GameSpriteProvider2 : GameSpriteProvider
 		Vector4 _v = new(12, 12, 12, 12);
 		float _p20 = 20;
 		float _p15 = 1.5f;
-		float _p66 = 200;
-		float _p62 = 100;
+		float _p200 = 200;
+		float _p100 = 100;
 		uint _extrude = 0;
 		SpriteMeshType _meshType = SpriteMeshType.FullRect;
 		Rect _r = new(0, 0, 400, 600);
@@ -41,8 +41,8 @@ public class GameSpriteProvider2 : GameSpriteProvider
 			itsRadarItemSprites[_radarIndex] = Sprite.Create(itsBaseTexture, _r, _p, _p15, _extrude, _meshType);
 		}
 		itsCatchEffectSprite = Sprite.Create(itsBaseTexture, new Rect(928, 0, 32, 32), _p, _p20, _extrude, _meshType);
-		itsLifeStatusSprite = Sprite.Create(itsBaseTexture, new Rect(946, 34, 44, 44), _p, _p66, _extrude, _meshType);
-		itsLifeBarSprite = Sprite.Create(itsBaseTexture, new Rect(946, 82, 16, 16), _p, _p66, _extrude, _meshType);
+		itsLifeStatusSprite = Sprite.Create(itsBaseTexture, new Rect(946, 34, 44, 44), _p, _p200, _extrude, _meshType);
+		itsLifeBarSprite = Sprite.Create(itsBaseTexture, new Rect(946, 82, 16, 16), _p, _p200, _extrude, _meshType);
 		itsWreckButtonSprites = new Sprite[4];
 		_r.x = 996;
 		_r.width = _r.height = 24;
@@ -50,7 +50,7 @@ public class GameSpriteProvider2 : GameSpriteProvider
 		for (; _wreckIndex < 4; ++_wreckIndex)
 		{
 			_r.y = 132 - _wreckIndex * 32;
-			itsWreckButtonSprites[_wreckIndex] = Sprite.Create(itsBaseTexture, _r, _p, _p66, _extrude, _meshType);
+			itsWreckButtonSprites[_wreckIndex] = Sprite.Create(itsBaseTexture, _r, _p, _p200, _extrude, _meshType);
 		}
 		itsWarpSprite = Sprite.Create(itsBaseTexture, new Rect(820, 400, 200, 200), _p, _p20, _extrude, _meshType);
 		itsEnemyIconSprites = new Sprite[102];
@@ -63,11 +63,11 @@ public class GameSpriteProvider2 : GameSpriteProvider
 			{
 				_r.x = _col * 60;
 				int _index = _row * 17 + _col;
-				itsEnemyIconSprites[_index] = Sprite.Create(itsBaseTexture, _r, _p, _p62, _extrude, _meshType);
+				itsEnemyIconSprites[_index] = Sprite.Create(itsBaseTexture, _r, _p, _p100, _extrude, _meshType);
 			}
 		}
-		itsEnemyIconFrameSprite = Sprite.Create(itsBaseTexture, new Rect(818, 2, 28, 28), _p, _p66, _extrude, _meshType, _v);
-		itsEnemyIconArrowSprite = Sprite.Create(itsBaseTexture, new Rect(966, 82, 16, 16), _p, _p66, _extrude, _meshType);
+		itsEnemyIconFrameSprite = Sprite.Create(itsBaseTexture, new Rect(818, 2, 28, 28), _p, _p200, _extrude, _meshType, _v);
+		itsEnemyIconArrowSprite = Sprite.Create(itsBaseTexture, new Rect(966, 82, 16, 16), _p, _p200, _extrude, _meshType);
 	}
 
 	protected override void SubDestroy()
