@@ -27,58 +27,58 @@ public class GameSpriteProvider0 : MonoBehaviour
 
     void Awake()
 	{
-		var itsP = new Vector2 (0.5f, 0.5f);
-		var itsB = new Vector4 (12, 12, 12, 12);
-		float itsW = 200.0f;
-		uint itsH  =   0;
-		SpriteMeshType itsT = SpriteMeshType.FullRect;
-		Rect itsR = new Rect (1, 1, 60, 60);
+		var itsPivot = new Vector2 (0.5f, 0.5f);
+		var itsBorder = new Vector4 (12, 12, 12, 12);
+		float itsPpu = 200.0f;
+		uint itsExtrude  =   0;
+		SpriteMeshType itsMeshType = SpriteMeshType.FullRect;
+		Rect itsRect = new Rect (1, 1, 60, 60);
 
 		itsButtonSprites = new Sprite[36];
 		for (int x = 0; x < 6; x++) {
-			itsR.x = 642 + x * 64;
+			itsRect.x = 642 + x * 64;
 			for (int y = 0; y < 4; y++) {
-				itsR.y = 194 - y * 64;
+				itsRect.y = 194 - y * 64;
 				itsButtonSprites [x * 4 + y]
-					= Sprite.Create (itsBaseTexture, itsR, itsP, itsW, itsH, itsT);
+					= Sprite.Create (itsBaseTexture, itsRect, itsPivot, itsPpu, itsExtrude, itsMeshType);
 			}
 		}
 
-		itsWinSizeLabelSprite = Sprite.Create (itsBaseTexture,	new Rect ( 2,  72, 220, 28), itsP, itsW, itsH, itsT);
-		itsAudioLabelSprite   = Sprite.Create (itsBaseTexture,	new Rect (226,  72,  60, 28), itsP, itsW, itsH, itsT);
-		itsAudioNoteSprite    = Sprite.Create (itsBaseTexture,	new Rect (706, 258, 316, 60), itsP, itsW, itsH, itsT);
-		itsSelectorSprite     = Sprite.Create (itsBaseTexture,	new Rect (642, 258,  60, 60), itsP, itsW, itsH, itsT);
+		itsWinSizeLabelSprite = Sprite.Create (itsBaseTexture,	new Rect ( 2,  72, 220, 28), itsPivot, itsPpu, itsExtrude, itsMeshType);
+		itsAudioLabelSprite   = Sprite.Create (itsBaseTexture,	new Rect (226,  72,  60, 28), itsPivot, itsPpu, itsExtrude, itsMeshType);
+		itsAudioNoteSprite    = Sprite.Create (itsBaseTexture,	new Rect (706, 258, 316, 60), itsPivot, itsPpu, itsExtrude, itsMeshType);
+		itsSelectorSprite     = Sprite.Create (itsBaseTexture,	new Rect (642, 258,  60, 60), itsPivot, itsPpu, itsExtrude, itsMeshType);
 
 		itsTabFrameSprites = new Sprite[5];
-		itsR.width = 28;
-		itsR.height = 28;
-		itsR.y = 42;
+		itsRect.width = 28;
+		itsRect.height = 28;
+		itsRect.y = 42;
 		for (int x = 0; x < 5; x++) {
-			itsR.x = 34 + x * 32;
+			itsRect.x = 34 + x * 32;
 			itsTabFrameSprites[x]
-				= Sprite.Create (itsBaseTexture, itsR, itsP, itsW, itsH, itsT, itsB);
+				= Sprite.Create (itsBaseTexture, itsRect, itsPivot, itsPpu, itsExtrude, itsMeshType, itsBorder);
 		}
 
 		itsSliderSprites = new Sprite[3];
-		itsSliderSprites[0] = Sprite.Create (itsBaseTexture, new Rect ( 34,   2, 36, 36), itsP, itsW, itsH, itsT, itsB);
+		itsSliderSprites[0] = Sprite.Create (itsBaseTexture, new Rect ( 34,   2, 36, 36), itsPivot, itsPpu, itsExtrude, itsMeshType, itsBorder);
 		itsSliderSprites[1] = itsSliderSprites[0];
-		itsSliderSprites[2] = Sprite.Create (itsBaseTexture, new Rect ( 76,   4, 32, 32), itsP, itsW, itsH, itsT    );
+		itsSliderSprites[2] = Sprite.Create (itsBaseTexture, new Rect ( 76,   4, 32, 32), itsPivot, itsPpu, itsExtrude, itsMeshType    );
 
 		itsToggleSprites = new Sprite[2];
-		itsToggleSprites[0] = Sprite.Create (itsBaseTexture, new Rect (116,   4, 32, 32), itsP, itsW, itsH, itsT    );
-		itsToggleSprites[1] = Sprite.Create (itsBaseTexture, new Rect (164,  12, 16, 16), itsP, itsW, itsH, itsT    );
-		itsUiFrameSprite    = Sprite.Create (itsBaseTexture, new Rect (  2,  42, 28, 28), itsP, itsW, itsH, itsT, itsB);
+		itsToggleSprites[0] = Sprite.Create (itsBaseTexture, new Rect (116,   4, 32, 32), itsPivot, itsPpu, itsExtrude, itsMeshType    );
+		itsToggleSprites[1] = Sprite.Create (itsBaseTexture, new Rect (164,  12, 16, 16), itsPivot, itsPpu, itsExtrude, itsMeshType    );
+		itsUiFrameSprite    = Sprite.Create (itsBaseTexture, new Rect (  2,  42, 28, 28), itsPivot, itsPpu, itsExtrude, itsMeshType, itsBorder);
 
-		itsCenterGuideSprite  = Sprite.Create (itsBaseTexture, new Rect (  2, 246, 636,  76), itsP, itsW, itsH, itsT, itsB);
-		itsLeftGuideSprite    = Sprite.Create (itsBaseTexture, new Rect (  2, 106, 596,  96), itsP, itsW, itsH, itsT, itsB);
-		itsRightGuideSprite   = Sprite.Create (itsBaseTexture, new Rect (362,   2, 276,  96), itsP, itsW, itsH, itsT, itsB);
-		itsGuideNoteSprite    = Sprite.Create (itsBaseTexture, new Rect (  2, 206, 380,  36), itsP, itsW, itsH, itsT, itsB);
-		itsInputHelpSprite    = Sprite.Create (itsBaseTexture, new Rect (  2, 326, 636, 220), itsP, itsW, itsH, itsT    );
-		itsInitialHelpSprite  = Sprite.Create (itsBaseTexture, new Rect (  2, 550, 636, 220), itsP, itsW, itsH, itsT    );
-        itsTitleSprite        = Sprite.Create(itsBaseTexture,	new Rect (  2, 826,1020, 196), itsP, itsW, itsH, itsT    );
-        itsByeSprite          = Sprite.Create (itsBaseTexture,	new Rect (194,   2, 124,  60), itsP, itsW, itsH, itsT    );
-        itsFenrilixSprite   = Sprite.Create (itsBaseTexture, new Rect (542, 206,  96,  16), itsP, itsW, itsH, itsT	   );
-        itsPlaneSprite        = Sprite.Create (itsBaseTexture, new Rect (  2,   2,  28,  28), itsP, itsW, itsH, itsT, itsB);
+		itsCenterGuideSprite  = Sprite.Create (itsBaseTexture, new Rect (  2, 246, 636,  76), itsPivot, itsPpu, itsExtrude, itsMeshType, itsBorder);
+		itsLeftGuideSprite    = Sprite.Create (itsBaseTexture, new Rect (  2, 106, 596,  96), itsPivot, itsPpu, itsExtrude, itsMeshType, itsBorder);
+		itsRightGuideSprite   = Sprite.Create (itsBaseTexture, new Rect (362,   2, 276,  96), itsPivot, itsPpu, itsExtrude, itsMeshType, itsBorder);
+		itsGuideNoteSprite    = Sprite.Create (itsBaseTexture, new Rect (  2, 206, 380,  36), itsPivot, itsPpu, itsExtrude, itsMeshType, itsBorder);
+		itsInputHelpSprite    = Sprite.Create (itsBaseTexture, new Rect (  2, 326, 636, 220), itsPivot, itsPpu, itsExtrude, itsMeshType    );
+		itsInitialHelpSprite  = Sprite.Create (itsBaseTexture, new Rect (  2, 550, 636, 220), itsPivot, itsPpu, itsExtrude, itsMeshType    );
+        itsTitleSprite        = Sprite.Create(itsBaseTexture,	new Rect (  2, 826,1020, 196), itsPivot, itsPpu, itsExtrude, itsMeshType    );
+        itsByeSprite          = Sprite.Create (itsBaseTexture,	new Rect (194,   2, 124,  60), itsPivot, itsPpu, itsExtrude, itsMeshType    );
+        itsFenrilixSprite   = Sprite.Create (itsBaseTexture, new Rect (542, 206,  96,  16), itsPivot, itsPpu, itsExtrude, itsMeshType	   );
+        itsPlaneSprite        = Sprite.Create (itsBaseTexture, new Rect (  2,   2,  28,  28), itsPivot, itsPpu, itsExtrude, itsMeshType, itsBorder);
     }
 
     void OnDestroy()

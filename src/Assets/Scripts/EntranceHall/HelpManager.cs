@@ -51,43 +51,43 @@ public class HelpManager : MonoBehaviour
 
 	void MakeSprites()
 	{
-		var itsP = new Vector2 (0.5f, 0.5f);
-		float itsW = 100.0f;
-		float itsD = 200.0f;
-		uint itsH  =   0;
-		SpriteMeshType itsT = SpriteMeshType.FullRect;
+		var itsPivot = new Vector2 (0.5f, 0.5f);
+		float itsPagePpu = 100.0f;
+		float itsLabelPpu = 200.0f;
+		uint itsExtrude  =   0;
+		SpriteMeshType itsMeshType = SpriteMeshType.FullRect;
 
 		itsHelpContents = new Sprite[3 * 3];
 
 		Texture2D itsTexture = AlphaTextureUtil.MakeWhiteTexture (itsAlphaTexture);
 		itsAlphaTexture = null;
-		var itsR = new Rect (2, 2, 676, 486);
+		var itsRect = new Rect (2, 2, 676, 486);
 		for (int y = 0; y < 3; y++) {
-			itsR.y = 68 + y * 490;
+			itsRect.y = 68 + y * 490;
 
 			for (int x = 0; x < 3; x++) {
-				itsR.x = 2 + x * 680;
+				itsRect.x = 2 + x * 680;
 
-				itsHelpContents [y * 3 + x] = Sprite.Create (itsTexture, itsR, itsP, itsW, itsH, itsT);
+				itsHelpContents [y * 3 + x] = Sprite.Create (itsTexture, itsRect, itsPivot, itsPagePpu, itsExtrude, itsMeshType);
 			}
 		}
 		itsContent.sprite = itsHelpContents [itsCurrentPage];
 
 		var itsTabs = transform.Find ("HelpPanel");
-		itsR = new Rect (2, 2, 116, 56);
-		itsTabs.Find ("PageLabel1").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsR, itsP, itsD, itsH, itsT);
-		itsR = new Rect (122, 2, 116, 56);
-		itsTabs.Find ("PageLabel2").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsR, itsP, itsD, itsH, itsT);
-		itsR = new Rect (242, 2, 116, 56);
-		itsTabs.Find ("PageLabel3").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsR, itsP, itsD, itsH, itsT);
-		itsR = new Rect (362, 2, 116, 56);
-		itsTabs.Find ("PageLabel4").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsR, itsP, itsD, itsH, itsT);
-		itsR = new Rect (482, 2, 116, 56);
-		itsTabs.Find ("PageLabel5").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsR, itsP, itsD, itsH, itsT);
-		itsR = new Rect (602, 2, 116, 56);
-		itsTabs.Find ("PageLabel6").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsR, itsP, itsD, itsH, itsT);
-		itsR = new Rect (722, 2, 116, 56);
-		itsTabs.Find ("PageLabel7").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsR, itsP, itsD, itsH, itsT);
+		itsRect = new Rect (2, 2, 116, 56);
+		itsTabs.Find ("PageLabel1").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsRect, itsPivot, itsLabelPpu, itsExtrude, itsMeshType);
+		itsRect = new Rect (122, 2, 116, 56);
+		itsTabs.Find ("PageLabel2").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsRect, itsPivot, itsLabelPpu, itsExtrude, itsMeshType);
+		itsRect = new Rect (242, 2, 116, 56);
+		itsTabs.Find ("PageLabel3").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsRect, itsPivot, itsLabelPpu, itsExtrude, itsMeshType);
+		itsRect = new Rect (362, 2, 116, 56);
+		itsTabs.Find ("PageLabel4").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsRect, itsPivot, itsLabelPpu, itsExtrude, itsMeshType);
+		itsRect = new Rect (482, 2, 116, 56);
+		itsTabs.Find ("PageLabel5").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsRect, itsPivot, itsLabelPpu, itsExtrude, itsMeshType);
+		itsRect = new Rect (602, 2, 116, 56);
+		itsTabs.Find ("PageLabel6").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsRect, itsPivot, itsLabelPpu, itsExtrude, itsMeshType);
+		itsRect = new Rect (722, 2, 116, 56);
+		itsTabs.Find ("PageLabel7").GetComponent<Image>().sprite = Sprite.Create (itsTexture, itsRect, itsPivot, itsLabelPpu, itsExtrude, itsMeshType);
 	}
 
 	public void OpenHelp (System.Action theCloseSignal)
