@@ -76,11 +76,11 @@ public class NpcDialogManager : MonoBehaviour, IFieldObjectAction
 
     private IEnumerator EndDialogSequence()
     {
-        Transform theTraansform = transform;
+        Transform theTransform = transform;
 
         yield return null;
 
-        while (PlayerDistanceOrigin1.GetDistance(theTraansform) < 1.2f)
+        while (PlayerDistanceOrigin1.GetDistance(theTransform) < 1.2f)
         {
             yield return new WaitForSeconds(0.1f);
         }

@@ -58,16 +58,16 @@ public class KnowledgeBaseManager : MonoBehaviour
     else
     {
       int theRandomKnowledge, theSampleKnowledge;
-      bool[] t1MarkTable = new bool[itsKnowledgeBound];
+      bool[] theMarkTable = new bool[itsKnowledgeBound];
 
       itsSessionBound = Min(theAccessCount,
                             Min(Range(8, 12), RoundToInt(itsKnowledgeBound * 0.67f)));
       itsSessionTable = new int[itsSessionBound];
 
       Array.Fill(itsSessionTable, 0);
-      Array.Fill(t1MarkTable, false);
+      Array.Fill(theMarkTable, false);
 
-      t1MarkTable[0] = true;
+      theMarkTable[0] = true;
 
       theRandomKnowledge = itsKnowledgeCurrent;
 
@@ -75,12 +75,12 @@ public class KnowledgeBaseManager : MonoBehaviour
       {
         theRandomKnowledge = (theRandomKnowledge + Range(2, 7)) % itsKnowledgeBound;
 
-        if(t1MarkTable[theRandomKnowledge])
+        if(theMarkTable[theRandomKnowledge])
         {
           for(int j = 1; j < itsKnowledgeBound; j++)
           {
             theSampleKnowledge = (theRandomKnowledge + j) % itsKnowledgeBound;
-            if(!t1MarkTable[theSampleKnowledge])
+            if(!theMarkTable[theSampleKnowledge])
             {
               theRandomKnowledge = theSampleKnowledge;
               break;
@@ -89,15 +89,15 @@ public class KnowledgeBaseManager : MonoBehaviour
         }
 
         itsSessionTable[i] = theRandomKnowledge;
-        t1MarkTable[theRandomKnowledge] = true;
+        theMarkTable[theRandomKnowledge] = true;
       }
     }
   }
 
   public (int, string) GetData()
   {
-    int t1Status = 1;
-    string t1Text = ".";
+    int theStatus = 1;
+    string theText = ".";
 
     if(itsSessionLine == 0)
     {
@@ -114,15 +114,15 @@ public class KnowledgeBaseManager : MonoBehaviour
       }
       else
       {
-        t1Status = 0;
+        theStatus = 0;
       }
     }
 
-    if(0 < t1Status)
+    if(0 < theStatus)
     {
       if(itsSessionLine < itsDataBound)
       {
-        t1Text = itsDataText[itsSessionLine];
+        theText = itsDataText[itsSessionLine];
 
         if(itsSessionLine < itsDataBound - 1)
         {
@@ -132,7 +132,7 @@ public class KnowledgeBaseManager : MonoBehaviour
           }
           else
           {
-            t1Status = 2;
+            theStatus = 2;
           }
           itsSessionLine++;
         }
@@ -149,6 +149,6 @@ public class KnowledgeBaseManager : MonoBehaviour
       }
     }
 
-    return (t1Status, t1Text);
+    return (theStatus, theText);
   }
 }

@@ -29,8 +29,8 @@ public class BackdropMotor2 : MonoBehaviour
 			var itsNow = itsPlayer.position;
 			int itsPx  = Mathf.RoundToInt (itsNow.x / 102.4f);
 			int itsPy  = Mathf.RoundToInt (itsNow.y / 102.4f);
-			float itsV = ((Vector2)itsNow - itsPlayerPosition).magnitude / Time.deltaTime;
-			bool itsOn = itsNow.z < 50.0f;
+			float itsMoveSpeed = ((Vector2)itsNow - itsPlayerPosition).magnitude / Time.deltaTime;
+			bool itsBgmFlag = itsNow.z < 50.0f;
 
 			// 位置から背景座標を計算
 			if (itsPx != itsPosX || itsPy != itsPosY) {
@@ -43,18 +43,18 @@ public class BackdropMotor2 : MonoBehaviour
 			}
 
 			// 速度から背景の明るさを調整
-			if (1.0f < Mathf.Abs (itsV - itsSpeed) || (itsV == 0.0f && 0.0f < itsSpeed)) {
-				float itsB = Mathf.Clamp ((187.0f + itsV) / 255.0f, 0.6f, 0.9f);
-				itsColor.r = itsB;
-				itsColor.g = itsB;
-				itsColor.b = itsB;
+			if (1.0f < Mathf.Abs (itsMoveSpeed - itsSpeed) || (itsMoveSpeed == 0.0f && 0.0f < itsSpeed)) {
+				float itsBrightness = Mathf.Clamp ((187.0f + itsMoveSpeed) / 255.0f, 0.6f, 0.9f);
+				itsColor.r = itsBrightness;
+				itsColor.g = itsBrightness;
+				itsColor.b = itsBrightness;
 				itsRenderer.color = itsColor;
-				itsSpeed = itsV;
+				itsSpeed = itsMoveSpeed;
 			}
 
 			// 高度からBGMのON/OFFを調整
-			if (itsOn != itsActiveFlag) {
-				itsActiveFlag = itsOn;
+			if (itsBgmFlag != itsActiveFlag) {
+				itsActiveFlag = itsBgmFlag;
 				if (itsActiveFlag) {
 					itsAudio.PlayAudio (0.25f);
 				} else {

@@ -12,7 +12,7 @@ public class BillboardCharacterDresser : MonoBehaviour
 		Texture2D theBase = itsBaseTexture[SelectDress()];
 		Vector2 thePivot = new Vector2(0.5f, 0.5f);
 		float theByUnit = 32.0f;
-		uint theExtruDe = 0;
+		uint theExtrude = 0;
 		SpriteMeshType theMeshType = SpriteMeshType.FullRect;
 		Rect theRect = new Rect(0.0f, 0.0f, 32.0f, 32.0f);
 
@@ -26,7 +26,7 @@ public class BillboardCharacterDresser : MonoBehaviour
 
 				theRect.y = j * 32;
 				theReturn[theResultIndex] = Sprite.Create(theBase, theRect,
-						thePivot, theByUnit, theExtruDe, theMeshType);
+						thePivot, theByUnit, theExtrude, theMeshType);
 			}
 		}
 		return theReturn;
