@@ -130,9 +130,9 @@ public class GameStatusHolder : MonoBehaviour
     BroadcastMessage(theMessage, this, SendMessageOptions.DontRequireReceiver);
     if (itsGameWorld != null)
     {
-      foreach (GameObject gameObject in itsGameWorld)
+      foreach (GameObject theWorld in itsGameWorld)
       {
-        gameObject.BroadcastMessage(theMessage, this, SendMessageOptions.DontRequireReceiver);
+        theWorld.BroadcastMessage(theMessage, this, SendMessageOptions.DontRequireReceiver);
       }
     }
   }
@@ -144,8 +144,7 @@ public class GameStatusHolder : MonoBehaviour
 
   private void LoadStatus()
   {
-    GameStatus[] statusList = itsGameStatus;
-    foreach (GameStatus gameStatus in statusList)
+    foreach (GameStatus gameStatus in itsGameStatus)
     {
       gameStatus.InitializeStatus();
     }
@@ -204,10 +203,9 @@ public class GameStatusHolder : MonoBehaviour
           LogHandler.DisplayLog("Loading status failed. " + ex.Message);
         }
 
-        GameStatus[] resetList = itsGameStatus;
-        foreach (GameStatus gameStatus2 in resetList)
+        foreach (GameStatus gameStatus in itsGameStatus)
         {
-          gameStatus2.InitializeStatus();
+          gameStatus.InitializeStatus();
         }
 
         itsDataUpdateFlag = true;
@@ -320,8 +318,7 @@ public class GameStatusHolder : MonoBehaviour
       itsAudioVolume = itsDefaultAudioVolume;
       itsMeddlerMode = itsDefaultMeddlerMode;
       itsWalkSpeed = itsDefaultWalkSpeed;
-      GameStatus[] statusList = itsGameStatus;
-      foreach (GameStatus gameStatus in statusList)
+      foreach (GameStatus gameStatus in itsGameStatus)
       {
         gameStatus.InitializeStatus();
       }

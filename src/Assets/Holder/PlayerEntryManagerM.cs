@@ -106,7 +106,7 @@ public class PlayerEntryManagerM : PlayerEntryManager
 
     private void MoveSelector()
     {
-        itsEntrySelectorPosition.y = itsEntrySelectorBaseY - (float)itsCurrentEntry * 30f;
+        itsEntrySelectorPosition.y = itsEntrySelectorBaseY - itsCurrentEntry * 30f;
         itsEntrySelector.localPosition = itsEntrySelectorPosition;
         itsVacantMark.SetActive(itsVacantFlag[itsCurrentEntry]);
     }

@@ -11,16 +11,14 @@ public class SortieManagerM : SortieManager
     protected override void SortieOpen()
     {
         enumBattleResult battleResult = RefBattleResult();
-        if (0 < (int)battleResult)
+        if (enumBattleResult.NONE < battleResult)
         {
             int currentArea = RefCurrentArea();
             SetLastArea(currentArea);
             SetBattleResult(enumBattleResult.NONE);
             if (0 < currentArea)
             {
-                (enumBattleResult theLastResult, int theConsecutiveResult) tuple = RefLastResult();
-                enumBattleResult lastResult = tuple.theLastResult;
-                int consecutiveResult = tuple.theConsecutiveResult;
+                var (lastResult, consecutiveResult) = RefLastResult();
                 if (battleResult == lastResult)
                 {
                     consecutiveResult++;
