@@ -19,7 +19,7 @@ public class PlacardSetup : MonoBehaviour
         Rect theRect = new Rect(0.0f,0.0f,256.0f,128.0f);
 		itsPlacard.SetActive(false);
         for (int theIndex = 0;theIndex < 4;theIndex++){
-			theRect.y = 384.0f - (float)theIndex*128.0f;
+			theRect.y = 384.0f - theIndex*128.0f;
 			theRect.x = 0.0f;
 			theSprites[theIndex*2] = Sprite.Create(itsBaseTexture,theRect,thePivot,thePixelsPerUnit,theMeshPoints,theSpriteMeshType);
 			theRect.x = 256.0f;

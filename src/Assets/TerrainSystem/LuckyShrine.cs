@@ -121,10 +121,10 @@ public class LuckyShrine : MonoBehaviour
     private void GoToBattle()
     {
         bool theLuckyFlag = itsLuckyFlag;
-        bool theDormitoryGirl = itsDormitoryGirl.GetLuck();
+        bool theGirlLuckFlag = itsDormitoryGirl.GetLuck();
         bool theLuckyDay = DateTimeUtil.CheckLuckyDay(false);
-        int theTotal = (theLuckyFlag ? 1 : 0) + (theDormitoryGirl ? 1 : 0) + (theLuckyDay ? 1 : 0);
-        LogHandler.DisplayLog("LuckyShrint:GoToBattle " + theLuckyFlag.ToString() + "/" + theDormitoryGirl.ToString() + "/" + theLuckyDay.ToString() + " " + theTotal.ToString());
+        int theTotal = (theLuckyFlag ? 1 : 0) + (theGirlLuckFlag ? 1 : 0) + (theLuckyDay ? 1 : 0);
+        LogHandler.DisplayLog("LuckyShrint:GoToBattle " + theLuckyFlag.ToString() + "/" + theGirlLuckFlag.ToString() + "/" + theLuckyDay.ToString() + " " + theTotal.ToString());
 
         LuckManagerP.SetInternalLuck(theTotal);
     }
