@@ -30,7 +30,7 @@ public class AudioClipPlayer1 : MonoBehaviour
     private void Awake()
         {
         AudioClipPlayer1.itsPlayerInstance  = this ;
-        AudioClipPlayer1.itsAudio           = base.GetComponent<AudioSource>() ;
+        AudioClipPlayer1.itsAudio           = GetComponent<AudioSource>() ;
         }
 
     static public void PlayConsole()

@@ -11,9 +11,9 @@ public class PortalDefender : MonoBehaviour
 
     private void Awake()
         {
-        this.itsTransform   = base.transform;
-        this.itsTestRadius  = this.itsRadius + 0.5f;
-        this.itsTargetLayer = 
+        itsTransform   = transform;
+        itsTestRadius  = itsRadius + 0.5f;
+        itsTargetLayer = 
             LayerMask.GetMask ( new string[] {
                 "EnemyBody", "EnemyBodyS", "Obstacle", "Wreck"
                 } ) ;
@@ -31,7 +31,7 @@ public class PortalDefender : MonoBehaviour
 
         theHits = 
             Physics.OverlapSphere ( 
-                this.itsTransform.position, this.itsTestRadius, this.itsTargetLayer ) ;
+                itsTransform.position, itsTestRadius, itsTargetLayer ) ;
 
         if ( theHits != null )
             {
@@ -43,13 +43,13 @@ public class PortalDefender : MonoBehaviour
                     {
                     theHitTransform = theHit.transform ;
                     theNormVector   = theHitTransform.position 
-                                        - this.itsTransform.position ;
-                    theDistance     = this.itsRadius - theNormVector.magnitude ;
+                                        - itsTransform.position ;
+                    theDistance     = itsRadius - theNormVector.magnitude ;
                     if ( 0.0f < theDistance )
                         {
                         theNormVector   = theNormVector.normalized ;
                         theScale        = Mathf.Min ( theDistance, 5.0f ) ;
-                        theForce        = theNormVector * theScale * this.itsForce ;
+                        theForce        = theNormVector * theScale * itsForce ;
                         theDamageDetector.HitForce ( theForce, 1 ) ;
                         }
                     }

@@ -22,38 +22,38 @@ public class RadarBlipMotor : MonoBehaviour
 
     private void Awake()
         {
-        this.itsTransform   = base.transform ;
-        this.itsRenderer    = base.GetComponent<SpriteRenderer>() ;
+        itsTransform   = transform ;
+        itsRenderer    = GetComponent<SpriteRenderer>() ;
         }
 
     private void Update()
         {
-        this.itsTransform.rotation  = RadarBlipMotor.itsBaseRotation ;
+        itsTransform.rotation  = RadarBlipMotor.itsBaseRotation ;
         }
 
     public void SetMode ( 
             RadarBlipMotor.enumRadarBlipMode theMode 
             )
         {
-        Color   theColor    = this.itsRenderer.color ;
+        Color   theColor    = itsRenderer.color ;
 
         theColor.a  = RadarBlipMotor.itsAlphaTable[(int)theMode] ;
-        this.itsRenderer.color  = theColor ;
-        if ( this.itsMode < RadarBlipMotor.enumRadarBlipMode.NONE )
+        itsRenderer.color  = theColor ;
+        if ( itsMode < RadarBlipMotor.enumRadarBlipMode.NONE )
             {
             if ( theMode == RadarBlipMotor.enumRadarBlipMode.NONE )
                 {
-                this.itsRenderer.enabled    = false ;
+                itsRenderer.enabled    = false ;
                 }
             }
         else
             {
             if ( theMode < RadarBlipMotor.enumRadarBlipMode.NONE )
                 {
-                this.itsRenderer.enabled    = true ;
+                itsRenderer.enabled    = true ;
                 }
             }
-        this.itsMode    = theMode ;
+        itsMode    = theMode ;
         }
 
     }

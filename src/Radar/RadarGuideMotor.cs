@@ -7,17 +7,17 @@ public class RadarGuideMotor : MonoBehaviour
 
     private void Start()
         {
-        this.itsTransform   = base.transform ;
-        base.GetComponent<SpriteRenderer>().sprite  =
+        itsTransform   = transform ;
+        GetComponent<SpriteRenderer>().sprite  =
             GameSpriteProvider2.GetRadarItem ( ) [0] ;
         }
 
     private void Update()
         {
 
-        if ( this.itsPlayer )
+        if ( itsPlayer )
             {
-            this.itsTransform.rotation  = this.itsPlayer.rotation ;
+            itsTransform.rotation  = itsPlayer.rotation ;
             }
         else
             {

@@ -13,19 +13,19 @@ public class RotationCanceler : MonoBehaviour
 
     private void Start()
         {
-        this.itsTransform   = base.transform ;
-        if ( this.itsAutoActivateFlag )
+        itsTransform   = transform ;
+        if ( itsAutoActivateFlag )
             {
-            this.SetActive ( true ) ;
+            SetActive ( true ) ;
             }
         }
 
     private void LateUpdate()
         {
-        if ( this.itsActiveFlag 
-          && this.itsEnableFlag )
+        if ( itsActiveFlag 
+          && itsEnableFlag )
             {
-            this.itsTransform.rotation  = this.itsBaseRotation ;
+            itsTransform.rotation  = itsBaseRotation ;
             }
         }
 
@@ -33,24 +33,24 @@ public class RotationCanceler : MonoBehaviour
             bool theValue 
             )
         {
-        this.itsActiveFlag  = theValue ;
+        itsActiveFlag  = theValue ;
         if ( theValue )
             {
             itsBaseRotation = 
-                this.itsFixedRotationFlag 
+                itsFixedRotationFlag 
                     ? Quaternion.identity 
-                    : this.itsTransform.rotation ;
+                    : itsTransform.rotation ;
             }
         }
 
     private void OnEnable()
         {
-        this.itsEnableFlag  = true ;
+        itsEnableFlag  = true ;
         }
 
     private void OnDisable()
         {
-        this.itsEnableFlag  = false ;
+        itsEnableFlag  = false ;
         }
 
     }

@@ -9,36 +9,36 @@ public class CatchEffectMotor : MonoBehaviour
 
     private void Start()
         {
-        this.itsTransform   = base.transform ;
-        this.itsRenderer    = base.GetComponent<SpriteRenderer>();
-        this.itsRenderer.sprite =
+        itsTransform   = transform ;
+        itsRenderer    = GetComponent<SpriteRenderer>();
+        itsRenderer.sprite =
             GameSpriteProvider2.GetCatchEffect();
         }
 
     private void Update()
         {
-        if ( this.itsActiveFlag )
+        if ( itsActiveFlag )
             {
-            if ( Time.time < this.itsActiveLimit )
+            if ( Time.time < itsActiveLimit )
                 {
-                this.itsTransform.rotation  = Quaternion.identity ;
+                itsTransform.rotation  = Quaternion.identity ;
                 }
             else
                 {
-                this.itsRenderer.enabled    = false ;
-                this.itsActiveFlag          = false ;
+                itsRenderer.enabled    = false ;
+                itsActiveFlag          = false ;
                 }
             }
         }
 
     public void Catch()
         {
-        this.itsActiveLimit = Time.time + 0.2f ;
-        if ( ! this.itsActiveFlag )
+        itsActiveLimit = Time.time + 0.2f ;
+        if ( ! itsActiveFlag )
             {
-            this.itsTransform.rotation  = Quaternion.identity ;
-            this.itsRenderer.enabled    = true ;
-            this.itsActiveFlag          = true ;
+            itsTransform.rotation  = Quaternion.identity ;
+            itsRenderer.enabled    = true ;
+            itsActiveFlag          = true ;
             }
         }
 

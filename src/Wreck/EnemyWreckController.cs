@@ -25,8 +25,8 @@ public class EnemyWreckController : MonoBehaviour, IBattleObjectMark
 
 	void Awake ( )
         {
-        this.itsTransform   = base.transform ;
-        this.itsThrustMotor = this.GetComponent<ThrustMotor> ( ) ;
+        itsTransform   = transform ;
+        itsThrustMotor = GetComponent<ThrustMotor> ( ) ;
         }
 
 	void Start ( )
@@ -34,49 +34,49 @@ public class EnemyWreckController : MonoBehaviour, IBattleObjectMark
         SpriteRenderer  theRenderer ;
 
         theRenderer =
-            this.itsTransform.Find ( "RadarBlip" ).GetComponent<SpriteRenderer>();
+            itsTransform.Find ( "RadarBlip" ).GetComponent<SpriteRenderer>();
         theRenderer.sprite  = GameSpriteProvider2.GetRadarItem()[3] ;
         theRenderer.color   = new Color ( 1.0f, 0.5667f, 0.0f ) ;
 
-        this.itsThrustMotor.SetThrust ( 0.0f ) ;
-        this.itsThrustMotor.SetRotate ( Random.Range ( 0.5f, 1.0f ) ) ;
-        this.itsDamageDetector  =
-            this.itsTransform.Find ( "Wreck" ).GetComponent<DamageDetector>() ;
+        itsThrustMotor.SetThrust ( 0.0f ) ;
+        itsThrustMotor.SetRotate ( Random.Range ( 0.5f, 1.0f ) ) ;
+        itsDamageDetector  =
+            itsTransform.Find ( "Wreck" ).GetComponent<DamageDetector>() ;
 
-        this.itsCatchEffect 
-            = this.itsTransform.Find ( "CatchEffect" ).GetComponent<CatchEffectMotor>() ;
+        itsCatchEffect 
+            = itsTransform.Find ( "CatchEffect" ).GetComponent<CatchEffectMotor>() ;
 		}
 
 	void Update ( )
         {
-        if ( this.itsPhase == EnemyWreckController.enumWreckPhase.ACTIVE )
+        if ( itsPhase == EnemyWreckController.enumWreckPhase.ACTIVE )
             {
-            if ( this.itsCatchFlag )
+            if ( itsCatchFlag )
                 {
-                if ( this.itsRemainTime < 5.0f )
+                if ( itsRemainTime < 5.0f )
                     {
-                    this.itsRemainTime  = 5.0f ;
+                    itsRemainTime  = 5.0f ;
                     }
-                this.itsDamageDetector.HitForce ( this.itsCatchForce, 1 ) ;
-                this.itsCatchEffect.Catch ( ) ;
-                this.itsCatchFlag       = false ;
-                this.itsCatchForce      = Vector2.zero ;
+                itsDamageDetector.HitForce ( itsCatchForce, 1 ) ;
+                itsCatchEffect.Catch ( ) ;
+                itsCatchFlag       = false ;
+                itsCatchForce      = Vector2.zero ;
                 }
             else
                 {
-                this.itsRemainTime  -= Time.deltaTime ;
+                itsRemainTime  -= Time.deltaTime ;
                 }
 
-            if ( this.itsRemainTime < 0.0f )
+            if ( itsRemainTime < 0.0f )
                 {
-                this.itsPhase   = EnemyWreckController.enumWreckPhase.END ;
-                this.GetComponent<LifeManager> ( ).SelfDestroy ( false ) ;
+                itsPhase   = EnemyWreckController.enumWreckPhase.END ;
+                GetComponent<LifeManager> ( ).SelfDestroy ( false ) ;
                 }
             else
                 {
-                if ( 310.0f < PlayerDistanceOrigin2.GetDistance ( this.itsTransform ) )
+                if ( 310.0f < PlayerDistanceOrigin2.GetDistance ( itsTransform ) )
                     {
-                    Destroy ( this.gameObject ) ;
+                    Destroy ( gameObject ) ;
                     }
                 }
             }
@@ -86,27 +86,27 @@ public class EnemyWreckController : MonoBehaviour, IBattleObjectMark
             int theWreckId 
             )
         {
-        this.itsWreckId = theWreckId ;
-        this.itsPhase   = EnemyWreckController.enumWreckPhase.START ;
-        base.Invoke ( "Activate", 0.5f ) ;
+        itsWreckId = theWreckId ;
+        itsPhase   = EnemyWreckController.enumWreckPhase.START ;
+        Invoke ( "Activate", 0.5f ) ;
         }
 
     private void Activate()
         {
-        this.itsRemainTime  = Random.Range ( 60.0f, 90.0f ) ;
-        this.itsPhase       = EnemyWreckController.enumWreckPhase.ACTIVE ;
+        itsRemainTime  = Random.Range ( 60.0f, 90.0f ) ;
+        itsPhase       = EnemyWreckController.enumWreckPhase.ACTIVE ;
         }
 
     public int Pickup ( )
         {
         int theWreckId  = -1 ;
 
-        if ( this.itsPhase == EnemyWreckController.enumWreckPhase.ACTIVE )
+        if ( itsPhase == EnemyWreckController.enumWreckPhase.ACTIVE )
             {
-            theWreckId = this.itsWreckId ;
+            theWreckId = itsWreckId ;
             GameObject.Instantiate ( itsPickupEffect, 
-                this.itsTransform.position, this.itsTransform.rotation ) ;
-            GameObject.Destroy ( this.gameObject ) ;
+                itsTransform.position, itsTransform.rotation ) ;
+            GameObject.Destroy ( gameObject ) ;
             }
 
         return ( theWreckId ) ;
@@ -114,11 +114,11 @@ public class EnemyWreckController : MonoBehaviour, IBattleObjectMark
 
     public void Retrieve()
         {
-        if ( this.itsPhase == EnemyWreckController.enumWreckPhase.ACTIVE )
+        if ( itsPhase == EnemyWreckController.enumWreckPhase.ACTIVE )
             {
             GameObject.Instantiate ( itsRetrieveEffect, 
-                this.itsTransform.position, this.itsTransform.rotation ) ;
-            GameObject.Destroy ( this.gameObject ) ;
+                itsTransform.position, itsTransform.rotation ) ;
+            GameObject.Destroy ( gameObject ) ;
             }
 
         }
@@ -127,8 +127,8 @@ public class EnemyWreckController : MonoBehaviour, IBattleObjectMark
             Vector2 theForce 
             )
         {
-        this.itsCatchFlag   = true ;
-        this.itsCatchForce  = theForce ;
+        itsCatchFlag   = true ;
+        itsCatchForce  = theForce ;
         }
 
     public static void SetPickupEffect (

@@ -8,9 +8,9 @@ public class WreckButtonSensor : MonoBehaviour
 
     private void Start()
         {
-        this.itsEnemyIcon   = this.transform.parent.Find ( "EnemyIcon" ).gameObject ;
-        this.GetComponent<MouseClickReceiver>().SetDelegate ( 
-            null, null, this.MouseIn, null 
+        itsEnemyIcon   = transform.parent.Find ( "EnemyIcon" ).gameObject ;
+        GetComponent<MouseClickReceiver>().SetDelegate ( 
+            null, null, MouseIn, null 
             ) ;
         }
 
@@ -18,9 +18,9 @@ public class WreckButtonSensor : MonoBehaviour
             bool theStatus 
             )
         {
-        this.itsMouseFlag   = theStatus ;
-        this.itsEnemyIcon.SetActive ( 
-            this.itsActiveFlag && this.itsMouseFlag 
+        itsMouseFlag   = theStatus ;
+        itsEnemyIcon.SetActive ( 
+            itsActiveFlag && itsMouseFlag 
             ) ;
         }
 
@@ -28,9 +28,9 @@ public class WreckButtonSensor : MonoBehaviour
             bool theValue 
             )
         {
-        this.itsActiveFlag  = theValue ;
-        this.itsEnemyIcon.SetActive ( 
-            this.itsActiveFlag && this.itsMouseFlag 
+        itsActiveFlag  = theValue ;
+        itsEnemyIcon.SetActive ( 
+            itsActiveFlag && itsMouseFlag 
             ) ;
         }
 

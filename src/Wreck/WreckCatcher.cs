@@ -12,20 +12,20 @@ public class WreckCatcher : MonoBehaviour
 
 	void Awake ( )
         {
-        this.itsTransform   = base.transform ;
-        this.itsWreckLayer  = 
+        itsTransform   = transform ;
+        itsWreckLayer  = 
             LayerMask.GetMask ( new string[] { "Wreck" } ) ;
         }
 
 	void Update ( )
         {
-        if ( this.itsActiveFlag )
+        if ( itsActiveFlag )
             {
             Collider[]  theHits ;
 
             theHits = 
-                Physics.OverlapSphere ( this.itsTransform.position, 
-                    this.itsRadius, this.itsWreckLayer,
+                Physics.OverlapSphere ( itsTransform.position, 
+                    itsRadius, itsWreckLayer,
                     QueryTriggerInteraction.Ignore ) ;
             if ( ( theHits != null )
               && ( 0 < theHits.Length ) )
@@ -38,12 +38,12 @@ public class WreckCatcher : MonoBehaviour
                         theHit.transform.parent.GetComponent<EnemyWreckController>() ;
                     if ( theController )
                         {
-                        if ( this.itsPickupSignal != null )
+                        if ( itsPickupSignal != null )
                             {
                             int theWreckId  = theController.Pickup ( ) ;
                             if ( 0 < theWreckId )
                                 {
-                                this.itsPickupSignal ( theWreckId ) ;
+                                itsPickupSignal ( theWreckId ) ;
                                 }
                             }
                         else
@@ -61,12 +61,12 @@ public class WreckCatcher : MonoBehaviour
             bool theValue 
             )
         {
-        this.itsActiveFlag  = theValue ;
+        itsActiveFlag  = theValue ;
         }
 
     public void SetPickupSignal ( Action<int> thePickupSignal )
         {
-        this.itsPickupSignal    = thePickupSignal ;
+        itsPickupSignal    = thePickupSignal ;
         }
 
     }

@@ -17,34 +17,34 @@ public class WreckCollector : MonoBehaviour
 
     private void Awake()
         {
-        this.itsWreckCatcher    = base.GetComponent<WreckCatcher>() ;
-        this.itsWreckCatcher.SetPickupSignal ( this.Pickup ) ;
+        itsWreckCatcher    = GetComponent<WreckCatcher>() ;
+        itsWreckCatcher.SetPickupSignal ( Pickup ) ;
 
-        this.itsWreckConsole.SetDelegate ( this.ThrowWreck ) ;
+        itsWreckConsole.SetDelegate ( ThrowWreck ) ;
 
-        System.Array.Fill ( this.itsCollectWrecks, 0 ) ;
+        System.Array.Fill ( itsCollectWrecks, 0 ) ;
         }
 
     private void Start()
         {
-        this.itsActiveFlag  = true ;
-        this.itsWreckCatcher.SetActive ( true ) ;
+        itsActiveFlag  = true ;
+        itsWreckCatcher.SetActive ( true ) ;
         }
 
     private void Pickup ( 
             int theWreckId 
             )
         {
-        if ( this.itsWreckCount < 10 )
+        if ( itsWreckCount < 10 )
             {
-            this.itsWreckConsole.WreckIn ( this.itsWreckCount, theWreckId ) ;
-            this.itsCollectWrecks[this.itsWreckCount]   = theWreckId ;
-            this.itsWreckCount++ ;
+            itsWreckConsole.WreckIn ( itsWreckCount, theWreckId ) ;
+            itsCollectWrecks[itsWreckCount]   = theWreckId ;
+            itsWreckCount++ ;
 
-            if ( 9 < this.itsWreckCount )
+            if ( 9 < itsWreckCount )
                 {
-                this.itsWreckCatcher.SetActive ( false ) ;
-                base.StartCoroutine ( this.FullLoadInfo ( ) ) ;
+                itsWreckCatcher.SetActive ( false ) ;
+                StartCoroutine ( FullLoadInfo ( ) ) ;
                 }
             }
         }
@@ -52,7 +52,7 @@ public class WreckCollector : MonoBehaviour
     private IEnumerator FullLoadInfo()
         {
         yield return new WaitForSeconds ( 0.1f ) ;
-        this.itsBattleLog.AddLog ( "Full load" ) ;
+        itsBattleLog.AddLog ( "Full load" ) ;
         yield return new WaitForSeconds ( 0.2f ) ;
         AudioClipPlayer2.PlayFullLoad ( ) ;
         }
@@ -61,23 +61,23 @@ public class WreckCollector : MonoBehaviour
             int theIndex 
             )
         {
-        if ( this.itsActiveFlag
-          && ! this.itsBusyFlag )
+        if ( itsActiveFlag
+          && ! itsBusyFlag )
             {
-            this.itsBusyFlag    = true ;
-            this.itsWreckConsole.SetBlock ( true ) ;
-            base.StartCoroutine ( this.ThrowSequence ( theIndex ) ) ;
+            itsBusyFlag    = true ;
+            itsWreckConsole.SetBlock ( true ) ;
+            StartCoroutine ( ThrowSequence ( theIndex ) ) ;
             }
         }
 
     private IEnumerator ThrowSequence ( int theThrowIndex )
         {
-        Transform   theTransform = this.transform ;
+        Transform   theTransform = transform ;
         int         theWreckId ;
 
-        theWreckId          = this.itsCollectWrecks[theThrowIndex] ;
-        this.itsCollectWrecks[theThrowIndex]    = 0 ;
-        this.itsWreckConsole.WreckOut ( theThrowIndex ) ;
+        theWreckId          = itsCollectWrecks[theThrowIndex] ;
+        itsCollectWrecks[theThrowIndex]    = 0 ;
+        itsWreckConsole.WreckOut ( theThrowIndex ) ;
 
         yield return new WaitWhile ( ()
             =>
@@ -94,7 +94,7 @@ public class WreckCollector : MonoBehaviour
             theTransform.TransformPoint ( Vector3.up * ( -3.6f ) );
         AudioClipPlayer2.PlayThrowWreck ( );
         GameObject  theWreckInstance =
-            GameObject.Instantiate ( this.itsWreckPrefab, 
+            GameObject.Instantiate ( itsWreckPrefab, 
             thePosition, Quaternion.identity
             );
         theWreckInstance.GetComponent<Rigidbody>().AddForce ( 
@@ -103,53 +103,53 @@ public class WreckCollector : MonoBehaviour
         yield return null ;
         theWreckInstance.GetComponent<EnemyWreckController>().SetWreckId ( theWreckId ) ;
 
-        if ( theThrowIndex < ( this.itsWreckCount - 1 ) )
+        if ( theThrowIndex < ( itsWreckCount - 1 ) )
             {
             for ( int theIndex = theThrowIndex ;
-                theIndex < ( this.itsWreckCount - 1 ) ;
+                theIndex < ( itsWreckCount - 1 ) ;
                 theIndex++ )
                 {
                 yield return new WaitForSeconds ( 0.08f ) ;
-                this.itsCollectWrecks[theIndex] = this.itsCollectWrecks[theIndex+1] ;
-                this.itsCollectWrecks[theIndex+1]   = 0 ;
-                this.itsWreckConsole.WreckIn ( theIndex, 
-                    this.itsCollectWrecks[theIndex] ) ;
-                this.itsWreckConsole.WreckOut ( theIndex + 1 ) ;
+                itsCollectWrecks[theIndex] = itsCollectWrecks[theIndex+1] ;
+                itsCollectWrecks[theIndex+1]   = 0 ;
+                itsWreckConsole.WreckIn ( theIndex, 
+                    itsCollectWrecks[theIndex] ) ;
+                itsWreckConsole.WreckOut ( theIndex + 1 ) ;
                 }
             }
-        this.itsWreckCount-- ;
+        itsWreckCount-- ;
 
         yield return new WaitForSeconds ( 0.1f ) ;
-        this.itsWreckCatcher.SetActive ( true ) ;
-        this.itsWreckConsole.SetBlock ( false ) ;
-        this.itsBusyFlag    = false ;
+        itsWreckCatcher.SetActive ( true ) ;
+        itsWreckConsole.SetBlock ( false ) ;
+        itsBusyFlag    = false ;
         }
 
     private void LeaveForHome()
         {
-        this.itsActiveFlag  = false ;
-        this.itsWreckCatcher.SetActive ( false ) ;
-        this.itsWreckConsole.SetBlock ( true ) ;
-        if ( 0 < this.itsWreckCount )
+        itsActiveFlag  = false ;
+        itsWreckCatcher.SetActive ( false ) ;
+        itsWreckConsole.SetBlock ( true ) ;
+        if ( 0 < itsWreckCount )
             {
-            this.GetComponent<ArmamentManagerS>().SetCollectWrecks ( this.itsCollectWrecks ) ;
+            GetComponent<ArmamentManagerS>().SetCollectWrecks ( itsCollectWrecks ) ;
             }
         }
 
     private void LifeEnding()
         {
-        this.itsActiveFlag  = false ;
-        this.itsWreckCatcher.SetActive ( false ) ;
-        this.itsWreckConsole.SetBlock ( true ) ;
+        itsActiveFlag  = false ;
+        itsWreckCatcher.SetActive ( false ) ;
+        itsWreckConsole.SetBlock ( true ) ;
         }
 
     private void LifeOver()
         {
-        this.itsWreckCount  = 0 ;
+        itsWreckCount  = 0 ;
         for ( int theIndex = 0 ; theIndex < 10 ; theIndex++ )
             {
-            this.itsCollectWrecks[theIndex] = 0 ;
-            this.itsWreckConsole.WreckOut ( theIndex ) ;
+            itsCollectWrecks[theIndex] = 0 ;
+            itsWreckConsole.WreckOut ( theIndex ) ;
             }
         }
 

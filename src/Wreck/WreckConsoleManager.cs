@@ -25,16 +25,16 @@ public class WreckConsoleManager : MonoBehaviour
         theButtonSprites    = GameSpriteProvider2.GetWreckButton() ;
         theArrowSprite      = GameSpriteProvider2.GetEnemyIconArrow() ;
         theFrameSprite      = GameSpriteProvider2.GetEnemyIconFrame() ;
-        this.itsEnemyIconSprite = GameSpriteProvider2.GetEnemyIcon() ;
+        itsEnemyIconSprite = GameSpriteProvider2.GetEnemyIcon() ;
 
         for ( int theIndex = 0 ; theIndex < 10 ; theIndex++ )
             {
-            Transform   theBase = this.itsWreckDisplay[theIndex].transform ;
+            Transform   theBase = itsWreckDisplay[theIndex].transform ;
 
             theFrameBase     = theBase.Find ( "WreckButton" ) ;
-            this.itsWreckButton[theIndex]   = 
+            itsWreckButton[theIndex]   = 
                 theFrameBase.GetComponent<UiButtonSwitcher>() ;
-            this.itsButtonSensor[theIndex]  =
+            itsButtonSensor[theIndex]  =
                 theFrameBase.GetComponent<WreckButtonSensor>();
             UiSpriteUtil.SetupButtonS ( theFrameBase, theButtonSprites, 0 ) ;
 
@@ -43,7 +43,7 @@ public class WreckConsoleManager : MonoBehaviour
                 theArrowSprite ;
             theIconBase.Find ( "EnemyIconFrame" ).GetComponent<Image>().sprite =
                 theFrameSprite ;
-            this.itsEnemyImage[theIndex]    =
+            itsEnemyImage[theIndex]    =
                 theIconBase.Find ( "EnemyIconImage" ).gameObject.GetComponent<Image>() ;
             }
         }
@@ -52,7 +52,7 @@ public class WreckConsoleManager : MonoBehaviour
             bool theValue 
             )
         {
-        this.itsGuardPlane.SetActive ( theValue ) ;
+        itsGuardPlane.SetActive ( theValue ) ;
         }
 
     public void WreckIn ( 
@@ -60,31 +60,31 @@ public class WreckConsoleManager : MonoBehaviour
             )
         {
 
-        this.itsWreckButton[theIndex].SetInteractable(true);
-        this.itsButtonSensor[theIndex].SetActive ( true ) ;
-        this.itsEnemyImage[theIndex].sprite =
-            this.itsEnemyIconSprite[theWreckId] ;
+        itsWreckButton[theIndex].SetInteractable(true);
+        itsButtonSensor[theIndex].SetActive ( true ) ;
+        itsEnemyImage[theIndex].sprite =
+            itsEnemyIconSprite[theWreckId] ;
         }
 
     public void WreckOut ( 
             int theIndex 
             )
         {
-        this.itsWreckButton[theIndex].SetInteractable(false);
-        this.itsButtonSensor[theIndex].SetActive ( false ) ;
+        itsWreckButton[theIndex].SetInteractable(false);
+        itsButtonSensor[theIndex].SetActive ( false ) ;
         }
 
     public void WreckButton ( 
             int theIndex) 
         {
-        this.itsThrowSignal(theIndex);
+        itsThrowSignal(theIndex);
         }
 
     public void SetDelegate ( 
             Action<int> theThrowSignal 
             )
         {
-        this.itsThrowSignal = theThrowSignal ;
+        itsThrowSignal = theThrowSignal ;
         }
 
     }

@@ -15,16 +15,16 @@ public class WreckReleaser : MonoBehaviour
 
     private void LifeOver()
         {
-        if ( Random.value < this.itsReleaseRate 
+        if ( Random.value < itsReleaseRate 
                             * WreckReleaser.itsLuckTable[Mathf.Min(LuckManagerP.GetLuckLevel(),7)] )
             {
-            this.itsWreckId
-                = this.transform.parent.GetComponent<EnemyController>().RefEnemyId();
-            this.itsVelocity    =
-                this.transform.parent.GetComponent<Rigidbody>().linearVelocity ;
-            this.transform.parent   = null ;
+            itsWreckId
+                = transform.parent.GetComponent<EnemyController>().RefEnemyId();
+            itsVelocity    =
+                transform.parent.GetComponent<Rigidbody>().linearVelocity ;
+            transform.parent   = null ;
 
-            base.Invoke ( "ReleaseWreck", 0.1f ) ;
+            Invoke ( "ReleaseWreck", 0.1f ) ;
             }
         }
 
@@ -34,13 +34,13 @@ public class WreckReleaser : MonoBehaviour
 
         theWreck    = 
             GameObject.Instantiate ( itsWreckPrefab, 
-                this.transform.position, Quaternion.identity, 
+                transform.position, Quaternion.identity, 
                 BattleFieldController.itsEnemySpace ) ;
-        theWreck.name   = "EnemyWreck_" + this.itsWreckId.ToString("D2") ;
-        theWreck.GetComponent<EnemyWreckController>().SetWreckId ( this.itsWreckId ) ;
+        theWreck.name   = "EnemyWreck_" + itsWreckId.ToString("D2") ;
+        theWreck.GetComponent<EnemyWreckController>().SetWreckId ( itsWreckId ) ;
         theWreck.GetComponent<Rigidbody>().linearVelocity    = 
-            this.itsVelocity + 10.0f * (Vector3)Random.insideUnitCircle ;
-        GameObject.Destroy ( this.gameObject ) ;
+            itsVelocity + 10.0f * (Vector3)Random.insideUnitCircle ;
+        GameObject.Destroy ( gameObject ) ;
         return ;
         }
 
@@ -48,7 +48,7 @@ public class WreckReleaser : MonoBehaviour
             float theValue 
             )
         {
-        this.itsReleaseRate = theValue ;
+        itsReleaseRate = theValue ;
         }
 
     public static void SetWreckPrefab ( 

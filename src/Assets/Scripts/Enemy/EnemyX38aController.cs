@@ -8,7 +8,7 @@ public class EnemyX38aController : EnemyController
     {
         Transform child;
 
-        Transform parent = base.transform;
+        Transform parent = transform;
         Collider parentBody = parent.Find("X38a").Find("X38BodyA").GetComponent<Collider>();
         Collider parentLink = parent.Find("X38a").Find("X38LinkA").GetComponent<Collider>();
 

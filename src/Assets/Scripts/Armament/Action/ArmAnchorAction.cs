@@ -12,7 +12,7 @@ public class ArmAnchorAction : ArmamentAction
 
 	protected override void SetupArmament()
 	{
-		itsAudio = this.GetComponent<AudioSource>();
+		itsAudio = GetComponent<AudioSource>();
 	}
 
 	protected override void StartArmament()

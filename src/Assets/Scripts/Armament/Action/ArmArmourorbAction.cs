@@ -97,20 +97,20 @@ public class ArmArmourorbAction : ArmamentAction, IShieldInterlock
 			itsBody = Object.Instantiate(itsBodyPrefab, itsTransform.position, itsTransform.rotation, itsTransform);
 
 			ArmourorbController theBodyController = itsBody.GetComponent<ArmourorbController>();
-			theBodyController.SetOwner(this.gameObject);
+			theBodyController.SetOwner(gameObject);
 			theBodyController.SetShieldLevel(itsRuntimeLevel, itsLuckLevel);
 
-			if(this.gameObject.layer == itsPlayerLayer)
+			if(gameObject.layer == itsPlayerLayer)
 			{
 				theBodyController.SetLayer(LayerMask.NameToLayer("PlayerShield"));
 			}
-			else if(this.gameObject.layer == LayerMask.NameToLayer("EnemyBodyS"))
+			else if(gameObject.layer == LayerMask.NameToLayer("EnemyBodyS"))
 			{
 				theBodyController.SetLayer(LayerMask.NameToLayer("EnemyShield"));
 			}
 			else
 			{
-				theBodyController.SetLayer(this.gameObject.layer);
+				theBodyController.SetLayer(gameObject.layer);
 			}
 
 			if(itsThrustMotor)
@@ -147,7 +147,7 @@ public class ArmArmourorbAction : ArmamentAction, IShieldInterlock
 
 	public bool CheckOtherShield(int theArmamentId)
 	{
-		return !(theArmamentId == this.GetArmamentId());
+		return !(theArmamentId == GetArmamentId());
 	}
 
 	public override bool GetStatus()

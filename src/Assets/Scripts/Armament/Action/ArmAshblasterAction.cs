@@ -9,7 +9,7 @@ public class ArmAshblasterAction : ArmamentAction
 
 	protected override void SetupArmament()
 	{
-		itsAudio = this.GetComponent<AudioSource>();
+		itsAudio = GetComponent<AudioSource>();
 	}
 
 	protected override void StartArmament()

@@ -12,7 +12,7 @@ public class ArmAttractorAction : ArmamentAction
 
 	protected override void SetupArmament()
 	{
-		itsLoopAudio = this.GetComponent<LoopAudio>();
+		itsLoopAudio = GetComponent<LoopAudio>();
 	}
 
 	protected override void StartArmament()
@@ -21,7 +21,7 @@ public class ArmAttractorAction : ArmamentAction
 		itsThrustMotor = (itsTransform.parent) ? itsTransform.parent.GetComponent<ThrustMotor>() : null;
 		if(itsPlayerFlag)
 		{
-			this.GetComponent<AudioSource>().spatialBlend = 0.0f;
+			GetComponent<AudioSource>().spatialBlend = 0.0f;
 		}
 	}
 

@@ -9,7 +9,7 @@ public class ArmBalsamshotAction : ArmamentAction
 
 	protected override void SetupArmament()
 	{
-		itsAudio = this.GetComponent<AudioSource>();
+		itsAudio = GetComponent<AudioSource>();
 	}
 
 	protected override void StartArmament()

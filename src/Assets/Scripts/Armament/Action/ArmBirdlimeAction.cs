@@ -21,7 +21,7 @@ public class ArmBirdlimeAction : ArmamentAction
 
 	protected override void SetupArmament()
 	{
-		itsAudio = this.GetComponent<AudioSource>();
+		itsAudio = GetComponent<AudioSource>();
 	}
 
 	protected override void StartArmament()

@@ -21,7 +21,7 @@ public class ArmBlackbombAction : ArmamentAction
 
 	protected override void SetupArmament()
 	{
-		itsAudio = this.GetComponent<AudioSource>();
+		itsAudio = GetComponent<AudioSource>();
 	}
 
 	protected override void StartArmament()
@@ -78,8 +78,8 @@ public class ArmBlackbombAction : ArmamentAction
 		theShellR.transform.Rotate(Vector3.forward, -15.0f);
 		theShellL.GetComponent<Rigidbody>().linearVelocity = theShellVelocity + itsTransform.TransformDirection(itsFireVelocityL);
 		theShellR.GetComponent<Rigidbody>().linearVelocity = theShellVelocity + itsTransform.TransformDirection(itsFireVelocityR);
-		theShellL.layer = this.gameObject.layer;
-		theShellR.layer = this.gameObject.layer;
+		theShellL.layer = gameObject.layer;
+		theShellR.layer = gameObject.layer;
 		theShellL.GetComponent<BlackbombController>().SetShellLevel(itsShellLevel, itsLuckLevel);
 		theShellR.GetComponent<BlackbombController>().SetShellLevel(itsShellLevel, itsLuckLevel);
 
